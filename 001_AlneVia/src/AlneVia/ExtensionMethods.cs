@@ -1,0 +1,19 @@
+using System;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace STYM_XS
+{
+    public static class ExtensionMethods
+    {
+        private static readonly Action EmptyDelegate = delegate { };
+
+        /// <summary>
+        /// Renders what is pending for the element now, before the caller goes on.
+        /// </summary>
+        public static void Refresh(this UIElement uiElement)
+        {
+            uiElement.Dispatcher.Invoke(DispatcherPriority.Render, EmptyDelegate);
+        }
+    }
+}
