@@ -11,6 +11,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using AlneVia.common_code;
 using AlneVia.common_code.classes;
+using Tornevan.Numbers;
 
 namespace AlneVia
 {
