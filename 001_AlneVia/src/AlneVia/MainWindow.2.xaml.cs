@@ -454,6 +454,19 @@ namespace AlneVia {
             // CanClose is the same flag toggled by the close-button methods. While it is false,
             // every close attempt is cancelled here.
             if(CanClose) { // Controls closing of the program by user click.
+                // The first close of a shown window is cancelled and handed to the shutdown
+                // worker; its completion sets CLOSE_THE_PROGRAM and closes again. A close from the
+                // constructor, before the window is loaded, goes through at once.
+                if(!CLOSE_THE_PROGRAM && IsLoaded) {
+                    e.Cancel = true;
+                    if(!shutdown_bgWorker.IsBusy) {
+                        set_up_shutdown_args();
+                        Disable_menu_items_during_shutdown();
+                        Set_up_shutdown_bgWorker();
+                        shutdown_bgWorker.RunWorkerAsync();
+                    }
+                    return;
+                }
                 if(FirstInstance) {
                     // The mutex is released only by the first instance, since only that instance
                     // passes the FirstInstance check.

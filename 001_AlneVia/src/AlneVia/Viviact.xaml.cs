@@ -4,10 +4,8 @@ using System.Windows.Input;
 using System.Security.Cryptography;
 using System.Security.Policy;
 using System.Windows;
-using WPFTextBoxAutoComplete;
 using wyDay.TurboActivate;
 using AlneVia.common_code;
-using STYMXStructures;
 
 namespace AlneVia {
     public partial class Viviact : Window {
