@@ -44,7 +44,8 @@ namespace Tornevan.Tree.Tree.ViewModel
 
         /// <summary>
         /// Reorders every level in place: "A" by name ascending, "D" by name descending, anything
-        /// else ("I") by ID. Items are moved, not removed, so an observing tree keeps its nodes.
+        /// else ("I") by ID. Names compare without case, as the database's upper(name) order does.
+        /// Items are moved, not removed, so an observing tree keeps its nodes.
         /// </summary>
         public void Sort(string order)
         {
@@ -56,11 +57,11 @@ namespace Tornevan.Tree.Tree.ViewModel
             List<NavCategory> sorted;
             if (order == "A")
             {
-                sorted = level.OrderBy(c => c.DisplayName, StringComparer.CurrentCultureIgnoreCase).ThenBy(c => c.ID).ToList();
+                sorted = level.OrderBy(c => c.DisplayName, StringComparer.OrdinalIgnoreCase).ThenBy(c => c.ID).ToList();
             }
             else if (order == "D")
             {
-                sorted = level.OrderByDescending(c => c.DisplayName, StringComparer.CurrentCultureIgnoreCase).ThenBy(c => c.ID).ToList();
+                sorted = level.OrderByDescending(c => c.DisplayName, StringComparer.OrdinalIgnoreCase).ThenBy(c => c.ID).ToList();
             }
             else
             {
