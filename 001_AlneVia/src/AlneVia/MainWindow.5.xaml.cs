@@ -370,6 +370,7 @@ namespace AlneVia
             Border_Left = Named(new Border(), "Border_Left");
             Nav_Tree = Named(new Tornevan.Tree.Tree.NavigatorTree(), "Nav_Tree");
             Border_Left.Child = Nav_Tree;
+            Set_Up_Nav_Tree();
             Grid_Left_rectangle = Named(new Rectangle(), "Grid_Left_rectangle");
             lbl_Sort_Navigator = Named(new Label(), "lbl_Sort_Navigator");
             CSO = Named(new StackPanel(), "CSO");
