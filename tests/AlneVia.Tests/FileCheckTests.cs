@@ -5,6 +5,8 @@ using Xunit;
 
 namespace AlneVia.Tests
 {
+    using Util_Misc = Tornevan.XS.Util_Misc;
+
     /// <summary>
     /// Startup step TA256: each shipped file is hashed and checked against its row in
     /// authorize.db.
