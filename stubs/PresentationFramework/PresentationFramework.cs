@@ -1,0 +1,32 @@
+// Stand-in for the few members of WPF's PresentationFramework that the data layer touches, for
+// the tests under Mono only (Mono has no WPF, and a method that names a missing type cannot run
+// at all). MessageBox.Show writes the message to the error output instead of showing a box and
+// answers OK; Window is an empty base so MainWindow's static fields can be reached. On Windows
+// the real assembly is used.
+namespace System.Windows
+{
+    public enum MessageBoxResult
+    {
+        None = 0,
+        OK = 1
+    }
+
+    public sealed class MessageBox
+    {
+        public static MessageBoxResult Show(string messageBoxText)
+        {
+            Console.Error.WriteLine(messageBoxText);
+            return MessageBoxResult.OK;
+        }
+
+        public static MessageBoxResult Show(string messageBoxText, string caption)
+        {
+            Console.Error.WriteLine(caption + ": " + messageBoxText);
+            return MessageBoxResult.OK;
+        }
+    }
+
+    public class Window
+    {
+    }
+}
