@@ -39,13 +39,13 @@ namespace AlneVia
         }
 
         /// <summary>
-        /// The activation state after a successful activation, as startup computes it
-        /// (MainWindow.Allocate_and_Retrieve_Flashcard_Cache). Every caller runs this straight
-        /// after TurboActivate.Activate returned without throwing, so the copy is activated.
+        /// The activation state after an activation, asked of the licensing class the way startup
+        /// asks it (MainWindow.Allocate_and_Retrieve_Flashcard_Cache).
         /// </summary>
         public static bool load_flashcards()
         {
-            return Tornevan.XS.xstartup.Load_Flashcard_Cache(true);
+            wyDay.TurboActivate.TurboActivate activator = new wyDay.TurboActivate.TurboActivate(MW_Const.Global_TA_GUID, Util_Misc.Get_tafilepath());
+            return Tornevan.XS.xstartup.Load_Flashcard_Cache(activator.IsActivated());
         }
 
         /// <summary>
