@@ -30,3 +30,36 @@ namespace System.Windows
     {
     }
 }
+
+// Mono lays out MainWindow's fields before any of its static fields can be read, so each WPF
+// type a MainWindow field is declared with needs a name here; nothing of them is used.
+namespace System.Windows.Controls
+{
+    public class UserControl { }
+    public class Border { }
+    public class Button { }
+    public class ComboBox { }
+    public class Grid { }
+    public class Image { }
+    public class Label { }
+    public class Menu { }
+    public class MenuItem { }
+    public class ProgressBar { }
+    public class RadioButton { }
+    public class ScrollViewer { }
+    public class Separator { }
+    public class StackPanel { }
+    public class TextBlock { }
+    public class TextBox { }
+}
+
+namespace System.Windows.Media.Animation
+{
+    public class Storyboard { }
+}
+
+namespace System.Windows.Shapes
+{
+    public class Line { }
+    public class Rectangle { }
+}
