@@ -587,12 +587,14 @@ namespace AlneVia
             this.Grid_Test_Control = Named(new Grid_Test_Control(), "Grid_Test_Control");
             this.Grid_Video_Control = Named(new Grid_Video_Control(), "Grid_Video_Control");
 
+            // The test and video pages show only their own grid and the header, never
+            // Grid_Full_Screen_TCD, so they sit beside it.
             Fill(Grid_Full_Screen_TCD, Border_FS_LCD, GAED_Control, GMA_Control, Grid_SA_Level, Grid_Random_Method,
-                GAD_Control, GSET_Control, GAB_Control, GUP_Control, this.Grid_Test_Control, this.Grid_Video_Control);
+                GAD_Control, GSET_Control, GAB_Control, GUP_Control);
 
             Fill(LayoutRoot, Grid_Left_Header, Grid_Left, Grid_HomePage_Display_Header, Grid_HomePage,
                 Add_TCD, Edit_TCD, Delete_TCD, Grid_Message_TCD, Add_Edit_TCD_Info_Message,
-                Grid_Full_Screen_Header, Grid_Full_Screen_TCD);
+                Grid_Full_Screen_Header, Grid_Full_Screen_TCD, this.Grid_Test_Control, this.Grid_Video_Control);
 
             // Closing progress
             Grid_For_Closing = Named(new Grid(), "Grid_For_Closing");
@@ -634,6 +636,7 @@ namespace AlneVia
 
             Fill(GlobalLayout, GlobalLayoutBorder, FloatingHeader, focusedcontrol, LayoutRoot,
                 Grid_For_Closing, Grid_Error_Message, Trial_Floating_Panel, Top_Floating_Panel);
+            Set_Starting_State();
             Content = GlobalLayout;
 
             EndInit();

@@ -1,7 +1,9 @@
 using System;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
+using AlneVia.common_code.stringfiles;
 
 namespace AlneVia
 {
@@ -72,6 +74,84 @@ namespace AlneVia
                     brush.Freeze();
                 }
             }
+        }
+
+        /// <summary>
+        /// The starting state of the window InitializeComponent builds: every panel that a mode,
+        /// an add, edit or delete, or a message shows later starts hidden and out of reach of the
+        /// mouse, and the tiles, buttons and menus get their captions.
+        /// </summary>
+        private void Set_Starting_State()
+        {
+            foreach (Grid panel in new Grid[]
+            {
+                Add_TCD, Edit_TCD, Delete_TCD, Grid_Full_Screen_Header, Grid_Full_Screen_TCD, Grid_SA_Level,
+                Grid_Random_Method, GAED_Control.Grid_Master_Cardlist, GMA_Control.Grid_Manual_Mode,
+                SAL_Control.Grid_SA_Level_Area, SAW_Control.Grid_SA_Work_Area, RTO_Control.Grid_RT_Options,
+                RTT_Control.Grid_RT_Test, GAD_Control.Grid_Audio_Deck, GSET_Control.Grid_Settings, GAB_Control.Grid_About,
+                GUP_Control.Grid_Update, Grid_Test_Control.Grid_Test, Grid_Video_Control.Grid_Test
+            })
+            {
+                panel.Opacity = 0;
+                Util_Animation.Enable_Grid(panel, false);
+            }
+            foreach (UIElement shown_later in new UIElement[]
+            {
+                Grid_Message_TCD, Add_Edit_TCD_Info_Message, Grid_For_Closing, Grid_Error_Message, Metro_Close_FS_Button,
+                Window_Size, button, Library_Options_Grid, Term_Options_Grid, Course_Options_Grid, Deck_Options_Grid
+            })
+            {
+                shown_later.Visibility = Visibility.Collapsed;
+            }
+
+            // The tiles show what they do; the mode tiles show their screens' headers.
+            Metro_Border_Add_Term_Label.Content = "Add Term";
+            Metro_Border_Edit_Term_Label.Content = "Edit Term";
+            Metro_Border_Delete_Term_Label.Content = "Delete Term";
+            Metro_Border_Add_Course_Label.Content = "Add Course";
+            Metro_Border_Edit_Course_Label.Content = "Edit Course";
+            Metro_Border_Delete_Course_Label.Content = "Delete Course";
+            Metro_Border_Add_Deck_Label.Content = "Add Deck";
+            Metro_Border_Edit_Deck_Label.Content = "Edit Deck";
+            Metro_Border_Delete_Deck_Label.Content = "Delete Deck";
+            Metro_Border_AED_Cards_Label.Content = strings_mw.aed_header;
+            Metro_Border_Manual_Mode_Label.Content = strings_mw.study_manually_header;
+            Metro_Border_Auto_Mode_Label.Content = strings_mw.study_automatically_header;
+            Metro_Border_SA_Test_Label.Content = strings_mw.self_assessment_header;
+            Metro_Border_Random_Test_Label.Content = strings_mw.random_test_header;
+            Metro_Border_Create_WAV_Label.Content = strings_mw.create_audio_header;
+
+            GLH_Navigate.Content = "Navigate";
+            lbl_Sort_Navigator.Content = "Sort";
+            rbNoSort.Content = "None";
+            rbAscending.Content = "Ascending";
+            rbDescending.Content = "Descending";
+            lblSearchfor.Content = "Search for a deck";
+            btnFindDeck.Content = MW_Const.Find;
+            btnAddSave.Content = "Save";
+            btnEditSave.Content = "Save";
+            btnDeleteDelete.Content = "Delete";
+            btnAddCancel.Content = "Cancel";
+            btnEditCancel.Content = "Cancel";
+            btnDeleteCancel.Content = "Cancel";
+            btn_TCD_Msg_OK.Content = "OK";
+            btn_Msg_OK.Content = "OK";
+            btn_Msg_Help.Content = "Help";
+            btnBuyNow_Right.Content = "Buy Now";
+            Metro_Close_FS_Button.Content = "Close";
+
+            mnu_help.Header = "Help";
+            mnu_getting_started.Header = "Getting Started";
+            mnu_program_options.Header = "Program Options";
+            mnu_program_updates.Header = "Check for Updates";
+            mnu_purchase.Header = "Purchase";
+            mnu_activate.Header = "Activate";
+            mnu_deactivate.Header = "Deactivate";
+            mnu_about.Header = "About";
+            mnu_video_overview.Header = "Overview Video";
+            mnu_video_library_overview.Header = "Library Overview Video";
+            mnu_video_add_term.Header = "Add a Term Video";
+            mnu_test_page.Header = "Test Page";
         }
 
         private static void Open_DB()
