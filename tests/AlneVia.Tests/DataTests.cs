@@ -336,6 +336,23 @@ namespace AlneVia.Tests
         }
 
         [Fact]
+        public void Integrity_check_fails_on_a_damaged_database()
+        {
+            // Startup step BU4 and shutdown step SD6 pass only on "ok"; garbage over the second
+            // page, a table's b-tree page, must not give it.
+            string path = DB_Util.conn.FileName;
+            DB_Util.conn.Close();
+            using (System.IO.FileStream file = System.IO.File.OpenWrite(path))
+            {
+                file.Position = 4096;
+                file.Write(Enumerable.Repeat((byte)0xFF, 64).ToArray(), 0, 64);
+            }
+            DB_Util.conn = new System.Data.SQLite.SQLiteConnection("data source=\"" + path + "\"");
+            DB_Util.conn.Open();
+            Assert.NotEqual("ok", DB_Util.Run_Integrity_Check().Message);
+        }
+
+        [Fact]
         public void Activation_record_is_saved_and_read()
         {
             DB_Util.Set_Activation_Data("test-key");

@@ -2390,9 +2390,9 @@ namespace AlneVia
                                 long cb = 0;
                                 do
                                 {
-                                    // ConvertOneBuffer returns the bytes it consumed, and 0 ends
-                                    // the loop. curpos advances by that amount so the next call
-                                    // continues where this one stopped.
+                                    // ConvertOneBuffer returns the time it wrote in 100-ns units,
+                                    // and 0 ends the loop. curpos advances by that amount so the
+                                    // next call continues where this one stopped.
                                     cb = MediaFoundationEncoder.ConvertOneBuffer(WDSW, i, RD, curpos, buffer);
                                     curpos += cb;
                                     ctr++;
