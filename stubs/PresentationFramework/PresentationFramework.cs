@@ -31,8 +31,9 @@ namespace System.Windows
     }
 }
 
-// Mono lays out MainWindow's fields before any of its static fields can be read, so each WPF
-// type a MainWindow field is declared with needs a name here; nothing of them is used.
+// Mono lays out a class's fields before any of its members can be used, so each WPF type that a
+// field of MainWindow or of the random test's control is declared with needs a name here;
+// nothing of them is used.
 namespace System.Windows.Controls
 {
     public class UserControl { }
@@ -40,6 +41,7 @@ namespace System.Windows.Controls
     public class Button { }
     public class ComboBox { }
     public class Grid { }
+    public class GroupBox { }
     public class Image { }
     public class Label { }
     public class Menu { }

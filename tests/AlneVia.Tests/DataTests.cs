@@ -274,6 +274,31 @@ namespace AlneVia.Tests
         }
 
         [Fact]
+        public void Random_test_totals_and_percentages_are_saved_as_the_test_control_finishes()
+        {
+            // The control's own RT_Finished_Save_Results, on a control whose screen is not built:
+            // 3 correct and 1 incorrect of 5 questions.
+            MainWindow.deckid = 4;
+            MainWindow.Number_Of_Cards = 5;
+            var rtt = (Grid_RT_Test_Control)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Grid_RT_Test_Control));
+            rtt.RT_Number_Correct = 3;
+            rtt.RT_Number_Incorrect = 1;
+            rtt.RT_Number_Not_Graded = 1;
+            rtt.RT_Finished_Save_Results();
+
+            // Nothing graded gives 0.00 % rather than a division by zero.
+            rtt.RT_Number_Correct = 0;
+            rtt.RT_Number_Incorrect = 0;
+            rtt.RT_Number_Not_Graded = 5;
+            rtt.RT_Finished_Save_Results();
+
+            var results = DB_Util.Get_List_Of_Random_Test_Results_for_this_deck(4);
+            Assert.Equal(new object[] { 5, 3, 1, 1, "75.00 %", "60.00 %" }, new object[] { results[1].totalqstns,
+                results[1].numcorrect, results[1].numincorrect, results[1].numnotanswered, results[1].pcntcorrectanswered, results[1].pcntcorrecttotal });
+            Assert.Equal(new[] { "0.00 %", "0.00 %" }, new[] { results[0].pcntcorrectanswered, results[0].pcntcorrecttotal });
+        }
+
+        [Fact]
         public void Trial_bookkeeping_counts_checks_and_marks_one_and_done()
         {
             Assert.Equal("false", DB_Util.Get_test_force_bu_general_error());
