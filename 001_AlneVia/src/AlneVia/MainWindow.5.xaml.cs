@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 
 namespace AlneVia
 {
@@ -487,6 +488,13 @@ namespace AlneVia
             lblEditDirections_1 = Named(new Label(), "lblEditDirections_1");
             lblEditDirections_2 = Named(new Label(), "lblEditDirections_2");
             comboBoxEdit = Named(new ComboBox(), "comboBoxEdit");
+            // The rows are the TermCourse list the load methods set as the DataContext; a row
+            // whose enableit is "no" cannot be picked, and one whose boldit is "yes" is bold.
+            comboBoxEdit.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
+            var comboBoxEditItem = new Style(typeof(ComboBoxItem));
+            comboBoxEditItem.Triggers.Add(new DataTrigger { Binding = new Binding("enableit"), Value = "no", Setters = { new Setter(IsEnabledProperty, false) } });
+            comboBoxEditItem.Triggers.Add(new DataTrigger { Binding = new Binding("boldit"), Value = "yes", Setters = { new Setter(FontWeightProperty, FontWeights.Bold) } });
+            comboBoxEdit.ItemContainerStyle = comboBoxEditItem;
             Edit_TCD_Line_1 = Named(new Line(), "Edit_TCD_Line_1");
             lblEditDirections_3 = Named(new Label(), "lblEditDirections_3");
             tbEditTCDName = Named(new TextBox(), "tbEditTCDName");

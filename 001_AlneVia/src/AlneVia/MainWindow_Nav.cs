@@ -268,11 +268,12 @@ namespace AlneVia
         }
 
         /// <summary>
-        /// The selected deck's name and card count, e.g. "Verbs  (12 cards)".
+        /// The selected deck's name and card count, e.g. "Verbs  (12 cards)". The count is read from
+        /// the database, since a deck's node built again by a move starts with a count of 0.
         /// </summary>
         private string Set_Deck_Label_Content()
         {
-            int card_count = Nav_Tree.SelectedItem.Card_Count;
+            int card_count = DB_Util.Get_Number_Of_Cards_In_This_Deck(Nav_Tree.SelectedItem.ID);
             return Nav_Tree.SelectedItem.DisplayName + "  (" + card_count.ToString() + (card_count == 1 ? " card)" : " cards)");
         }
 

@@ -83,9 +83,16 @@ namespace AlneVia
         /// </summary>
         private void Set_Starting_State()
         {
+            // The add, edit and delete panels are shown by their open paths through opacity and
+            // hit testing alone, so they start only faded and out of reach of the mouse.
+            foreach (Grid panel in new Grid[] { Add_TCD, Edit_TCD, Delete_TCD })
+            {
+                panel.Opacity = 0;
+                panel.IsHitTestVisible = false;
+            }
             foreach (Grid panel in new Grid[]
             {
-                Add_TCD, Edit_TCD, Delete_TCD, Grid_Full_Screen_Header, Grid_Full_Screen_TCD, Grid_SA_Level,
+                Grid_Full_Screen_Header, Grid_Full_Screen_TCD, Grid_SA_Level,
                 Grid_Random_Method, GAED_Control.Grid_Master_Cardlist, GMA_Control.Grid_Manual_Mode,
                 SAL_Control.Grid_SA_Level_Area, SAW_Control.Grid_SA_Work_Area, RTO_Control.Grid_RT_Options,
                 RTT_Control.Grid_RT_Test, GAD_Control.Grid_Audio_Deck, GSET_Control.Grid_Settings, GAB_Control.Grid_About,
@@ -128,6 +135,8 @@ namespace AlneVia
             rbDescending.Content = "Descending";
             lblSearchfor.Content = "Search for a deck";
             btnFindDeck.Content = MW_Const.Find;
+            Add_Entry_Info.Content = "i";
+            Edit_Entry_Info.Content = "i";
             btnAddSave.Content = "Save";
             btnEditSave.Content = "Save";
             btnDeleteDelete.Content = "Delete";
