@@ -229,6 +229,13 @@ namespace Tornevan.XS
             {
                 // Throws if the deployed database is missing from the startup folder.
                 System.IO.File.Copy(startupPath, filePath);
+                // The deployed database is plain; its copy is encrypted once, with the password that
+                // Get_Connected_Authorize opens it with.
+                using (SQLiteConnection seedconn = new SQLiteConnection("data source=\"" + filePath + "\""))
+                {
+                    seedconn.Open();
+                    seedconn.ChangePassword("DB_PASSWORD_PLACEHOLDER");
+                }
             }
         }
 

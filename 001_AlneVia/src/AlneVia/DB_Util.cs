@@ -61,6 +61,13 @@ namespace AlneVia
                 // Throws if the seed file beside the executable is missing; nothing here catches
                 // it.
                 System.IO.File.Copy(strAppSTYMDBPath, strUserSTYMDBPath);
+                // The shipped seed is plain; its copy is encrypted once, with the password that
+                // Get_Connected_SL opens it with.
+                using (SQLiteConnection seedconn = new SQLiteConnection("data source=\"" + strUserSTYMDBPath + "\""))
+                {
+                    seedconn.Open();
+                    seedconn.ChangePassword("<database-password>");
+                }
             }
 
         }//Set_up_db();
