@@ -13,7 +13,8 @@ CREATE TABLE Cards (id INT PRIMARY KEY, deckid INT, question TEXT, answer TEXT, 
     manual_shuffledpos INT, auto_shuffledpos INT, sacertainty TEXT, saanswer TEXT, codealpha TEXT, codenum INT, deckcode TEXT);
 
 -- Counters: each Set_Next_..._Number stores and returns the stored value + 1. Deck_Code is the
--- letter code the next deck gets.
+-- letter code the next deck gets. Terms, courses and decks count in ranges far apart (from 0,
+-- 1,000,000 and 2,000,000), since the navigator tree finds its items by ID alone.
 CREATE TABLE SysNums (Term_Number INT, Course_Number INT, Deck_Number INT, Card_Number INT,
     Rtest_Number INT, Audio_Number INT, Deck_Code TEXT);
 CREATE TABLE StateSettings (SortOrder TEXT);
@@ -74,7 +75,7 @@ CREATE TABLE Performance (ID INT, Description TEXT, loggedtime DATETIME, kind TE
 
 -- Seed rows.
 INSERT INTO Libraries (id, name) VALUES (0, 'Library');
-INSERT INTO SysNums VALUES (0, 0, 0, 0, 0, 0, 'A');
+INSERT INTO SysNums VALUES (0, 1000000, 2000000, 0, 0, 0, 'A');
 INSERT INTO StateSettings VALUES ('I');
 INSERT INTO PDOptions SELECT column1, 'A', -1, -1,
     'true', 'true', 'true', 'true', 'true', 'true', 'true', 'true', 'true', 'true', 'true', 'true',

@@ -2,7 +2,9 @@ using System;
 using System.Globalization;
 using System.Linq;
 using AlneVia.common_code.classes;
+using StymTree.Levels;
 using Tornevan.Numbers;
+using Tornevan.Tree.Tree.ViewModel;
 using Xunit;
 
 namespace AlneVia.Tests
@@ -351,6 +353,28 @@ namespace AlneVia.Tests
             Deck saved_deck = DB_Util.Get_List_Of_Decks().Single();
             Assert.Equal(new[] { "false", "true" }, new[] { saved_deck.IsExpanded, saved_deck.IsSelected });
             Assert.Equal("D", DB_Util.Get_Tree_Sort_Setting());
+        }
+
+        [Fact]
+        public void Tree_finds_the_first_term_course_and_deck_each_at_its_own_level()
+        {
+            int deck = Add_Deck();
+            Term term = DB_Util.Get_List_Of_Terms(string.Empty).Single();
+            Course course = DB_Util.Get_List_Of_Courses().Single();
+
+            // As Load_decks_from_db_into_decks_list: each item is keyed by the ID the database gave.
+            NavModel nav = new NavModel();
+            NavCategory lib = new NavCategory("Library", 0.ToString(), null, "N", 0, null);
+            nav.Categories.Add(lib);
+            NavCategory term_item = new NavCategory(term.Name, term.ID.ToString(), lib, "T", term.ID, null);
+            lib.SubCategories.Add(term_item);
+            NavCategory course_item = new NavCategory(course.Name, course.ID.ToString(), term_item, "C", course.ID, null);
+            term_item.SubCategories.Add(course_item);
+            course_item.SubCategories.Add(new NavCategory("Deck", deck.ToString(), course_item, "D", deck, "A", 0));
+
+            Assert.Equal("T", nav.TryFindCategoryByID(term.ID).TVI_Type);
+            Assert.Equal("C", nav.TryFindCategoryByID(course.ID).TVI_Type);
+            Assert.Equal("D", nav.TryFindCategoryByID(deck).TVI_Type);
         }
 
         [Fact]
