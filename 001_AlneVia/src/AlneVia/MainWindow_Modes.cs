@@ -139,24 +139,7 @@ namespace AlneVia
 
             RTO_Control.btn_RT_Start_Test.Click -= btn_RT_Start_Test_Click;
 
-            Run_Control_Learning_Mode_Animation("Hide", Grid_Random_Method.Name, this);
-            Run_Control_Learning_Mode_Animation("Hide", Grid_Full_Screen_Header.Name, this);
-            Run_TCD_Animation("Hide", Grid_Full_Screen_TCD);
-
-            Util_Animation.Enable_Grid(Grid_Random_Method, false);
-            Util_Animation.Enable_Grid(Grid_Full_Screen_Header, false);
-            Util_Animation.Enable_Grid(Grid_Full_Screen_TCD, false);
-
-            Current_Help_Topic = null;
-
-            Control_FS_Close_Button(Visibility.Collapsed, btnRT_Close_Click, false);
-            Program_Close_Button_Enable();
-            Set_mnu_items_about__options_and_updates_isenabled(true);
-
-            Animate_Tree_And_Homepage("Show");
-            Enable_Grid_Left_And_Show_Deck_Options(true);
-
-            Nav_Tree.Tree.Focus();
+            Help_Screen_Close(Grid_Random_Method, this, btnRT_Close_Click);
         }
     }
 }
