@@ -39,8 +39,9 @@ namespace AlneVia
         }
 
         /// <summary>
-        /// The activation state after an activation, asked of the licensing class the way startup
-        /// asks it (MainWindow.Allocate_and_Retrieve_Flashcard_Cache).
+        /// The activation state after an activation, asked of the licensing class with the version
+        /// GUID the activation window uses (Viviact); startup's
+        /// MainWindow.Allocate_and_Retrieve_Flashcard_Cache passes its own GUID literal.
         /// </summary>
         public static bool load_flashcards()
         {
