@@ -4,18 +4,13 @@ namespace Tornevan.Tree.BasicLayout
     using System.Windows;
 
     /// <summary>
-    /// Carries the item selected before and the one selected now; either may be null.
+    /// Raised when the tree's selected item changes; the handler reads the tree's SelectedItem.
     /// </summary>
     public class RoutedTreeItemEventArgs<T> : RoutedEventArgs where T : class
     {
-        public T OldItem { get; private set; }
-        public T NewItem { get; private set; }
-
-        public RoutedTreeItemEventArgs(RoutedEvent routedEvent, T oldItem, T newItem)
+        public RoutedTreeItemEventArgs(RoutedEvent routedEvent)
             : base(routedEvent)
         {
-            OldItem = oldItem;
-            NewItem = newItem;
         }
 
         protected override void InvokeEventHandler(Delegate genericHandler, object genericTarget)

@@ -248,9 +248,8 @@ namespace Tornevan.Tree.BasicLayout
             {
                 return;
             }
-            T oldItem = selectedItem;
             selectedItem = item;
-            RaiseEvent(new RoutedTreeItemEventArgs<T>(SelectedItemChangedEvent, oldItem, item));
+            RaiseEvent(new RoutedTreeItemEventArgs<T>(SelectedItemChangedEvent));
         }
 
         /// <summary>

@@ -1,20 +1,15 @@
 namespace StymTree.Levels
 {
     using System.Collections.ObjectModel;
-    using System.ComponentModel;
 
     /// <summary>
     /// One entry of the navigator tree: the library ("N"), a term ("T"), a course ("C") or a
     /// deck ("D"). It does not add itself to its parent; the caller adds it to
     /// ParentCategory.SubCategories.
     /// </summary>
-    public class NavCategory : INotifyPropertyChanged
+    public class NavCategory
     {
-        private string displayName;
-        private int card_Count;
         private readonly ObservableCollection<NavCategory> subCategories = new ObservableCollection<NavCategory>();
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public NavCategory(string displayName, string categoryName, NavCategory parent, string tviType, int id, string codeAlpha)
             : this(displayName, categoryName, parent, tviType, id, codeAlpha, 0)
@@ -24,24 +19,16 @@ namespace StymTree.Levels
 
         public NavCategory(string displayName, string categoryName, NavCategory parent, string tviType, int id, string codeAlpha, int cardCount)
         {
-            this.displayName = displayName;
+            DisplayName = displayName;
             CategoryName = categoryName;
             ParentCategory = parent;
             TVI_Type = tviType;
             ID = id;
             CodeAlpha = codeAlpha;
-            card_Count = cardCount;
+            Card_Count = cardCount;
         }
 
-        public string DisplayName
-        {
-            get { return displayName; }
-            set
-            {
-                displayName = value;
-                OnPropertyChanged("DisplayName");
-            }
-        }
+        public string DisplayName { get; set; }
 
         /// <summary>
         /// The tree key: the ID as a string ("0" for the library).
@@ -61,15 +48,7 @@ namespace StymTree.Levels
 
         public string CodeAlpha { get; private set; }
 
-        public int Card_Count
-        {
-            get { return card_Count; }
-            set
-            {
-                card_Count = value;
-                OnPropertyChanged("Card_Count");
-            }
-        }
+        public int Card_Count { get; set; }
 
         /// <summary>
         /// The tree shows a node's text through this.
@@ -77,15 +56,6 @@ namespace StymTree.Levels
         public override string ToString()
         {
             return DisplayName;
-        }
-
-        private void OnPropertyChanged(string propertyName)
-        {
-            PropertyChangedEventHandler handler = PropertyChanged;
-            if (handler != null)
-            {
-                handler(this, new PropertyChangedEventArgs(propertyName));
-            }
         }
     }
 }
