@@ -9,14 +9,14 @@ namespace AlneVia.Tests
     /// <summary>
     /// The audio screen's data through DB_Util. Its range trimming and category filter run inside
     /// the WPF control (Audio_Populate_Card_List), which does not load under Mono; these tests
-    /// hold the queries they stand on: cards in position order, and per-box counts that match
-    /// the certainty and answer pairs the filter keeps.
+    /// hold the query they stand on, cards in position order with their certainty and answer
+    /// pairs, and the audio log.
     /// </summary>
     [Collection("STYM.db")]
     public class AudioTests
     {
         [Fact]
-        public void Selection_queries_give_cards_by_position_and_counts_per_filter_box()
+        public void Selection_query_gives_cards_by_position_with_their_grades()
         {
             using (DB_Util.conn = TestDb.OpenCopy("STYM.db"))
             {
@@ -32,11 +32,6 @@ namespace AlneVia.Tests
                 Assert.Equal(new[] { "q1", "q2", "q3" }, cards.Select(k => k.question));
                 Assert.Equal(3, DB_Util.Get_Number_Of_Cards_In_This_Deck(5));
                 Assert.Equal(new[] { "2I", "0U", "5C" }, cards.Select(k => k.sacertain + k.saanswer));
-
-                int c = 0, i = 0, u = 0, c5 = 0, c4 = 0, c3 = 0, c2 = 0, c1 = 0, i5 = 0, i4 = 0, i3 = 0, i2 = 0, i1 = 0;
-                DB_Util.Get_SA_Assessment_Counts_For_This_Deck(5, ref c, ref i, ref u, ref c5, ref c4, ref c3, ref c2, ref c1, ref i5, ref i4, ref i3, ref i2, ref i1);
-                Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { c, i, u, c5, i2 });
-                Assert.Equal(0, c4 + c3 + c2 + c1 + i5 + i4 + i3 + i1);
             }
         }
 

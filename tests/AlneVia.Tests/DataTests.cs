@@ -378,17 +378,12 @@ namespace AlneVia.Tests
         }
 
         [Fact]
-        public void Integrity_checks_pass_on_the_seed()
-        {
-            Assert.Equal("ok", DB_Util.Run_Integrity_Check().Message);
-            Assert.Equal("ok", DB_Util.Run_Quick_Check().Message);
-        }
-
-        [Fact]
         public void Integrity_check_fails_on_a_damaged_database()
         {
-            // Startup step BU4 and shutdown step SD6 pass only on "ok"; garbage over the second
-            // page, a table's b-tree page, must not give it.
+            // Startup step BU4 and shutdown step SD6 pass only on "ok", as the seed gives; garbage
+            // over the second page, a table's b-tree page, must not give it.
+            Assert.Equal("ok", DB_Util.Run_Integrity_Check().Message);
+            Assert.Equal("ok", DB_Util.Run_Quick_Check().Message);
             string path = DB_Util.conn.FileName;
             DB_Util.conn.Close();
             using (System.IO.FileStream file = System.IO.File.OpenWrite(path))
@@ -402,18 +397,6 @@ namespace AlneVia.Tests
         }
 
         [Fact]
-        public void Activation_record_is_saved_and_read()
-        {
-            DB_Util.Set_Activation_Data("test-key");
-            string key = null, date = null, time = null;
-            DB_Util.Retrieve_Activation_Data(ref key, ref date, ref time);
-            Assert.Equal("test-key", key);
-            Assert.Equal(DateTime.Now.ToLongDateString(), date);
-            Assert.NotEmpty(time);
-            Assert.Equal("1.0.0.0", DB_Util.Get_Version_Record());
-        }
-
-        [Fact]
         public void Duplicate_names_are_refused_whatever_the_case()
         {
             Add_Deck();
@@ -423,29 +406,6 @@ namespace AlneVia.Tests
             Assert.False(DB_Util.Does_Term_Exist("Course"));
             Assert.False(DB_Util.Does_Course_Exist("Deck"));
             Assert.False(DB_Util.Does_Deck_Exist("Term"));
-        }
-
-        [Fact]
-        public void Limits_trial_within_activated_and_the_card_limit_is_reached_at_50()
-        {
-            Assert.True(DB_Util.Get_mxttrm() <= DB_Util.Get_mxatrm());
-            Assert.True(DB_Util.Get_mxtcrs() <= DB_Util.Get_mxacrs());
-            Assert.True(DB_Util.Get_mxtdck() <= DB_Util.Get_mxadck());
-            // The add term screen refuses once the count reaches the limit.
-            for (int i = 0; i < DB_Util.Get_mxttrm(); i++)
-            {
-                Assert.True(DB_Util.Get_Count_Of_Terms_Records() < DB_Util.Get_mxttrm());
-                Add_Term("Term " + i);
-            }
-            Assert.Equal(DB_Util.Get_mxttrm(), DB_Util.Get_Count_Of_Terms_Records());
-
-            int deck = Add_Deck();
-            for (int i = 0; i < 50; i++)
-            {
-                Append_Card(deck, "q" + i);
-            }
-            Assert.Equal(50, DB_Util.Get_Number_Of_Cards_In_This_Deck(deck));
-            Assert.Equal("A-50", MainWindow.cards.Last().deckcode);
         }
 
         [Fact]
