@@ -87,6 +87,7 @@ namespace AlneVia
             if (hook)
             {
                 RTT_Control.btnRT_Show_Answer.Click += btnRT_Show_Answer_Click;
+                RTT_Control._Answer.Click += btnRT_Show_Answer_Click;
                 RTT_Control.rb_RT_Correct.Click += rb_RT_Correct_Click;
                 RTT_Control.rb_RT_Incorrect.Click += rb_RT_Incorrect_Click;
                 RTT_Control.btnRTFirst.Click += btnRTFirst_Click;
@@ -97,6 +98,7 @@ namespace AlneVia
             else
             {
                 RTT_Control.btnRT_Show_Answer.Click -= btnRT_Show_Answer_Click;
+                RTT_Control._Answer.Click -= btnRT_Show_Answer_Click;
                 RTT_Control.rb_RT_Correct.Click -= rb_RT_Correct_Click;
                 RTT_Control.rb_RT_Incorrect.Click -= rb_RT_Incorrect_Click;
                 RTT_Control.btnRTFirst.Click -= btnRTFirst_Click;
