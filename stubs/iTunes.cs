@@ -1,6 +1,7 @@
 // Stand-in for the iTunes host program's COM library (iTunesLib), which is not rebuilt here: an
 // in-memory library whose playlists are kept for the life of the program. Playlists are found by
-// name, created by name, and take files that exist on disk; adding a file finishes at once.
+// name, created by name, and take files that exist on disk; adding a file finishes at once. It
+// keeps what it is given in memory only and reaches no real iTunes.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;

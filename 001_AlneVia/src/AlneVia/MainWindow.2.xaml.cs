@@ -186,7 +186,7 @@ namespace AlneVia {
                 Current_Step = "SD5";
                 this.shutdown_bgWorker.ReportProgress(50);
                 System.Threading.Thread.Sleep(milliseconds_interval);
-                if(this.GAD_Control.mp3_iTunes != null) {
+                if(this.GAD_Control.mp3_iTunes != null && System.Runtime.InteropServices.Marshal.IsComObject(this.GAD_Control.mp3_iTunes)) {
                     // The COM object is released fully, then a collect, a wait for finalizers and
                     // a second collect run. This lets any remaining runtime callable wrappers be
                     // finalized before the audio controls are disposed.

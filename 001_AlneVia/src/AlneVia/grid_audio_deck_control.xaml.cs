@@ -2626,7 +2626,7 @@ namespace AlneVia
                     }
                     finally
                     {
-                        if (mp3_iTunes != null)
+                        if (mp3_iTunes != null && System.Runtime.InteropServices.Marshal.IsComObject(mp3_iTunes))
                         {
                             // Releases the iTunes COM object fully. The collect,
                             // wait-for-finalizers, collect sequence then lets the playlist and
