@@ -312,11 +312,11 @@ namespace AlneVia
         {
             // The spinner storyboard is a resource of ucSpin, so it is looked up there.
             lbl_checking.Visibility = System.Windows.Visibility.Visible;
-            ((Storyboard)ucSpin.FindResource("spinner")).Begin();
+            ((Storyboard)ucSpin.FindResource("spinner")).Begin(ucSpin, true);
         }
         private void stop_spinner()
         {
-            ((Storyboard)ucSpin.FindResource("spinner")).Stop();
+            ((Storyboard)ucSpin.FindResource("spinner")).Stop(ucSpin);
             lbl_checking.Visibility = System.Windows.Visibility.Hidden; // hide it
         }
 

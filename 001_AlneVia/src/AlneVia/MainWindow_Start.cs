@@ -105,7 +105,8 @@ namespace AlneVia
             foreach (UIElement shown_later in new UIElement[]
             {
                 Grid_Message_TCD, Add_Edit_TCD_Info_Message, Grid_For_Closing, Grid_Error_Message, Metro_Close_FS_Button,
-                Window_Size, button, Library_Options_Grid, Term_Options_Grid, Course_Options_Grid, Deck_Options_Grid
+                Window_Size, button, Library_Options_Grid, Term_Options_Grid, Course_Options_Grid, Deck_Options_Grid,
+                mnu_sep_db_recovery, mnu_db_recovery
             })
             {
                 shown_later.Visibility = Visibility.Collapsed;
