@@ -136,8 +136,8 @@ namespace AlneVia
             rbDescending.Content = "Descending";
             lblSearchfor.Content = "Search for a deck";
             btnFindDeck.Content = MW_Const.Find;
-            Add_Entry_Info.Content = "i";
-            Edit_Entry_Info.Content = "i";
+            Add_Entry_Info.Content = "\u24D8";
+            Edit_Entry_Info.Content = "\u24D8";
             btnAddSave.Content = "Save";
             btnEditSave.Content = "Save";
             btnDeleteDelete.Content = "Delete";
