@@ -283,6 +283,9 @@ namespace AlneVia
             GlobalLayout = Named(new Grid(), "GlobalLayout");
             GlobalLayout.GotKeyboardFocus += GlobalLayout_GotKeyboardFocus;
             GlobalLayoutBorder = Named(new Border(), "GlobalLayoutBorder");
+            // A header strip 30 high on top, LayoutRoot below it.
+            GlobalLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
+            GlobalLayout.RowDefinitions.Add(new RowDefinition());
 
             // Floating header with window size, trial notice and help menu
             FloatingHeader = Named(new Grid(), "FloatingHeader");
@@ -291,7 +294,7 @@ namespace AlneVia
             HPWindow_Width = Named(new Label(), "HPWindow_Width");
             HPWindow_Height_Label = Named(new Label(), "HPWindow_Height_Label");
             HPWindow_Height = Named(new Label(), "HPWindow_Height");
-            Fill(Window_Size, HPWindow_Width_Label, HPWindow_Width, HPWindow_Height_Label, HPWindow_Height);
+            Fill(Window_Size, Fill(new StackPanel { Orientation = Orientation.Horizontal }, HPWindow_Width_Label, HPWindow_Width, HPWindow_Height_Label, HPWindow_Height));
 
             TDR_Left = Named(new Border(), "TDR_Left");
             lblTrialMessage_Left = Named(new Label(), "lblTrialMessage_Left");
@@ -354,12 +357,25 @@ namespace AlneVia
             }
             MW_menu.Items.Add(mnu_help);
 
-            Fill(FloatingHeader, Window_Size, TDR_Left, Trial_test, btnBuyNow_Right, MW_menu);
+            // The header's controls stand left to right in this order.
+            Fill(FloatingHeader, Fill(new StackPanel { Orientation = Orientation.Horizontal }, Window_Size, TDR_Left, Trial_test, btnBuyNow_Right, MW_menu));
+            Place(Trial_test, 5, 3, 24, 24);
+            Place(btnBuyNow_Right, 5, 3, 80, 24);
+            Place(MW_menu, 5, 5);
 
             focusedcontrol = Named(new TextBox(), "focusedcontrol");
+            // At the right end of the header strip.
+            Place(focusedcontrol, 0, 3, 300, 24).HorizontalAlignment = HorizontalAlignment.Right;
 
             // Main layout
             LayoutRoot = Named(new Grid(), "LayoutRoot");
+            // The tree's column (475, the width Run_Tree_Animation slides it to) and the home page's.
+            // Rows: the tree's header and the names header (35), the options header (35), the panels.
+            LayoutRoot.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(475) });
+            LayoutRoot.ColumnDefinitions.Add(new ColumnDefinition());
+            LayoutRoot.RowDefinitions.Add(new RowDefinition { Height = new GridLength(35) });
+            LayoutRoot.RowDefinitions.Add(new RowDefinition { Height = new GridLength(35) });
+            LayoutRoot.RowDefinitions.Add(new RowDefinition());
 
             Grid_Left_Header = Named(new Grid(), "Grid_Left_Header");
             Grid_Border_Left = Named(new Border(), "Grid_Border_Left");
@@ -394,6 +410,26 @@ namespace AlneVia
             Label_Search_Feedback = Named(new Label(), "Label_Search_Feedback");
             Fill(Grid_Left, Border_Left, Grid_Left_rectangle, lbl_Sort_Navigator, CSO, button,
                 lblSearchfor, SearchBox, btnFindDeck, Label_Search_Feedback);
+            // The tree and its header slide from the left edge. The tree fills Grid_Left above a
+            // strip 140 high that holds the sort radios and the search.
+            foreach (Grid tree_part in new[] { Grid_Left_Header, Grid_Left })
+            {
+                tree_part.HorizontalAlignment = HorizontalAlignment.Left;
+                tree_part.Width = 475;
+            }
+            Grid_Left.RowDefinitions.Add(new RowDefinition());
+            Grid_Left.RowDefinitions.Add(new RowDefinition { Height = new GridLength(140) });
+            foreach (UIElement below in new UIElement[] { Grid_Left_rectangle, lbl_Sort_Navigator, CSO, button, lblSearchfor, SearchBox, btnFindDeck, Label_Search_Feedback })
+            {
+                Cell(below, 1, 0);
+            }
+            Place(lbl_Sort_Navigator, 10, 8);
+            Place(CSO, 60, 12);
+            Place(button, 400, 8, 60, 25);
+            Place(lblSearchfor, 10, 70);
+            Place(Label_Search_Feedback, 150, 70);
+            Place(SearchBox, 10, 100, 300, 25);
+            Place(btnFindDeck, 320, 100, 90, 25);
 
             Grid_HomePage_Display_Header = Named(new Grid(), "Grid_HomePage_Display_Header");
             Menu_Header_Grid = Named(new Grid(), "Menu_Header_Grid");
@@ -407,6 +443,13 @@ namespace AlneVia
             HPThird_Label = Named(new Label(), "HPThird_Label");
             HPThird_Label_Border.Child = HPThird_Label;
             Fill(Menu_Header_Grid, HPFirst_Label_Border, HPSecond_Label_Border, HPThird_Label_Border);
+            // The term, course and deck names side by side in three equal columns.
+            for (int i = 0; i < 3; i++)
+            {
+                Menu_Header_Grid.ColumnDefinitions.Add(new ColumnDefinition());
+            }
+            Cell(HPSecond_Label_Border, 0, 1);
+            Cell(HPThird_Label_Border, 0, 2);
             Fill(Grid_HomePage_Display_Header, Menu_Header_Grid);
 
             // Home page options
@@ -464,10 +507,28 @@ namespace AlneVia
             Fill(Deck_Options_Grid, _Edit_Deck, _Delete_Deck, _AED_Cards, _Manual_Mode, _Auto_Mode,
                 _SA_Test, _Random_Test, _Create_WAV);
 
+            // The four options grids lie over each other and Set_Homepage_Header_Based_On_Selected_Item
+            // shows one. Each shows its tiles three to a row at one size; a tile's border fills it,
+            // resting at the margin Pulse_Tile takes to none.
+            foreach (Grid options in new[] { Library_Options_Grid, Term_Options_Grid, Course_Options_Grid, Deck_Options_Grid })
+            {
+                for (int i = 0; i < options.Children.Count; i++)
+                {
+                    Button tile = Place((Button)options.Children[i], 15 + i % 3 * 185, 15 + i / 3 * 135, 170, 120);
+                    tile.HorizontalContentAlignment = HorizontalAlignment.Stretch;
+                    tile.VerticalContentAlignment = VerticalAlignment.Stretch;
+                    ((Border)tile.Content).Margin = new Thickness(MW_Const.Metro_pulse_value);
+                }
+            }
             Fill(Options_Grid, Library_Options_Grid, Term_Options_Grid, Course_Options_Grid, Deck_Options_Grid);
             Homepage_Menu_Options.Content = Options_Grid;
             Homepage_Border.Child = Homepage_Menu_Options;
             Fill(Grid_HomePage, Grid_HomePage_Header, Homepage_Border);
+            // The options header fills the top 35 of Grid_HomePage (LayoutRoot's second row), the
+            // tiles' border the rest.
+            Grid_HomePage_Header.VerticalAlignment = VerticalAlignment.Top;
+            Grid_HomePage_Header.Height = 35;
+            Homepage_Border.Margin = new Thickness(0, 35, 0, 0);
 
             // Add an entry
             Add_TCD = Named(new Grid(), "Add_TCD");
@@ -482,6 +543,13 @@ namespace AlneVia
             btnAddCancel = Named(new Button(), "btnAddCancel");
             btnAddCancel.Click += btnAddCancel_Click;
             Fill(Add_TCD, lblAddDirections_1, tbAddTCDName, Add_Entry_Info, btnAddSave, btnAddCancel);
+            // The places of the edit panel's term layout; Add_New_Setup puts
+            // Add_Edit_TCD_Info_Message under the name box at (87, 92) as that layout does.
+            Place(lblAddDirections_1, 1, 10);
+            Place(tbAddTCDName, 88, 50, 290, 30);
+            Place(Add_Entry_Info, 382, 48);
+            Place(btnAddSave, 120, 100, 110, 30);
+            Place(btnAddCancel, 257, 100, 110, 30);
 
             // Edit an entry
             Edit_TCD = Named(new Grid(), "Edit_TCD");
@@ -509,6 +577,17 @@ namespace AlneVia
             btnEditCancel.Click += btnEditCancel_Click;
             Fill(Edit_TCD, lblEditDirections_1, lblEditDirections_2, comboBoxEdit, Edit_TCD_Line_1,
                 lblEditDirections_3, tbEditTCDName, Edit_Entry_Info, Edit_TCD_Line_2, btnEditSave, btnEditCancel);
+            // The course and deck layout: the directions and the combo on top, then the name,
+            // its info mark and the buttons at the margins Edit_Additional_Setup_For_Course_or_Deck
+            // gives them. The term layout hides the top part and moves the rest up into it.
+            Place(lblEditDirections_1, 1, 10);
+            Place(lblEditDirections_2, 1, 40);
+            Place(comboBoxEdit, 88, 80, 290, 30);
+            Place(lblEditDirections_3, 1, 130);
+            Place(tbEditTCDName, 88, 170, 290, 30);
+            Place(Edit_Entry_Info, 382, 168);
+            Place(btnEditSave, 120, 230, 110, 30);
+            Place(btnEditCancel, 257, 230, 110, 30);
 
             // Delete an entry
             Delete_TCD = Named(new Grid(), "Delete_TCD");
@@ -522,6 +601,12 @@ namespace AlneVia
             btnDeleteCancel.Click += btnDeleteCancel_Click;
             Fill(Delete_TCD, lblDeleteDirections_1, lblDeleteDirections_2, lblDeleteDirections_3,
                 lblDeleteDirections_4, btnDeleteDelete, btnDeleteCancel);
+            Place(lblDeleteDirections_1, 1, 10);
+            Place(lblDeleteDirections_2, 1, 40);
+            Place(lblDeleteDirections_3, 1, 70);
+            Place(lblDeleteDirections_4, 1, 100);
+            Place(btnDeleteDelete, 120, 140, 110, 30);
+            Place(btnDeleteCancel, 257, 140, 110, 30);
 
             // Result message for add, edit and delete
             Grid_Message_TCD = Named(new Grid(), "Grid_Message_TCD");
@@ -532,7 +617,13 @@ namespace AlneVia
             btn_TCD_Msg_OK = Named(new Button(), "btn_TCD_Msg_OK");
             btn_TCD_Msg_OK.Click += btn_TCD_Msg_OK_Click;
             btn_TCD_Msg_OK.KeyDown += btn_TCD_Msg_OK_KeyDown;
-            Fill(Grid_STCD_Message, lbl_OpType, lbl_TCD_Msg_Line_1, lbl_TCD_Msg_Line_2, btn_TCD_Msg_OK);
+            Fill(Grid_STCD_Message, Fill(new StackPanel(), lbl_OpType, lbl_TCD_Msg_Line_1, lbl_TCD_Msg_Line_2, btn_TCD_Msg_OK));
+            // The message hangs from the top of its cell by the margin that
+            // Set_Up_And_Display_Grid_Message_TCD gives it. lbl_OpType only keeps the code the OK
+            // handler reads.
+            Grid_STCD_Message.VerticalAlignment = VerticalAlignment.Top;
+            lbl_OpType.Visibility = Visibility.Collapsed;
+            Place(btn_TCD_Msg_OK, 5, 5, 80, 25);
             Fill(Grid_Message_TCD, Grid_STCD_Message);
 
             Add_Edit_TCD_Info_Message = Named(new Grid(), "Add_Edit_TCD_Info_Message");
@@ -542,6 +633,7 @@ namespace AlneVia
             Add_Edit_TCD_Info_3 = Named(new TextBox(), "Add_Edit_TCD_Info_3");
             Add_Edit_TCD_Info_Border.Child = Fill(new StackPanel(), Add_Edit_TCD_Info_1, Add_Edit_TCD_Info_2, Add_Edit_TCD_Info_3);
             Fill(Add_Edit_TCD_Info_Message, Add_Edit_TCD_Info_Border);
+            Place(Add_Edit_TCD_Info_Message, 87, 92);
 
             // Full screen views
             Grid_Full_Screen_Header = Named(new Grid(), "Grid_Full_Screen_Header");
@@ -553,6 +645,13 @@ namespace AlneVia
             Metro_Close_FS_Button.MouseLeave += Metro_Close_FS_Button_MouseLeave;
             Metro_Close_FS_Button.IsEnabledChanged += Metro_Close_FS_Button_IsEnabledChanged;
             Fill(Grid_Full_Screen_Header, Border_FS_Header, Metro_Close_FS_Button);
+            // 35 high at the top, or pushed down 35 below the names strip by Setup_FS_Header; the
+            // close button at its right end.
+            Grid_Full_Screen_Header.VerticalAlignment = VerticalAlignment.Top;
+            Grid_Full_Screen_Header.Height = 35;
+            Metro_Close_FS_Button.HorizontalAlignment = HorizontalAlignment.Right;
+            Metro_Close_FS_Button.Width = 80;
+            Metro_Close_FS_Button.Margin = new Thickness(5);
 
             Grid_Full_Screen_TCD = Named(new Grid(), "Grid_Full_Screen_TCD");
             Border_FS_LCD = Named(new Border(), "Border_FS_LCD");
@@ -569,6 +668,14 @@ namespace AlneVia
             lblTheDeck = Named(new Label(), "lblTheDeck");
             Right_TCD_Border.Child = lblTheDeck;
             Fill(Grid_Cards_LCD_Labels, Left_TCD_Border, Middle_TCD_Border, Right_TCD_Border);
+            // The names strip is 35 high. The term and deck names take 319 at either end, and
+            // Setup_FS_TCD_Names_And_Colors stretches the course name between them by Margin.
+            Border_FS_LCD.VerticalAlignment = VerticalAlignment.Top;
+            Border_FS_LCD.Height = 35;
+            Left_TCD_Border.Width = 319;
+            Left_TCD_Border.HorizontalAlignment = HorizontalAlignment.Left;
+            Right_TCD_Border.Width = 319;
+            Right_TCD_Border.HorizontalAlignment = HorizontalAlignment.Right;
             Border_Cards_Course.Child = Grid_Cards_LCD_Labels;
             Fill(Grid_LCD_Top, Border_Cards_Course);
             Border_FS_LCD.Child = Grid_LCD_Top;
@@ -599,10 +706,36 @@ namespace AlneVia
             // Grid_Full_Screen_TCD, so they sit beside it.
             Fill(Grid_Full_Screen_TCD, Border_FS_LCD, GAED_Control, GMA_Control, Grid_SA_Level, Grid_Random_Method,
                 GAD_Control, GSET_Control, GAB_Control, GUP_Control);
+            // The deck modes start under the names strip and the pushed-down header; the help
+            // screens, the test and the video pages, whose header stays at the top, under the
+            // header alone.
+            foreach (FrameworkElement mode in new FrameworkElement[] { GAED_Control, GMA_Control, Grid_SA_Level, Grid_Random_Method, GAD_Control })
+            {
+                mode.Margin = new Thickness(0, 70, 0, 0);
+            }
+            foreach (FrameworkElement screen in new FrameworkElement[] { GSET_Control, GAB_Control, GUP_Control, this.Grid_Test_Control, this.Grid_Video_Control })
+            {
+                screen.Margin = new Thickness(0, 35, 0, 0);
+            }
 
             Fill(LayoutRoot, Grid_Left_Header, Grid_Left, Grid_HomePage_Display_Header, Grid_HomePage,
                 Add_TCD, Edit_TCD, Delete_TCD, Grid_Message_TCD, Add_Edit_TCD_Info_Message,
                 Grid_Full_Screen_Header, Grid_Full_Screen_TCD, this.Grid_Test_Control, this.Grid_Video_Control);
+            // The tree's header stays in the first cell. The add, edit, delete and message panels
+            // share the cell under the options header, so the margins the code gives their
+            // controls and Add_Edit_TCD_Info_Message count from one corner. The full-screen
+            // header and pages lie over all of it.
+            Cell(Grid_Left, 1, 0, 2, 1);
+            Cell(Grid_HomePage_Display_Header, 0, 1);
+            Cell(Grid_HomePage, 1, 1, 2, 1);
+            foreach (UIElement panel in new UIElement[] { Add_TCD, Edit_TCD, Delete_TCD, Grid_Message_TCD, Add_Edit_TCD_Info_Message })
+            {
+                Cell(panel, 2, 1);
+            }
+            foreach (UIElement full_screen in new UIElement[] { Grid_Full_Screen_Header, Grid_Full_Screen_TCD, this.Grid_Test_Control, this.Grid_Video_Control })
+            {
+                Cell(full_screen, 0, 0, 3, 2);
+            }
 
             // Closing progress
             Grid_For_Closing = Named(new Grid(), "Grid_For_Closing");
@@ -612,7 +745,8 @@ namespace AlneVia
             PBar_Status_line = Named(new Label(), "PBar_Status_line");
             QNum = Named(new TextBlock(), "QNum");
             Close_ProgressBar = Named(new ProgressBar(), "Close_ProgressBar");
-            Fill(Grid_Close_Message, About_Image, Status_line, PBar_Status_line, QNum, Close_ProgressBar);
+            Fill(Grid_Close_Message, Fill(new StackPanel(), About_Image, Status_line, PBar_Status_line, QNum, Close_ProgressBar));
+            Place(Close_ProgressBar, 5, 5, 400, 20);
             Fill(Grid_For_Closing, Grid_Close_Message);
 
             // Error message
@@ -628,14 +762,26 @@ namespace AlneVia
             Msg_Line_OK_Button = Named(new Label(), "Msg_Line_OK_Button");
             btn_Msg_OK = Named(new Button(), "btn_Msg_OK");
             btn_Msg_OK.Click += btn_Shutdown_Msg_OK_Click;
-            Fill(Grid_Error_Message, ErrorHeader, ErrorCode, Msg_Line_1, Msg_Line_2, Msg_Line_Help_Button,
-                Hidden_error_value, btn_Msg_Help, Msg_Line_OK_Button, btn_Msg_OK);
+            Fill(Grid_Error_Message, Fill(new StackPanel(), ErrorHeader, ErrorCode, Msg_Line_1, Msg_Line_2, Msg_Line_Help_Button,
+                Hidden_error_value, btn_Msg_Help, Msg_Line_OK_Button, btn_Msg_OK));
+            // Hidden_error_value only keeps the step code the OK and Help handlers read.
+            Hidden_error_value.Visibility = Visibility.Collapsed;
+            Place(btn_Msg_Help, 5, 0, 80, 25);
+            Place(btn_Msg_OK, 5, 0, 80, 25);
+            // The closing and error messages stand in the middle of the window.
+            foreach (Grid message in new[] { Grid_Close_Message, Grid_Error_Message })
+            {
+                message.HorizontalAlignment = HorizontalAlignment.Center;
+                message.VerticalAlignment = VerticalAlignment.Center;
+            }
 
             // Floating panels
             Trial_Floating_Panel = Named(new Grid(), "Trial_Floating_Panel");
             Trial_Floating_Panel.MouseEnter += Trial_Floating_Panel_MouseEnter;
             TopUpArrow = Named(new Label(), "TopUpArrow");
             Fill(Trial_Floating_Panel, TopUpArrow);
+            // Hangs below the header strip at the left; Set_Trial_Message_Label sets its height.
+            Place(Trial_Floating_Panel, 0, 0, 300);
 
             Top_Floating_Panel = Named(new Grid(), "Top_Floating_Panel");
             Top_Floating_Panel.MouseEnter += Trial_Floating_Panel_MouseEnter;
@@ -644,6 +790,14 @@ namespace AlneVia
 
             Fill(GlobalLayout, GlobalLayoutBorder, FloatingHeader, focusedcontrol, LayoutRoot,
                 Grid_For_Closing, Grid_Error_Message, Trial_Floating_Panel, Top_Floating_Panel);
+            // The header, focusedcontrol and Top_Floating_Panel stay in the header strip; the
+            // border, the closing and error panels lie over the whole window.
+            Cell(LayoutRoot, 1, 0);
+            Cell(Trial_Floating_Panel, 1, 0);
+            foreach (UIElement over in new UIElement[] { GlobalLayoutBorder, Grid_For_Closing, Grid_Error_Message })
+            {
+                Cell(over, 0, 0, 2, 1);
+            }
             Set_Starting_State();
             Content = GlobalLayout;
 
@@ -682,6 +836,33 @@ namespace AlneVia
             // Returning the panel lets a new panel be filled and assigned in one expression, as
             // with Add_Edit_TCD_Info_Border.Child.
             return panel;
+        }
+
+        /// <summary>
+        /// Puts an element at the top-left corner of its cell, moved in by left and top, the way
+        /// the code moves the edit panel's controls by Margin. A size left out keeps the element's
+        /// own size. The element is returned so the call can sit in an expression.
+        /// </summary>
+        private static T Place<T>(T element, double left, double top, double width = double.NaN, double height = double.NaN) where T : FrameworkElement
+        {
+            element.HorizontalAlignment = HorizontalAlignment.Left;
+            element.VerticalAlignment = VerticalAlignment.Top;
+            element.Margin = new Thickness(left, top, 0, 0);
+            element.Width = width;
+            element.Height = height;
+            return element;
+        }
+
+        /// <summary>
+        /// Puts a child of a Grid in the row and column given, spanning rowSpan rows and
+        /// columnSpan columns.
+        /// </summary>
+        private static void Cell(UIElement element, int row, int column, int rowSpan = 1, int columnSpan = 1)
+        {
+            Grid.SetRow(element, row);
+            Grid.SetColumn(element, column);
+            Grid.SetRowSpan(element, rowSpan);
+            Grid.SetColumnSpan(element, columnSpan);
         }
 
         /// <summary>
