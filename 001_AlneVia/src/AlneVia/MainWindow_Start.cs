@@ -105,7 +105,7 @@ namespace AlneVia
             foreach (UIElement shown_later in new UIElement[]
             {
                 Grid_Message_TCD, Add_Edit_TCD_Info_Message, Grid_For_Closing, Grid_Error_Message, Metro_Close_FS_Button,
-                Window_Size, button, Library_Options_Grid, Term_Options_Grid, Course_Options_Grid, Deck_Options_Grid,
+                Library_Options_Grid, Term_Options_Grid, Course_Options_Grid, Deck_Options_Grid,
                 mnu_sep_db_recovery, mnu_db_recovery
             })
             {
@@ -149,6 +149,11 @@ namespace AlneVia
             btn_Msg_Help.Content = "Help";
             btnBuyNow_Right.Content = "Buy Now";
             Metro_Close_FS_Button.Content = "Close";
+            HPWindow_Width_Label.Content = "Width";
+            HPWindow_Height_Label.Content = "Height";
+            button.Content = "Size";
+            Trial_test.Content = "\u24D8";
+            TopUpArrow.Content = "\u2191";
 
             mnu_help.Header = "Help";
             mnu_getting_started.Header = "Getting Started";
