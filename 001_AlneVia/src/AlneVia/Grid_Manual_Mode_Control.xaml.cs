@@ -400,6 +400,12 @@ namespace AlneVia
                             current_speech_voice = listOf_GAD_Voices[0].Name;
                             current_speech_voice_id = listOf_GAD_Voices[0].Id;
                         }
+                        else
+                        {
+                            // The matched voice's installed name is what SelectVoice takes.
+                            current_speech_voice = listOf_GAD_Voices[_int].Name;
+                            current_speech_voice_id = listOf_GAD_Voices[_int].Id;
+                        }
                     }
 
                     Msynthesizer.SelectVoice(current_speech_voice);
