@@ -62,7 +62,8 @@ namespace AlneVia
             lbl_not_licensed_user.Content = string.Empty;
             lbl_not_licensed_user.Visibility = Visibility.Collapsed;
 
-            btn_Check.IsEnabled = true;
+            // A check still running from an earlier opening keeps Check disabled until it ends.
+            btn_Check.IsEnabled = !updates_bgWorker.IsBusy;
             btn_Download.IsEnabled = false;
 
             // The worker must be wired before Check can start it.
@@ -86,13 +87,17 @@ namespace AlneVia
 
         private void btn_Check_Click(object sender, RoutedEventArgs e)
         {
+            // Check stays disabled while the worker runs; the completed handler decides when it is
+            // enabled again.
+            btn_Check.IsEnabled = false;
             start_spinner();
 
             // Reset for every check, because the padding delay in DoWork is chosen from this
             // count.
             time_passed = 0;
 
-            // setup timer
+            // setup timer, with the handler attached once however often Check is clicked
+            Min_Spin_Timer.Tick -= new EventHandler(Min_Spin_Timer_Tick);
             Min_Spin_Timer.Tick += new EventHandler(Min_Spin_Timer_Tick);
             Min_Spin_Timer.Interval = new TimeSpan(0, 0, 1);
             // Ticks on the UI thread once per second while the worker runs.
@@ -139,6 +144,7 @@ namespace AlneVia
             // check exit code for errors
             //------------------------------
             result = stym_program.ExitCode;
+            stym_program.Dispose();
 
             //------------------------------
             // cause a mini delay
@@ -161,6 +167,7 @@ namespace AlneVia
             // Runs on the UI thread, so the labels below can be set directly.
             Min_Spin_Timer.Stop();
             stop_spinner();
+            btn_Check.IsEnabled = true;
 
             string output_file = System.IO.Path.Combine(get_updates_directory(), "Update_Status.txt");
 
@@ -228,7 +235,8 @@ namespace AlneVia
 
                     // Expected file layout: the first line is the new version number and every
                     // following line is a change note.
-                    line = file.ReadLine();
+                    // An empty file gives an empty version.
+                    line = file.ReadLine() ?? string.Empty;
                     lbl_new_version_available.Content = "New version available:";
                     lbl_new_version.Content = line.Trim();
                     lbl_update_info.Content = "Changes in version " + line;
@@ -302,7 +310,7 @@ namespace AlneVia
             Util_Animation.Run_Grid_Fade_Animation("Hide", Grid_Error_Message, 0.3, Grid_Error_Message);
             Util_Animation.Enable_Grid(Grid_Error_Message, false);
             Thread.Sleep(300);
-            Grid_Error_Message.Visibility = System.Windows.Visibility.Visible;
+            Grid_Error_Message.Visibility = System.Windows.Visibility.Hidden;
 
             // Puts back the help topic this screen uses when no error is showing.
             MainWindow.Current_Help_Topic = "Main_dropdown_updates.htm";
