@@ -89,8 +89,8 @@ namespace AlneVia
         {
             listOf_GAD_Voices = Util_Voices.Util_GetInstalledVoices();
 
-            // Needs at least two installed voices in the list, since index 1 is used.
-            Msynthesizer.SelectVoice(listOf_GAD_Voices[1].Name); // David = listOf_GAD_Voices[0].Name  Zira = listOf_GAD_Voices[1].Name
+            // The second installed voice, or the only one when just one is installed.
+            Msynthesizer.SelectVoice(listOf_GAD_Voices[Math.Min(1, listOf_GAD_Voices.Count - 1)].Name); // David = listOf_GAD_Voices[0].Name  Zira = listOf_GAD_Voices[1].Name
 
             // Volume ranges 0 to 100 and Rate ranges -10 to 10.
             Msynthesizer.Volume = 55;
@@ -137,7 +137,7 @@ namespace AlneVia
                 // Switched before speaking line 2 so its words go to the second label; when line 2
                 // completes, label_number is 2 and the chain stops.
                 label_number = 2;
-                Msynthesizer.SelectVoice(listOf_GAD_Voices[1].Name); // David = listOf_GAD_Voices[0].Name  Zira = listOf_GAD_Voices[1].Name
+                Msynthesizer.SelectVoice(listOf_GAD_Voices[Math.Min(1, listOf_GAD_Voices.Count - 1)].Name); // David = listOf_GAD_Voices[0].Name  Zira = listOf_GAD_Voices[1].Name
                 Speak_Line_2();
             }
         }
@@ -150,8 +150,10 @@ namespace AlneVia
         {
             // start the animations that hide the logo grid and fade in the center logo
 
-            // set the completed event here
+            // set the completed event here, once, and count this click's two animations afresh
+            Main_DA.Completed -= new EventHandler(Main_DA_Completed);
             Main_DA.Completed += new EventHandler(Main_DA_Completed);
+            Animation_Completed = 0;
 
             // hide the logo grid
             Run_Animation("Hide", Grid_Logo.Name, Grid_Logo, 0.35);
