@@ -431,7 +431,7 @@ namespace AlneVia {
         /// </summary>
         public static bool check_for_updates(string[] args) {
             if(args.Length > 1) {
-                if((args[1] == "-fv") && (args[3] == "-tv")) {
+                if((args[1] == "-fv") && (args.Length > 3) && (args[3] == "-tv")) {
                     if(args.Length >= 5) {
                         MessageBox.Show("Program successfully updated from version " + args[2].ToString() + " to version " + args[4].ToString());
                     }
