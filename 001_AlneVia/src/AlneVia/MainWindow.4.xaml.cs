@@ -542,11 +542,12 @@ namespace AlneVia
         private void button_Click(object sender, RoutedEventArgs e)
         {
             // The visibility is compared as text. Hidden keeps the layout space, so surrounding
-            // controls do not shift when the labels toggle.
+            // controls do not shift when the labels toggle. The button itself stays visible, so
+            // the labels can be shown again.
             if (Window_Size.Visibility.ToString() == "Visible")
             {
                 Window_Size.Visibility = Visibility.Hidden;
-                button.Visibility = Visibility.Hidden;
+                button.Visibility = Visibility.Visible;
             }
             else
             {
