@@ -48,7 +48,7 @@ namespace AlneVia
         // Routine to test the os voices
         private static void Test_Load_up_The_Voices()
         {
-            // This synthesizer is used only to enumerate voices and is never disposed here.
+            // This synthesizer is used only to enumerate voices and is disposed at the end.
             SpeechSynthesizer synth = new SpeechSynthesizer();
             List<VoiceInfo> voices_list = new List<VoiceInfo>();
 
@@ -112,6 +112,7 @@ namespace AlneVia
                     MessageBox.Show(msg);
                 }
             }
+            synth.Dispose();
         }
 
         // Routine to test the voices button
