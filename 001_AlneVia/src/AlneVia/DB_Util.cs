@@ -993,6 +993,10 @@ namespace AlneVia
                 SqliteResults objResults = new SqliteResults(exSQL_e.ErrorCode, exSQL_e.Message);
                 return objResults;
             }
+            finally
+            {
+                conn_backup.Close();
+            }
 
         }//#####################################################################
         //#####################################################################
@@ -1089,13 +1093,14 @@ namespace AlneVia
             }
             catch (SQLiteException )
             {
-                // -3: SQLite error during the copy; the backup connection is left open on this
-                // path.
+                // -3: SQLite error during the copy; the backup connection is closed all the same.
+                dest_backup.Close();
                 return -3;
             }
             catch (Exception )
             {
                 // -4: any other error during the copy.
+                dest_backup.Close();
                 return -4;
             }
 
@@ -1708,8 +1713,12 @@ namespace AlneVia
 
             try
             {
-                // A failed read gives -99, which would then be stored back as -98.
+                // A failed read gives -99, which is passed on and never stored as a counter.
                 int dnum = Get_Term_Number();
+                if (dnum == -99)
+                {
+                    return -99;
+                }
                 dnum = dnum + 1;
 
                 SQLiteCommand cmd;
@@ -1780,6 +1789,10 @@ namespace AlneVia
             try
             {
                 int dnum = Get_Course_Number();
+                if (dnum == -99)
+                {
+                    return -99;
+                }
                 dnum = dnum + 1;
 
                 SQLiteCommand cmd;
@@ -2446,6 +2459,10 @@ namespace AlneVia
             try
             {
                 int dnum = Get_RandomTest_Number();
+                if (dnum == -99)
+                {
+                    return -99;
+                }
                 dnum = dnum + 1;
 
                 SQLiteCommand cmd;
@@ -2508,6 +2525,10 @@ namespace AlneVia
             try
             {
                 int dnum = Get_Audio_Number();
+                if (dnum == -99)
+                {
+                    return -99;
+                }
                 dnum = dnum + 1;
 
                 SQLiteCommand cmd;
@@ -2574,6 +2595,10 @@ namespace AlneVia
             try
             {
                 int dnum = Get_Deck_Number();
+                if (dnum == -99)
+                {
+                    return -99;
+                }
                 dnum = dnum + 1;
 
                 SQLiteCommand cmd;
@@ -2708,7 +2733,8 @@ namespace AlneVia
             {
 
                 MessageBox.Show(exSqlite_e.Message);
-                return exSqlite_e.Message;
+                // No code: the error text is shown, not handed on as a deck code.
+                return null;
 
 
             }
@@ -4671,6 +4697,10 @@ namespace AlneVia
             try
             {
                 int dnum = Get_Card_Number();
+                if (dnum == -99)
+                {
+                    return -99;
+                }
                 dnum = dnum + 1;
 
                 SQLiteCommand cmd;
