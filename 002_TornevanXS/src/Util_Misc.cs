@@ -24,28 +24,28 @@ namespace Tornevan.XS
             // need to pre-pend the correct path with the file name.  
             string the_full_path_file_name = System.IO.Path.Combine(Get_exec_path().LocalPath, The_Name);
 
-            // cal 'create' internally handles the specific type of hash algo you want to execute.   
-            SHA256 mySHA256 = SHA256.Create();
-
-
             // this is the string we are going to pass back from this call.
 
             string thehash = String.Empty;
 
-            // Get the file and compute hash value from it.
-            FileStream fileStream = new FileStream(the_full_path_file_name, FileMode.Open, FileAccess.Read, FileShare.Read);
+            // cal 'create' internally handles the specific type of hash algo you want to execute.   
+            // Get the file and compute hash value from it. Both are released even when the read
+            // fails.
+            using (SHA256 mySHA256 = SHA256.Create())
+            using (FileStream fileStream = new FileStream(the_full_path_file_name, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                // Reset the file to the beginning before we read the bytes.
 
-            // Reset the file to the beginning before we read the bytes.
+                fileStream.Position = 0;
 
-            fileStream.Position = 0;
+                // Compute the hash of the fileStream.
 
-            // Compute the hash of the fileStream.
-
-            ConvertByteArray(mySHA256.ComputeHash(fileStream), ref thehash);
+                ConvertByteArray(mySHA256.ComputeHash(fileStream), ref thehash);
 
 
-            // close the fileStream.
-            fileStream.Close();
+                // close the fileStream.
+                fileStream.Close();
+            }
 
             // pass back the string value.
             return thehash;

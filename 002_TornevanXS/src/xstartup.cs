@@ -142,25 +142,31 @@ namespace Tornevan.XS
         public static string Get_shastymexe_value()
         {
 
-            SQLiteCommand sqlCommand = new SQLiteCommand(authconn);
-            sqlCommand.CommandText = "SELECT sha256 FROM shastymexe";
-            SQLiteDataReader sqlReader = sqlCommand.ExecuteReader();
-
-            // 'sha256'
-            sqlReader.Read();
-            return (string)sqlReader["sha256"];
+            using (SQLiteCommand sqlCommand = new SQLiteCommand(authconn))
+            {
+                sqlCommand.CommandText = "SELECT sha256 FROM shastymexe";
+                using (SQLiteDataReader sqlReader = sqlCommand.ExecuteReader())
+                {
+                    // 'sha256'
+                    sqlReader.Read();
+                    return (string)sqlReader["sha256"];
+                }
+            }
 
         }
 
         public static string Get_shastymexe_version()
         {
 
-            SQLiteCommand sqlCommand = new SQLiteCommand(authconn);
-            sqlCommand.CommandText = "SELECT version FROM shastymexe";
-            SQLiteDataReader sqlReader = sqlCommand.ExecuteReader();
-
-            sqlReader.Read();
-            return (string)sqlReader["version"];
+            using (SQLiteCommand sqlCommand = new SQLiteCommand(authconn))
+            {
+                sqlCommand.CommandText = "SELECT version FROM shastymexe";
+                using (SQLiteDataReader sqlReader = sqlCommand.ExecuteReader())
+                {
+                    sqlReader.Read();
+                    return (string)sqlReader["version"];
+                }
+            }
         }
 
         /// <summary>
@@ -353,25 +359,31 @@ namespace Tornevan.XS
         public static string Get_shata_value()
         {
 
-            SQLiteCommand sqlCommand = new SQLiteCommand(authconn);
-            sqlCommand.CommandText = "SELECT sha256 FROM shata";
-            SQLiteDataReader sqlReader = sqlCommand.ExecuteReader();
-
-            // 'sha256'
-            sqlReader.Read();
-            return (string)sqlReader["sha256"];
+            using (SQLiteCommand sqlCommand = new SQLiteCommand(authconn))
+            {
+                sqlCommand.CommandText = "SELECT sha256 FROM shata";
+                using (SQLiteDataReader sqlReader = sqlCommand.ExecuteReader())
+                {
+                    // 'sha256'
+                    sqlReader.Read();
+                    return (string)sqlReader["sha256"];
+                }
+            }
 
         }
 
         public static string Get_shata_version()
         {
 
-            SQLiteCommand sqlCommand = new SQLiteCommand(authconn);
-            sqlCommand.CommandText = "SELECT version FROM shata";
-            SQLiteDataReader sqlReader = sqlCommand.ExecuteReader();
-
-            sqlReader.Read();
-            return (string)sqlReader["version"];
+            using (SQLiteCommand sqlCommand = new SQLiteCommand(authconn))
+            {
+                sqlCommand.CommandText = "SELECT version FROM shata";
+                using (SQLiteDataReader sqlReader = sqlCommand.ExecuteReader())
+                {
+                    sqlReader.Read();
+                    return (string)sqlReader["version"];
+                }
+            }
         }
 
         public static int Get_shata_recordcount()
@@ -479,25 +491,31 @@ namespace Tornevan.XS
         public static string Get_shaxs_value()
         {
 
-            SQLiteCommand sqlCommand = new SQLiteCommand(authconn);
-            sqlCommand.CommandText = "SELECT sha256 FROM shaxs";
-            SQLiteDataReader sqlReader = sqlCommand.ExecuteReader();
-
-            // 'sha256'
-            sqlReader.Read();
-            return (string)sqlReader["sha256"];
+            using (SQLiteCommand sqlCommand = new SQLiteCommand(authconn))
+            {
+                sqlCommand.CommandText = "SELECT sha256 FROM shaxs";
+                using (SQLiteDataReader sqlReader = sqlCommand.ExecuteReader())
+                {
+                    // 'sha256'
+                    sqlReader.Read();
+                    return (string)sqlReader["sha256"];
+                }
+            }
 
         }
 
         public static string Get_shaxs_version()
         {
 
-            SQLiteCommand sqlCommand = new SQLiteCommand(authconn);
-            sqlCommand.CommandText = "SELECT version FROM shaxs";
-            SQLiteDataReader sqlReader = sqlCommand.ExecuteReader();
-
-            sqlReader.Read();
-            return (string)sqlReader["version"];
+            using (SQLiteCommand sqlCommand = new SQLiteCommand(authconn))
+            {
+                sqlCommand.CommandText = "SELECT version FROM shaxs";
+                using (SQLiteDataReader sqlReader = sqlCommand.ExecuteReader())
+                {
+                    sqlReader.Read();
+                    return (string)sqlReader["version"];
+                }
+            }
         }
 
         public static int Get_shaxs_recordcount()
