@@ -2468,7 +2468,10 @@ namespace AlneVia
                         if (pngkey == null)
                             mimetype = String.Empty;
                         else
+                        {
                             mimetype = pngkey.GetValue("Content Type").ToString();
+                            pngkey.Close();
+                        }
                         if (sub_numerator < sub_denominator)
                         {
                             sub_numerator++;
@@ -2495,6 +2498,8 @@ namespace AlneVia
                                 WorkingID3Tag.ID3v2Info.AttachedPictureFrames.Add(ps);
                             }
                         }
+                        // The picture's bytes are copied by now, so the resource stream is done.
+                        resourceobj.Dispose();
                     }
                 }
 
