@@ -2817,6 +2817,10 @@ namespace AlneVia
                 {
                     Status_line.Content = "The audio file was successfully created.";
                     PBar_Status_line.Content = "Unable to add study audio file - iTunes not installed.";
+                    // The bar's status line was hidden above; it shows this message, and the file's
+                    // buttons are offered as on the other successful outcomes.
+                    PBar_Status_line.Visibility = Visibility.Visible;
+                    Show_FE_and_Create_Another_Buttons_etc(true);
                 }
                 else if (Wanted_To_Add_To_iTunes)
                 {
