@@ -11,9 +11,6 @@ namespace AlneVia {
     using System.Security.Principal;
     using StymTree.Levels;
     using System.Threading;
-    /// <summary>
-    ///   MainWindow.xaml 的互動邏輯
-    /// </summary>
     public partial class MainWindow : Window {
     #region "Flashcard Trial Message Routines"
         private void Set_Trial_Message_Label() {

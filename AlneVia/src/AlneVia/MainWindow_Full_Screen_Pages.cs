@@ -7,9 +7,6 @@ using System.Speech.Synthesis;
 
 namespace AlneVia
 {
-    /// <summary>
-    /// Interaction logic for MainWindow.xaml
-    /// </summary>
     public partial class MainWindow : Window
     {
         #region Set_Up_And_Display_Grid_Message_TCD
