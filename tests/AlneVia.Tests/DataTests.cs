@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using AlneVia.common_code.classes;
-using StymTree.Levels;
+using Tornevan.Tree.Levels;
 using Tornevan.Numbers;
 using Tornevan.Tree.Tree.ViewModel;
 using Xunit;
@@ -70,7 +70,7 @@ namespace AlneVia.Tests
             Util_Load_Cards.Load_Card_Content_To_List();
             int id = DB_Util.Set_Next_Card_Number();
             int pos = MainWindow.Number_Of_Cards + 1;
-            int num = Util_1.Generate_New_Deck_CodeNum(deckid);
+            int num = Util.Generate_New_Deck_CodeNum(deckid);
             string alpha = DB_Util.Get_List_Of_Decks().Single(d => d.ID == deckid).CodeAlpha;
             DB_Util.Insert_New_Card(deckid, id, question, "answer", pos, pos, alpha, num, alpha + "-" + num);
             Util_Load_Cards.Load_Card_Content_To_List();
@@ -135,7 +135,7 @@ namespace AlneVia.Tests
                 Assert.Equal(first, options.DeckID);
                 Assert.Equal(mode, options.StudyMode);
                 Assert.Equal("true", options.ShowCardID);
-                Assert.Equal(Util_1.Settings_Get_MP3_Directory(""), options.AudioDir);
+                Assert.Equal(Util.Settings_Get_MP3_Directory(""), options.AudioDir);
             }
             Assert.False(DB_Util.Do_Cardlist_Study_Options_Records_Exist(first, "I"));
 
@@ -155,7 +155,7 @@ namespace AlneVia.Tests
 
             // As AED_Insert_Card with the first card selected: the new card takes position 2.
             DB_Util.Update_Increment_Deck_Card_Positions(deck, 2);
-            int num = Util_1.Generate_New_Deck_CodeNum(deck);
+            int num = Util.Generate_New_Deck_CodeNum(deck);
             DB_Util.Insert_New_Card(deck, DB_Util.Set_Next_Card_Number(), "new", "a", 2, 3, "A", num, "A-" + num);
             Util_Load_Cards.Load_Card_Content_To_List();
             Util_Load_Cards.Load_ocards_Ascending();
@@ -251,8 +251,8 @@ namespace AlneVia.Tests
                 ref n[5], ref n[6], ref n[7], ref n[8], ref n[9], ref n[10], ref n[11], ref n[12]);
             // Correct, incorrect, unanswered, then certainty 5 to 1 for correct and for incorrect.
             Assert.Equal(new[] { 1, 1, 1, 1, 0, 0, 0, 0, 0, 0, 0, 1, 0 }, n);
-            Assert.Equal(100.0 / 3, Util_2.Calculate_Percentage(n[0], 3), 6);
-            Assert.Equal(0, Util_2.Calculate_Percentage(0, 0));
+            Assert.Equal(100.0 / 3, Util.Calculate_Percentage(n[0], 3), 6);
+            Assert.Equal(0, Util.Calculate_Percentage(0, 0));
         }
 
         [Fact]

@@ -1,5 +1,5 @@
 using System.Linq;
-using StymTree.Levels;
+using Tornevan.Tree.Levels;
 using Tornevan.Tree.Tree.ViewModel;
 using Xunit;
 

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Threading;
 
-namespace STYM_XS
+namespace AlneVia
 {
     public static class ExtensionMethods
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using StymTree.Levels;
+using Tornevan.Tree.Levels;
 using Tornevan.Tree.BasicLayout;
 using Tornevan.Tree.Tree.ViewModel;
 

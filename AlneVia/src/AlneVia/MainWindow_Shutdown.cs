@@ -9,7 +9,7 @@ namespace AlneVia {
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Security.Principal;
-    using StymTree.Levels;
+    using Tornevan.Tree.Levels;
     using System.Threading;
     public partial class MainWindow : Window {
     #region "Flashcard Trial Message Routines"

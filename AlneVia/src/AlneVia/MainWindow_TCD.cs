@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using Tornevan.Tree.Tree;
-using StymTree.Levels;
+using Tornevan.Tree.Levels;
 using AlneVia.common_code.classes;
 using AlneVia.common_code.stringfiles;
 using System.Collections.Generic;

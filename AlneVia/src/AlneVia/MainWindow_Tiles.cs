@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using StymTree.Levels;
+using Tornevan.Tree.Levels;
 using AlneVia.common_code.classes;
 
 namespace AlneVia

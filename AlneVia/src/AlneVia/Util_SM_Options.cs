@@ -62,9 +62,9 @@ namespace AlneVia
             String SuppDir = String.Empty;
             // Trim is called directly, so a null AudioDir throws here before anything is inserted.
             SuppDir = clist_options.AudioDir.Trim();
-            // The stored directory is the one Get_MP3_Directory_To_Use picks from the trimmed
+            // The stored directory is the one Settings_Get_MP3_Directory picks from the trimmed
             // setting, not necessarily the raw saved text.
-            soc.AudioDir = Util_1.Get_MP3_Directory_To_Use(SuppDir);
+            soc.AudioDir = Util.Settings_Get_MP3_Directory(SuppDir);
 
             soc.AudioType = clist_options.AudioType;
             soc.AudioFile = clist_options.AudioFile;

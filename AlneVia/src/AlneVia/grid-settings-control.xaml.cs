@@ -59,7 +59,7 @@ namespace AlneVia
             tb_Options_iTunes_PlayList.Text = UM_Options.Playlist;
 
             // Audio Directory Location
-            tb_wav_folder.Text = Util_1.Settings_Get_MP3_Directory(UM_Options.AudioDir);
+            tb_wav_folder.Text = Util.Settings_Get_MP3_Directory(UM_Options.AudioDir);
         }
 
         public void Populate_cb_AD_Q_Phrase_ComboBox(int Qindex)
@@ -174,7 +174,7 @@ namespace AlneVia
             folderBrowserDialog1.Description = strings_ad.select_directory_location;
             // The dialog starts at the folder currently shown, so cancelling leaves that text
             // unchanged.
-            folderBrowserDialog1.SelectedPath = Util_1.Settings_Get_MP3_Directory(tb_wav_folder.Text);
+            folderBrowserDialog1.SelectedPath = Util.Settings_Get_MP3_Directory(tb_wav_folder.Text);
             if (FolderBrowserLauncher.ShowFolderBrowser(folderBrowserDialog1, null) == System.Windows.Forms.DialogResult.OK)
             {
                 tb_wav_folder.Text = folderBrowserDialog1.SelectedPath;

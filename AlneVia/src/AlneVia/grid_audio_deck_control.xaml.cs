@@ -1279,17 +1279,17 @@ namespace AlneVia
             // Each percentage is out of all assessed cards: correct plus incorrect plus
             // unanswered.
             int total_counts = AD_Correct + AD_Incorrect + AD_Unanswered;
-            ADSA_L5C_Percent.Content = Util_2.Calculate_Percentage(AD_5C, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L4C_Percent.Content = Util_2.Calculate_Percentage(AD_4C, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L3C_Percent.Content = Util_2.Calculate_Percentage(AD_3C, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L2C_Percent.Content = Util_2.Calculate_Percentage(AD_2C, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L1C_Percent.Content = Util_2.Calculate_Percentage(AD_1C, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L1I_Percent.Content = Util_2.Calculate_Percentage(AD_1I, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L2I_Percent.Content = Util_2.Calculate_Percentage(AD_2I, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L3I_Percent.Content = Util_2.Calculate_Percentage(AD_3I, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L4I_Percent.Content = Util_2.Calculate_Percentage(AD_4I, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_L5I_Percent.Content = Util_2.Calculate_Percentage(AD_5I, total_counts).ToString("0.00") + strings_ui.space_percent;
-            ADSA_LU_Percent.Content = Util_2.Calculate_Percentage(AD_Unanswered, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L5C_Percent.Content = Util.Calculate_Percentage(AD_5C, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L4C_Percent.Content = Util.Calculate_Percentage(AD_4C, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L3C_Percent.Content = Util.Calculate_Percentage(AD_3C, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L2C_Percent.Content = Util.Calculate_Percentage(AD_2C, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L1C_Percent.Content = Util.Calculate_Percentage(AD_1C, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L1I_Percent.Content = Util.Calculate_Percentage(AD_1I, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L2I_Percent.Content = Util.Calculate_Percentage(AD_2I, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L3I_Percent.Content = Util.Calculate_Percentage(AD_3I, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L4I_Percent.Content = Util.Calculate_Percentage(AD_4I, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_L5I_Percent.Content = Util.Calculate_Percentage(AD_5I, total_counts).ToString("0.00") + strings_ui.space_percent;
+            ADSA_LU_Percent.Content = Util.Calculate_Percentage(AD_Unanswered, total_counts).ToString("0.00") + strings_ui.space_percent;
         }
         #endregion
 
@@ -1583,8 +1583,9 @@ namespace AlneVia
             saveFileDialog.DefaultExt = ".mp3";
             saveFileDialog.Filter = "MP3 Audio File |*.mp3";
             saveFileDialog.CheckPathExists = true;
-            // The dialog opens in the directory Util_1 returns for the last saved directory.
-            saveFileDialog.InitialDirectory = Util_1.Get_MP3_Directory_To_Use(mp3_directory);
+            // The dialog opens in the directory Util.Settings_Get_MP3_Directory returns for the last
+            // saved directory.
+            saveFileDialog.InitialDirectory = Util.Settings_Get_MP3_Directory(mp3_directory);
             saveFileDialog.FileName = mp3_filename;
             Nullable<bool> result = saveFileDialog.ShowDialog();
             if (result == true)
@@ -2746,7 +2747,7 @@ namespace AlneVia
                     {
                         try
                         {
-                            Util_2.GrantDeleteAccess(audiopathandfilename);
+                            Util.GrantDeleteAccess(audiopathandfilename);
                             File.Delete(audiopathandfilename);  // this should give no exception since we have added delete access
                         }
                         catch (UnauthorizedAccessException e1)
@@ -2765,7 +2766,7 @@ namespace AlneVia
                     {
                         try
                         {
-                            Util_2.GrantDeleteAccess(temppathandfilename);
+                            Util.GrantDeleteAccess(temppathandfilename);
                             File.Delete(temppathandfilename);
                         }
                         catch (UnauthorizedAccessException e1)

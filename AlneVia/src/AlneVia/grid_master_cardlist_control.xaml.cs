@@ -6,7 +6,6 @@ using AlneVia.common_code;
 using AlneVia.common_code.classes;
 using AlneVia.common_code.stringfiles;
 using System.Windows.Input;
-using STYM_XS;
 
 namespace AlneVia
 {
@@ -846,7 +845,7 @@ namespace AlneVia
             int append_position = -1;
             int new_card_id = DB_Util.Set_Next_Card_Number();
             int new_card_position = MainWindow.Number_Of_Cards + 1;
-            int new_code_num = Util_1.Generate_New_Deck_CodeNum(MainWindow.deckid);
+            int new_code_num = Util.Generate_New_Deck_CodeNum(MainWindow.deckid);
             string new_code_full = alphacode + "-" + new_code_num;
 
 
@@ -921,7 +920,7 @@ namespace AlneVia
 
             DB_Util.Update_Increment_Deck_Card_Positions(MainWindow.deckid, new_card_position);
 
-            int new_code_num = Util_1.Generate_New_Deck_CodeNum(MainWindow.deckid);
+            int new_code_num = Util.Generate_New_Deck_CodeNum(MainWindow.deckid);
             string new_code_full = alphacode + "-" + new_code_num;
 
             DB_Util.Insert_New_Card(MainWindow.deckid, new_card_id, null, null,

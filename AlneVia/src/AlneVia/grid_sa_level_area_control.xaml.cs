@@ -122,9 +122,9 @@ namespace AlneVia {
 
             Total = this.SA_Correct+ this.SA_Incorrect+ this.SA_Unanswered;
 
-            double Correct_Percentage = Util_2.Calculate_Percentage(this.SA_Correct, Total);
-            double Incorrect_Percentage = Util_2.Calculate_Percentage(this.SA_Incorrect, Total);
-            double Unanswered_Percentage = Util_2.Calculate_Percentage(this.SA_Unanswered, Total);
+            double Correct_Percentage = Util.Calculate_Percentage(this.SA_Correct, Total);
+            double Incorrect_Percentage = Util.Calculate_Percentage(this.SA_Incorrect, Total);
+            double Unanswered_Percentage = Util.Calculate_Percentage(this.SA_Unanswered, Total);
 
             if (this.SA_Correct == 1) {
                 SA_Num_Correct.Content = this.SA_Correct.ToString() + " Card      " + Correct_Percentage.ToString("0.00") + strings_ui.space_percent;
@@ -170,19 +170,19 @@ namespace AlneVia {
 
             Total = this.SA_Correct+ this.SA_Incorrect+ this.SA_Unanswered;
 
-            SA_L5C_Percent.Content = Util_2.Calculate_Percentage(this.SA_5C, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L4C_Percent.Content = Util_2.Calculate_Percentage(this.SA_4C, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L3C_Percent.Content = Util_2.Calculate_Percentage(this.SA_3C, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L2C_Percent.Content = Util_2.Calculate_Percentage(this.SA_2C, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L1C_Percent.Content = Util_2.Calculate_Percentage(this.SA_1C, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L5C_Percent.Content = Util.Calculate_Percentage(this.SA_5C, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L4C_Percent.Content = Util.Calculate_Percentage(this.SA_4C, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L3C_Percent.Content = Util.Calculate_Percentage(this.SA_3C, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L2C_Percent.Content = Util.Calculate_Percentage(this.SA_2C, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L1C_Percent.Content = Util.Calculate_Percentage(this.SA_1C, Total).ToString("0.00") + strings_ui.space_percent;
 
-            SA_L1I_Percent.Content = Util_2.Calculate_Percentage(this.SA_1I, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L2I_Percent.Content = Util_2.Calculate_Percentage(this.SA_2I, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L3I_Percent.Content = Util_2.Calculate_Percentage(this.SA_3I, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L4I_Percent.Content = Util_2.Calculate_Percentage(this.SA_4I, Total).ToString("0.00") + strings_ui.space_percent;
-            SA_L5I_Percent.Content = Util_2.Calculate_Percentage(this.SA_5I, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L1I_Percent.Content = Util.Calculate_Percentage(this.SA_1I, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L2I_Percent.Content = Util.Calculate_Percentage(this.SA_2I, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L3I_Percent.Content = Util.Calculate_Percentage(this.SA_3I, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L4I_Percent.Content = Util.Calculate_Percentage(this.SA_4I, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_L5I_Percent.Content = Util.Calculate_Percentage(this.SA_5I, Total).ToString("0.00") + strings_ui.space_percent;
 
-            SA_LU_Percent.Content = Util_2.Calculate_Percentage(this.SA_Unanswered, Total).ToString("0.00") + strings_ui.space_percent;
+            SA_LU_Percent.Content = Util.Calculate_Percentage(this.SA_Unanswered, Total).ToString("0.00") + strings_ui.space_percent;
         }
 
         public void SA_Get_Deck_Assessment_Counts() {

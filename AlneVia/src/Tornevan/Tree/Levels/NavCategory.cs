@@ -1,4 +1,4 @@
-namespace StymTree.Levels
+namespace Tornevan.Tree.Levels
 {
     using System.Collections.ObjectModel;
 

@@ -6,7 +6,7 @@ namespace Tornevan.Tree.Tree
 
     using AlneVia.common_code.classes;
 
-    using StymTree.Levels;
+    using Tornevan.Tree.Levels;
 
     /// <summary>
     /// Supplies the tree base class with NavCategory keys, children and parent links.

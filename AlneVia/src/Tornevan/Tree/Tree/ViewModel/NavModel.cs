@@ -5,7 +5,7 @@ namespace Tornevan.Tree.Tree.ViewModel
     using System.Collections.ObjectModel;
     using System.Linq;
 
-    using StymTree.Levels;
+    using Tornevan.Tree.Levels;
 
     /// <summary>
     /// The navigator tree's items: one library root holding the terms, courses and decks. The
