@@ -13,15 +13,15 @@ namespace AlneVia {
     /// </summary>
     public partial class DeAct_1 {
         /// <summary>
-        /// Holds a line feed. In the confirmation text it is always followed by lf, so each break
+        /// Holds a line feed. In the confirmation text it is always followed by cr, so each break
         /// in that message is "\n\r".
         /// </summary>
-        private readonly Char cr = '\n';
+        private readonly Char lf = '\n';
 
         /// <summary>
-        /// Holds a carriage return and is always used right after cr in the confirmation text.
+        /// Holds a carriage return and is always used right after lf in the confirmation text.
         /// </summary>
-        private readonly Char lf = '\r';
+        private readonly Char cr = '\r';
 
         /// <summary>
         /// The version label is filled in as soon as the controls exist. No licensing call is made
@@ -49,8 +49,8 @@ namespace AlneVia {
 
         private void btn_deactivate_product_Click(object sender, RoutedEventArgs e) {
             // The default button is No. Deactivation runs only when the user explicitly picks Yes.
-            if (MessageBox.Show("  Are you sure you want to deactivate" + cr + lf + "  the software on this computer?" + cr +
-                    lf + cr + lf + "  If you have any questions, contact" + cr + lf + "  us at www.vendor.example",
+            if (MessageBox.Show("  Are you sure you want to deactivate" + lf + cr + "  the software on this computer?" + lf +
+                    cr + lf + cr + "  If you have any questions, contact" + lf + cr + "  us at www.vendor.example",
                 "Are you sure?",
                 MessageBoxButton.YesNo,
                 MessageBoxImage.Hand,
