@@ -2770,12 +2770,12 @@ namespace AlneVia
         //#####################################################################
 
         public static void Update_This_Deck_CodeNum_Inside_Transaction(int param_id, int param_num,
-        SQLiteConnection conn_parm2)
+        SQLiteConnection conn_parm)
         {
 
             SQLiteCommand cmd;
 
-            cmd = conn_parm2.CreateCommand();
+            cmd = conn_parm.CreateCommand();
             cmd.CommandText = "" +
             "Update " +
                 "Decks " +
@@ -3373,7 +3373,7 @@ namespace AlneVia
             string slSQL3;
             string slSQL4;
             string slSQL5;
-            string slSQ6;
+            string slSQL6;
             string slSQL7;
             string slSQL8;
             string slSQL9;
@@ -3385,7 +3385,7 @@ namespace AlneVia
             slSQL3 = " SelectCat, BegRange, EndRange,";
             slSQL4 = " SA, EC, VC, MC, SC, NC,";
             slSQL5 = " NI, SI, MI, VI, EI, NA,";
-            slSQ6 = " Display, CLOrder,";
+            slSQL6 = " Display, CLOrder,";
             slSQL7 = " QTime, ATime, QATime, QTimeAQ, ATimeAQ,";
             slSQL8 = " Qphraseindex, Qphrase,";
             slSQL9 = " Aphraseindex, Aphrase,";
@@ -3399,7 +3399,7 @@ namespace AlneVia
 
                 //-------------------------
 
-                string strSQL = slSQL1 + slSQL3 + slSQL4 + slSQL5 + slSQ6 + slSQL7 + slSQL8;
+                string strSQL = slSQL1 + slSQL3 + slSQL4 + slSQL5 + slSQL6 + slSQL7 + slSQL8;
 
                 strSQL = strSQL + slSQL9 + slSQL10 + slSQL2 + slSQLTEST2 + slSQLA;
                 cmd = DB_Util.conn.CreateCommand();
