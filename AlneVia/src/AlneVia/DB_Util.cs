@@ -47,12 +47,9 @@ namespace AlneVia
                 System.IO.Directory.CreateDirectory(strUserAppDataPath);
             }
 
-            string strAppSTYMDBPath = "";
-            string strUserSTYMDBPath = "";
+            string strAppSTYMDBPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "STYM.db");
 
-            strAppSTYMDBPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "STYM.db");
-
-            strUserSTYMDBPath = System.IO.Path.Combine(strUserAppDataPath, "STYM.db");
+            string strUserSTYMDBPath = System.IO.Path.Combine(strUserAppDataPath, "STYM.db");
 
             // Only seeds when no user copy exists, so an existing user database is never
             // overwritten by the shipped one.
@@ -939,17 +936,14 @@ namespace AlneVia
                 // database or the first problem found otherwise.
                 string strScalar = Convert.ToString(sqlite_cmd.ExecuteScalar());
 
-                SqliteResults objResults = new SqliteResults(0, strScalar);
-
-                return objResults;
+                return new SqliteResults(0, strScalar);
 
             }
             catch (SQLiteException exSQL_e)
             {
                 // A failure to run the check is reported through the SQLite error code and message
                 // instead of throwing.
-                SqliteResults objResults = new SqliteResults(exSQL_e.ErrorCode, exSQL_e.Message);
-                return objResults;
+                return new SqliteResults(exSQL_e.ErrorCode, exSQL_e.Message);
             }
         }        //#####################################################################
 
@@ -985,13 +979,11 @@ namespace AlneVia
                 sqlite_cmd.CommandText = "PRAGMA integrity_check";
                 string strScalar = Convert.ToString(sqlite_cmd.ExecuteScalar());
 
-                SqliteResults objResults = new SqliteResults(0, strScalar);
-                return objResults;
+                return new SqliteResults(0, strScalar);
             }
             catch (SQLiteException exSQL_e)
             {
-                SqliteResults objResults = new SqliteResults(exSQL_e.ErrorCode, exSQL_e.Message);
-                return objResults;
+                return new SqliteResults(exSQL_e.ErrorCode, exSQL_e.Message);
             }
             finally
             {
@@ -1010,15 +1002,12 @@ namespace AlneVia
                 sqlite_cmd.CommandText = "PRAGMA quick_check";
                 string strScalar = Convert.ToString(sqlite_cmd.ExecuteScalar());
 
-                SqliteResults objResults = new SqliteResults(0, strScalar);
-
-                return objResults;
+                return new SqliteResults(0, strScalar);
                 
             }
             catch (SQLiteException exSQL_e)
             {
-                SqliteResults objResults = new SqliteResults(exSQL_e.ErrorCode, exSQL_e.Message);
-                return objResults;
+                return new SqliteResults(exSQL_e.ErrorCode, exSQL_e.Message);
             }
         }//#####################################################################
         ////#####################################################################
@@ -1151,8 +1140,7 @@ namespace AlneVia
 
                 SQLiteCommand sqlite_cmd = DB_Util.conn.CreateCommand();
                 sqlite_cmd.CommandText = sSql;
-                object objVersion = sqlite_cmd.ExecuteScalar();
-                return Convert.ToString(objVersion);
+                return Convert.ToString(sqlite_cmd.ExecuteScalar());
 
             }
             catch (SQLiteException exSqlite_e)
@@ -5565,8 +5553,6 @@ namespace AlneVia
     {
             SQLiteCommand cmd;
 
-            int iCount = 0;
-
             try
             {
 
@@ -5582,7 +5568,7 @@ namespace AlneVia
 
                 MessageBox.Show("There was an error using Get_Count_Of_Terms_Records " + exSqlite_e.Message,
                                strings_db.Alert);
-                return iCount;
+                return 0;
 
             }
 
@@ -5595,8 +5581,6 @@ namespace AlneVia
     {
 
             SQLiteCommand cmd;
-
-            int iCount = 0;
 
             try
             {
@@ -5613,7 +5597,7 @@ namespace AlneVia
 
                 MessageBox.Show("There was an error using Get_Count_Of_Courses_Records " + exSqlite_e.Message,
                                strings_db.Alert);
-                return iCount;
+                return 0;
 
             }
         }//'Get_Count_Of_Courses_Records
@@ -5625,8 +5609,6 @@ namespace AlneVia
         {
 
             SQLiteCommand cmd;
-
-            int iCount = 0;
 
             try
             {
@@ -5643,7 +5625,7 @@ namespace AlneVia
 
                 MessageBox.Show("There was an error using Get_Count_Of_Decks_Records " + exSqlite_e.Message,
                                strings_db.Alert);
-                return iCount;
+                return 0;
             }
 
 
