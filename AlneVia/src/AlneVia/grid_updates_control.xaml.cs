@@ -43,7 +43,7 @@ namespace AlneVia
         /// <summary>
         /// Line separator used when building the change list in update_info.
         /// </summary>
-        char cr = '\n';
+        char lf = '\n';
 
         public Grid_Update_Options_Control()
         {
@@ -246,11 +246,11 @@ namespace AlneVia
 
                     // The change list starts with a blank line, and each note is followed by a
                     // newline.
-                    update_info.Text = string.Empty + cr;
+                    update_info.Text = string.Empty + lf;
 
                     while ((line = file.ReadLine()) != null)
                     {
-                        update_info.Text = update_info.Text + line + cr;
+                        update_info.Text = update_info.Text + line + lf;
 
                         Log.Write2LogFile(MainWindow.isUpdaterLoggingAvailable, MainWindow.updaterlogfile, line.Trim());
                     }
