@@ -83,13 +83,13 @@ namespace AlneVia
         {
             // Same rule as the question list: entry positions are the stored Aphraseindex values,
             // so keep the order fixed.
-            ArrayList PhraseQ_list = new ArrayList();
-            PhraseQ_list.Add(new New_Q_A_Time("Answer", 0));
-            PhraseQ_list.Add(new New_Q_A_Time("Answer 1, Answer 2, ...", 1));
-            PhraseQ_list.Add(new New_Q_A_Time("Answer 1 of #, Answer 2 of #, ...", 2));
-            PhraseQ_list.Add(new New_Q_A_Time("Do not speak a phrase", 3));
+            ArrayList PhraseA_list = new ArrayList();
+            PhraseA_list.Add(new New_Q_A_Time("Answer", 0));
+            PhraseA_list.Add(new New_Q_A_Time("Answer 1, Answer 2, ...", 1));
+            PhraseA_list.Add(new New_Q_A_Time("Answer 1 of #, Answer 2 of #, ...", 2));
+            PhraseA_list.Add(new New_Q_A_Time("Do not speak a phrase", 3));
 
-            this.cb_AD_A_Phrase.DataContext = PhraseQ_list;
+            this.cb_AD_A_Phrase.DataContext = PhraseA_list;
             this.cb_AD_A_Phrase.DisplayMemberPath = "TextValue";
             this.cb_AD_A_Phrase.SelectedValuePath = "TextValue";
 
