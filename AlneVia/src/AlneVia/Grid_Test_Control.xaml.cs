@@ -116,7 +116,7 @@ namespace AlneVia
         }
 
         // Routine to test the voices button
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void Button_Click_Test_Voices(object sender, RoutedEventArgs e)
         {
             Test_Load_up_The_Voices();
         }
