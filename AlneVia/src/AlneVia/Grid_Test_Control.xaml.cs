@@ -50,11 +50,9 @@ namespace AlneVia
         {
             // This synthesizer is used only to enumerate voices and is disposed at the end.
             SpeechSynthesizer synth = new SpeechSynthesizer();
-            List<VoiceInfo> voices_list = new List<VoiceInfo>();
 
             // Obtain the installed voices list
-            voices_list.Clear();
-            voices_list = Util_Voices.Util_GetInstalledVoices();
+            List<VoiceInfo> voices_list = Util_Voices.Util_GetInstalledVoices();
 
             string msg = "";
 
