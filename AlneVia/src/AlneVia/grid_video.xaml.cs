@@ -31,7 +31,7 @@ namespace AlneVia
 
         #region Spoken logo setup
 
-        List<VoiceInfo> listOf_GAD_Voices = new List<VoiceInfo>();
+        List<VoiceInfo> listOfVoices = new List<VoiceInfo>();
 
         DoubleAnimation Main_DA = new DoubleAnimation();
 
@@ -87,10 +87,10 @@ namespace AlneVia
         /// </summary>
         public void get_set_voice()
         {
-            listOf_GAD_Voices = Util_Voices.Util_GetInstalledVoices();
+            listOfVoices = Util_Voices.Util_GetInstalledVoices();
 
             // The second installed voice, or the only one when just one is installed.
-            Msynthesizer.SelectVoice(listOf_GAD_Voices[Math.Min(1, listOf_GAD_Voices.Count - 1)].Name); // David = listOf_GAD_Voices[0].Name  Zira = listOf_GAD_Voices[1].Name
+            Msynthesizer.SelectVoice(listOfVoices[Math.Min(1, listOfVoices.Count - 1)].Name); // David = listOfVoices[0].Name  Zira = listOfVoices[1].Name
 
             // Volume ranges 0 to 100 and Rate ranges -10 to 10.
             Msynthesizer.Volume = 55;
@@ -137,7 +137,7 @@ namespace AlneVia
                 // Switched before speaking line 2 so its words go to the second label; when line 2
                 // completes, label_number is 2 and the chain stops.
                 label_number = 2;
-                Msynthesizer.SelectVoice(listOf_GAD_Voices[Math.Min(1, listOf_GAD_Voices.Count - 1)].Name); // David = listOf_GAD_Voices[0].Name  Zira = listOf_GAD_Voices[1].Name
+                Msynthesizer.SelectVoice(listOfVoices[Math.Min(1, listOfVoices.Count - 1)].Name); // David = listOfVoices[0].Name  Zira = listOfVoices[1].Name
                 Speak_Line_2();
             }
         }
