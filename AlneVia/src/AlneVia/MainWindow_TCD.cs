@@ -539,30 +539,30 @@ namespace AlneVia
         {
             //Get Edit term information
 
-            String C1 = Nav_Tree.SelectedItem.DisplayName.Trim();      //Get TreeView term name (the original name) 
+            String old_name = Nav_Tree.SelectedItem.DisplayName.Trim();      //Get TreeView term name (the original name) 
 
-            String C2 = tbEditTCDName.Text.Trim();                     //Get the edited term name from textbox and trim 
+            String new_name = tbEditTCDName.Text.Trim();                     //Get the edited term name from textbox and trim 
 
             // An unchanged name, compared after trimming both sides, just closes the panel with no
             // database write.
-            if (C2 != C1)                                               //if the values changed, continue
+            if (new_name != old_name)                                               //if the values changed, continue
             {
-                if (C2.Length > 0)                                      //New term name length > 0
+                if (new_name.Length > 0)                                      //New term name length > 0
                 {
-                    string C1Lower = C1.ToLower();                          //Convert original term name to lower
-                    string C2Lower = C2.ToLower();                          //Convert new term name to lower
+                    string old_name_lower = old_name.ToLower();                          //Convert original term name to lower
+                    string new_name_lower = new_name.ToLower();                          //Convert new term name to lower
                     // Duplicate check is skipped when only the letter case changed, so "Math" can
                     // become "math" without the existing record counting as a clash with itself.
-                    if (C1Lower != C2Lower && DB_Util.Does_Term_Exist(C2))                                         //if term name is in use, display Message Grid
+                    if (old_name_lower != new_name_lower && DB_Util.Does_Term_Exist(new_name))                                         //if term name is in use, display Message Grid
                     {
                         Set_Up_And_Display_Grid_Message_TCD("Duplicate term name cannot be used.", "Please enter a unique term name.", "E", "T", false);
                     }
                     else                                                    //Term name is not in use, so continue
                     {
                         int TRIdentification = Nav_Tree.SelectedItem.ID;             //Get term id
-                        DB_Util.Update_This_Term(TRIdentification, C2);               //Update term
+                        DB_Util.Update_This_Term(TRIdentification, new_name);               //Update term
 
-                        Nav_Tree.SelectedItem.DisplayName = C2;                      //set the NavCategory.DisplayName to the new value
+                        Nav_Tree.SelectedItem.DisplayName = new_name;                      //set the NavCategory.DisplayName to the new value
 
                         
                         // The category is found again by ID so the selection points at the node
@@ -585,12 +585,12 @@ namespace AlneVia
                         Fresh_Terms_List();                     //Refresh the term list
                         Edit_Close_and_Cleanup();               //Close and clean up
                     }//end else
-                }//end C2.length > 0 if
+                }//end new_name.length > 0 if
                 else                                             //Error if new term name length is equal to 0
                 {
                     Set_Up_And_Display_Grid_Message_TCD("Term name cannot be blank.", "Please enter a " + "term" + " name.", "E", "T", false);
                 }//end else
-            }//end C1 = temp_name if
+            }//end values changed if
             else                                            //else if term name was not changed, just close and clean up
             {
                 Edit_Close_and_Cleanup();               //Close and clean up
@@ -613,8 +613,8 @@ namespace AlneVia
 
             // This original name is not trimmed, unlike in Edit_Term_Save, so a stored name with
             // outer spaces counts as changed even when the text box shows the same words.
-            String C1 = Nav_Tree.SelectedItem.DisplayName;             //Get TreeView course name (the original name) 
-            String C2 = tbEditTCDName.Text.Trim();                     //Get the edited course name from textbox and trim 
+            String old_name = Nav_Tree.SelectedItem.DisplayName;             //Get TreeView course name (the original name) 
+            String new_name = tbEditTCDName.Text.Trim();                     //Get the edited course name from textbox and trim 
 
             // SelectedValue is cast straight to int, so a combo row must be selected here; the
             // Set_..._SelectedIndex methods pick the first row when the parent is not found, which
@@ -623,15 +623,15 @@ namespace AlneVia
 
             // A save goes ahead if either the name or the chosen term changed; a move to another
             // term with the same name still has to be written.
-            if (C2 != C1 || existing_course_term_id != TRID)          //if the values changed, continue
+            if (new_name != old_name || existing_course_term_id != TRID)          //if the values changed, continue
             {
-                if (C2.Length > 0)                             //New course name length > 0
+                if (new_name.Length > 0)                             //New course name length > 0
                 {
-                    String C1Lower = C1.ToLower();
-                    String C2Lower = C2.ToLower();
+                    String old_name_lower = old_name.ToLower();
+                    String new_name_lower = new_name.ToLower();
                     // When the new name differs from the old one only in case, the existing-name
                     // check is skipped, since the only match would be this course.
-                    if (C1Lower != C2Lower && DB_Util.Does_Course_Exist(C2))       //if course name is in use, display Message Grid
+                    if (old_name_lower != new_name_lower && DB_Util.Does_Course_Exist(new_name))       //if course name is in use, display Message Grid
                     {
                         Set_Up_And_Display_Grid_Message_TCD("Duplicate course name cannot be used.", "Please enter a unique course name.", "E", "C", false);
                     }
@@ -639,10 +639,10 @@ namespace AlneVia
                     {
                         // The database is updated before the tree, with the new term id, so the
                         // stored parent is right even when the tree then has to be rebuilt.
-                        DB_Util.Update_This_Course(NCIdentification, C2, TRID);                //Update this course
+                        DB_Util.Update_This_Course(NCIdentification, new_name, TRID);                //Update this course
                         if (existing_course_term_id == TRID)                                    //if course term did not change, simply update the name
                         {
-                            Nav_Tree.SelectedItem.DisplayName = C2;                      //set the NavCategory.DisplayName to the new value
+                            Nav_Tree.SelectedItem.DisplayName = new_name;                      //set the NavCategory.DisplayName to the new value
 
                             NavCategory category = GetNav().TryFindCategoryByID(NCIdentification);
                             if (category != null)
@@ -675,7 +675,7 @@ namespace AlneVia
                             // A fresh NavCategory is built under the new term instead of
                             // re-parenting the old one, because the old node's ParentCategory
                             // still points at the old term.
-                            NavCategory new_course = new NavCategory(C2, NCIdentification.ToString(), new_term, "C", NCIdentification, null);
+                            NavCategory new_course = new NavCategory(new_name, NCIdentification.ToString(), new_term, "C", NCIdentification, null);
 
                             //if any decks, move them
                             d = Nav_Tree.SelectedItem.SubCategories;
@@ -716,12 +716,12 @@ namespace AlneVia
                         Fresh_Courses_List();                           //Refresh the Course list
                         Edit_Close_and_Cleanup();                       //Close and clean up
                     }//end else
-                }//end C2.length > 0 if
+                }//end new_name.length > 0 if
                 else                                            //Error if new course name length is equal to 0
                 {
                     Set_Up_And_Display_Grid_Message_TCD("Course name cannot be blank.", "Please enter a " + "course" + " name.", "E", "C", false);
                 }//end else
-            }//end C1 = temp_name if
+            }//end values changed if
             else                                            //else if course name was not changed, just close and clean up
             {
                 Edit_Close_and_Cleanup();                    //Close and clean up
@@ -742,32 +742,32 @@ namespace AlneVia
 
             int NCIdentification = Nav_Tree.SelectedItem.ID;
 
-            String C1 = Nav_Tree.SelectedItem.DisplayName;             //Get TreeView deck name (the original name) 
-            String C2 = tbEditTCDName.Text.Trim();                     //Get the edited deck name from textbox and trim 
+            String old_name = Nav_Tree.SelectedItem.DisplayName;             //Get TreeView deck name (the original name) 
+            String new_name = tbEditTCDName.Text.Trim();                     //Get the edited deck name from textbox and trim 
 
             int TRID = (int)comboBoxEdit.SelectedValue;               //Get Course selected TermCourse id
 
             // Either a new name or a new parent course is enough to continue; a move alone keeps
             // the same name.
-            if (C2 != C1 || existing_deck_course_id != TRID)                //if the values changed, continue
+            if (new_name != old_name || existing_deck_course_id != TRID)                //if the values changed, continue
             {
-                if (C2.Length > 0)                             //New deck name length > 0
+                if (new_name.Length > 0)                             //New deck name length > 0
                 {
-                    String C1Lower = C1.ToLower();
-                    String C2Lower = C2.ToLower();
+                    String old_name_lower = old_name.ToLower();
+                    String new_name_lower = new_name.ToLower();
                     // A case-only rename skips the existence check, because Does_Deck_Exist would
                     // find this same deck and wrongly report a duplicate.
-                    if (C1Lower != C2Lower && DB_Util.Does_Deck_Exist(C2))       //if deck name is in use, display Message Grid
+                    if (old_name_lower != new_name_lower && DB_Util.Does_Deck_Exist(new_name))       //if deck name is in use, display Message Grid
                     {
                         Set_Up_And_Display_Grid_Message_TCD("Duplicate deck name cannot be used.", "Please enter a unique deck name.", "E", "D", false);
                     }
                     else                                         //deck name not in use, so continue
                     {
                         // TRID here is a course id, taken from a course row in the combo.
-                        DB_Util.Update_This_Deck(NCIdentification, C2, TRID);                //Update this deck
+                        DB_Util.Update_This_Deck(NCIdentification, new_name, TRID);                //Update this deck
                         if (existing_deck_course_id == TRID)                                    //if deck course did not change, simply update the name
                         {
-                            Nav_Tree.SelectedItem.DisplayName = C2;                      //set the NavCategory.DisplayName to the new value
+                            Nav_Tree.SelectedItem.DisplayName = new_name;                      //set the NavCategory.DisplayName to the new value
 
                             NavCategory category = GetNav().TryFindCategoryByID(NCIdentification);
                             if (category != null)
@@ -789,7 +789,7 @@ namespace AlneVia
                             NavCategory selected_deck = Nav_Tree.SelectedItem;
                             // The deck's CodeAlpha is carried over to the new node so the moved
                             // deck keeps the same code it was inserted with.
-                            NavCategory new_deck = new NavCategory(C2, NCIdentification.ToString(), new_course, "D", NCIdentification, selected_deck.CodeAlpha);
+                            NavCategory new_deck = new NavCategory(new_name, NCIdentification.ToString(), new_course, "D", NCIdentification, selected_deck.CodeAlpha);
 
                             selected_deck.ParentCategory.SubCategories.Remove(selected_deck);                                 //remove old deck from OLD course
                             new_course.SubCategories.Add(new_deck);                                                     //add new deck to NEW course
@@ -814,12 +814,12 @@ namespace AlneVia
                         Fresh_Decks_List();                     //Refresh the Deck list
                         Edit_Close_and_Cleanup();               //Close and clean up
                     }//end else
-                }//end C2.length > 0 if
+                }//end new_name.length > 0 if
                 else                                            //Error if new deck name length is equal to 0
                 {
                     Set_Up_And_Display_Grid_Message_TCD("Deck name cannot be blank.", "Please enter a " + "deck" + " name.", "E", "D", false);
                 }//end else
-            }//end C1 = temp_name if
+            }//end values changed if
             else                                        //else if deck name was not changed, just close and clean up
             {
                 Edit_Close_and_Cleanup();               //Close and clean up
@@ -1097,23 +1097,23 @@ namespace AlneVia
         {
             //Get Add term information
 
-            String C2 = tbAddTCDName.Text.Trim();                      //Get the term name from textbox and trim 
+            String new_name = tbAddTCDName.Text.Trim();                      //Get the term name from textbox and trim 
 
             // The name is trimmed first, so a name of only spaces counts as blank and is refused.
-            if (C2.Length > 0)                                          //Term name length > 0
+            if (new_name.Length > 0)                                          //Term name length > 0
             {
                 // Unlike in edit, there is no case-only exception here, since no existing item
                 // could be the one being named.
-                if (!DB_Util.Does_Term_Exist(C2))                                             //if term name is not in use, continue
+                if (!DB_Util.Does_Term_Exist(new_name))                                             //if term name is not in use, continue
                 {
                     //Create term and update the tree
                     int TRIdentification = DB_Util.Set_Next_Term_Number();                   //Set ID for new term
                     // The database row is written before the tree node is made, using the same id
                     // for both, so the node matches the stored term.
-                    DB_Util.Insert_New_Term(TRIdentification, C2);                       //Insert term
+                    DB_Util.Insert_New_Term(TRIdentification, new_name);                       //Insert term
 
                     NavCategory Level1 = Nav_Tree.SelectedItem;
-                    NavCategory Level2 = new NavCategory(C2, TRIdentification.ToString(), Level1, "T", TRIdentification, null);
+                    NavCategory Level2 = new NavCategory(new_name, TRIdentification.ToString(), Level1, "T", TRIdentification, null);
                     Level1.SubCategories.Add(Level2);
                     // The new node must be in the parent's SubCategories before TryFindNode can
                     // find its TreeViewItem.
@@ -1129,7 +1129,7 @@ namespace AlneVia
                     Set_Up_And_Display_Grid_Message_TCD("Duplicate term name cannot be used.", "Please enter a unique term name.", "A", "T", false);
                 }//end else
 
-            }//end C2.length > 0 if
+            }//end new_name.length > 0 if
             else                                                        //Error if new term name length is equal to 0
             {
                 Set_Up_And_Display_Grid_Message_TCD("Term name cannot be blank.", "Please enter a " + "term" + " name.", "A", "T", false);
@@ -1151,21 +1151,21 @@ namespace AlneVia
         {
             //Get Add course information
 
-            String C2 = tbAddTCDName.Text.Trim();                      //Get the course name from textbox and trim 
+            String new_name = tbAddTCDName.Text.Trim();                      //Get the course name from textbox and trim 
 
-            if (C2.Length > 0)                                          //Course name length > 0
+            if (new_name.Length > 0)                                          //Course name length > 0
             {
-                if (!DB_Util.Does_Course_Exist(C2))                                            //if course name is not in use, continue
+                if (!DB_Util.Does_Course_Exist(new_name))                                            //if course name is not in use, continue
                 {
                     //Create course and update the tree
                     int termId = Nav_Tree.SelectedItem.ID;
                     int NCIdentification = DB_Util.Set_Next_Course_Number();                   //Set ID for new course
                     // The new course is stored under the selected term's id, which is also the
                     // parent node in the tree.
-                    DB_Util.Insert_New_Course(NCIdentification, C2, termId);              //Insert course
+                    DB_Util.Insert_New_Course(NCIdentification, new_name, termId);              //Insert course
 
                     NavCategory Level1 = Nav_Tree.SelectedItem;
-                    NavCategory Level2 = new NavCategory(C2, NCIdentification.ToString(), Level1, "C", NCIdentification, null);
+                    NavCategory Level2 = new NavCategory(new_name, NCIdentification.ToString(), Level1, "C", NCIdentification, null);
                     Level1.SubCategories.Add(Level2);
                     Nav_Tree.TryFindNode(Level2).IsSelected = true;
                     Nav_Tree.Refresh();
@@ -1179,7 +1179,7 @@ namespace AlneVia
                     Set_Up_And_Display_Grid_Message_TCD("Duplicate course name cannot be used.", "Please enter a unique course name.", "A", "C", false);
                 }//end else
 
-            }//end C2.length > 0 if
+            }//end new_name.length > 0 if
             else                                                        //Error if new course name length is equal to 0
             {
                 Set_Up_And_Display_Grid_Message_TCD("Course name cannot be blank.", "Please enter a " + "course" + " name.", "A", "C", false);
@@ -1197,11 +1197,11 @@ namespace AlneVia
         {
             //Get Add deck information
 
-            String C2 = tbAddTCDName.Text.Trim();                      //Get the deck name from textbox and trim 
+            String new_name = tbAddTCDName.Text.Trim();                      //Get the deck name from textbox and trim 
 
-            if (C2.Length > 0)                                          //Deck name length > 0
+            if (new_name.Length > 0)                                          //Deck name length > 0
             {
-                if (!DB_Util.Does_Deck_Exist(C2))                                             //if deck name is not in use, continue
+                if (!DB_Util.Does_Deck_Exist(new_name))                                             //if deck name is not in use, continue
                 {
                     //Create deck and update tree and card list
                     int courseId = Nav_Tree.SelectedItem.ID;
@@ -1209,7 +1209,7 @@ namespace AlneVia
                     // A new deck code is generated and saved with the deck, and the same value
                     // goes onto the tree node.
                     String code_alpha = NumberBookCode.Generate_New_Deck_Code();
-                    DB_Util.Insert_New_Deck(NCIdentification, C2, courseId, code_alpha);  //Insert deck
+                    DB_Util.Insert_New_Deck(NCIdentification, new_name, courseId, code_alpha);  //Insert deck
 
                     // A study options record is created for each of the four modes "M", "A", "S"
                     // and "R" only if it is missing, so running this twice for one id never makes
@@ -1232,7 +1232,7 @@ namespace AlneVia
                     }
 
                     NavCategory Level1 = Nav_Tree.SelectedItem;
-                    NavCategory Level2 = new NavCategory(C2, NCIdentification.ToString(), Level1, "D", NCIdentification, code_alpha);
+                    NavCategory Level2 = new NavCategory(new_name, NCIdentification.ToString(), Level1, "D", NCIdentification, code_alpha);
                     Level1.SubCategories.Add(Level2);
 
                     // The new deck is selected so the home header and menu that follow match the
@@ -1249,7 +1249,7 @@ namespace AlneVia
                     Set_Up_And_Display_Grid_Message_TCD("Duplicate deck name cannot be used.", "Please enter a unique deck name.", "A", "D", false);
                 }//end else
 
-            }//end C2.length > 0 if
+            }//end new_name.length > 0 if
             else                                                        //Error if new deck name length is equal to 0
             {
                 Set_Up_And_Display_Grid_Message_TCD("Deck name cannot be blank.", "Please enter a " + "deck" + " name.", "A", "D", false);
