@@ -117,13 +117,13 @@ namespace AlneVia
             int j = -1;
             for (i = 0; i < termlist.Count(); i++)              //cycle thru each term and then each course for that term
             {
-                TermCourse t1 = new TermCourse();
-                t1.id = termlist[i].ID;
-                t1.name = termlist[i].Name;
-                t1.isterm = "yes";
-                t1.enableit = "no";
-                t1.boldit = "yes";
-                TC.Add(t1);                                //add a term to term_course
+                TermCourse term_row = new TermCourse();
+                term_row.id = termlist[i].ID;
+                term_row.name = termlist[i].Name;
+                term_row.isterm = "yes";
+                term_row.enableit = "no";
+                term_row.boldit = "yes";
+                TC.Add(term_row);                                //add a term to term_course
 
                 courselist.Clear();                             //clear out the list
                 // Courses under each term use the same sort code as the terms, so the whole combo
@@ -145,13 +145,13 @@ namespace AlneVia
                 // under the term it belongs to.
                 for (j = 0; j < courselist.Count(); j++)
                 {
-                    TermCourse t2 = new TermCourse();
-                    t2.id = courselist[j].ID;
-                    t2.name = courselist[j].Name;
-                    t2.isterm = "no";
-                    t2.enableit = "yes";
-                    t2.boldit = "no";
-                    TC.Add(t2);                                     //add a course to term_course
+                    TermCourse course_row = new TermCourse();
+                    course_row.id = courselist[j].ID;
+                    course_row.name = courselist[j].Name;
+                    course_row.isterm = "no";
+                    course_row.enableit = "yes";
+                    course_row.boldit = "no";
+                    TC.Add(course_row);                                     //add a course to term_course
                 }//end j loop
             }//end i loop
 
@@ -241,13 +241,13 @@ namespace AlneVia
             int i = -1;
             for (i = 0; i < termlist.Count(); i++)              //cycle thru each term and add to combo
             {
-                TermCourse t1 = new TermCourse();
-                t1.id = termlist[i].ID;
-                t1.name = termlist[i].Name;
-                t1.isterm = "yes";
-                t1.boldit = "no";
-                t1.enableit = "yes";
-                TC.Add(t1);                                //add a term to term_course
+                TermCourse term_row = new TermCourse();
+                term_row.id = termlist[i].ID;
+                term_row.name = termlist[i].Name;
+                term_row.isterm = "yes";
+                term_row.boldit = "no";
+                term_row.enableit = "yes";
+                TC.Add(term_row);                                //add a term to term_course
             }//end i loop
 
             comboBoxEdit.DataContext = TC;
@@ -559,15 +559,15 @@ namespace AlneVia
                     }
                     else                                                    //Term name is not in use, so continue
                     {
-                        int TRIdentification = Nav_Tree.SelectedItem.ID;             //Get term id
-                        DB_Util.Update_This_Term(TRIdentification, new_name);               //Update term
+                        int term_id = Nav_Tree.SelectedItem.ID;             //Get term id
+                        DB_Util.Update_This_Term(term_id, new_name);               //Update term
 
                         Nav_Tree.SelectedItem.DisplayName = new_name;                      //set the NavCategory.DisplayName to the new value
 
                         
                         // The category is found again by ID so the selection points at the node
                         // held in the navigation model.
-                        NavCategory category = GetNav().TryFindCategoryByID(TRIdentification);
+                        NavCategory category = GetNav().TryFindCategoryByID(term_id);
                         if (category != null)
                         {
                             // Setting the selection to null first forces a real change, so setting
@@ -609,7 +609,7 @@ namespace AlneVia
         {
             //Get Edit course information
 
-            int NCIdentification = Nav_Tree.SelectedItem.ID;
+            int course_id = Nav_Tree.SelectedItem.ID;
 
             // This original name is not trimmed, unlike in Edit_Term_Save, so a stored name with
             // outer spaces counts as changed even when the text box shows the same words.
@@ -619,11 +619,11 @@ namespace AlneVia
             // SelectedValue is cast straight to int, so a combo row must be selected here; the
             // Set_..._SelectedIndex methods pick the first row when the parent is not found, which
             // keeps this non-null whenever the list has rows.
-            int TRID = (int)comboBoxEdit.SelectedValue;               //Get Term selected TermCourse id
+            int new_term_id = (int)comboBoxEdit.SelectedValue;               //Get Term selected TermCourse id
 
             // A save goes ahead if either the name or the chosen term changed; a move to another
             // term with the same name still has to be written.
-            if (new_name != old_name || existing_course_term_id != TRID)          //if the values changed, continue
+            if (new_name != old_name || existing_course_term_id != new_term_id)          //if the values changed, continue
             {
                 if (new_name.Length > 0)                             //New course name length > 0
                 {
@@ -639,12 +639,12 @@ namespace AlneVia
                     {
                         // The database is updated before the tree, with the new term id, so the
                         // stored parent is right even when the tree then has to be rebuilt.
-                        DB_Util.Update_This_Course(NCIdentification, new_name, TRID);                //Update this course
-                        if (existing_course_term_id == TRID)                                    //if course term did not change, simply update the name
+                        DB_Util.Update_This_Course(course_id, new_name, new_term_id);                //Update this course
+                        if (existing_course_term_id == new_term_id)                                    //if course term did not change, simply update the name
                         {
                             Nav_Tree.SelectedItem.DisplayName = new_name;                      //set the NavCategory.DisplayName to the new value
 
-                            NavCategory category = GetNav().TryFindCategoryByID(NCIdentification);
+                            NavCategory category = GetNav().TryFindCategoryByID(course_id);
                             if (category != null)
                             { 
                                 // Clearing and then setting the selection again makes the tree
@@ -662,37 +662,37 @@ namespace AlneVia
                             // The expanded state is read before the old course node is removed,
                             // because the rebuilt node starts collapsed and this is the only
                             // chance to restore how the user left it.
-                            bool is_Expanded = Nav_Tree.TryFindNodeByKey(NCIdentification.ToString(), true).IsExpanded;
+                            bool is_Expanded = Nav_Tree.TryFindNodeByKey(course_id.ToString(), true).IsExpanded;
 
                             //Create a new NavCategory list
-                            ObservableCollection<NavCategory> d = new ObservableCollection<NavCategory>();
+                            ObservableCollection<NavCategory> old_decks = new ObservableCollection<NavCategory>();
 
                             // The target term node is found by ID; this assumes the term chosen in
                             // the combo exists in the navigation tree.
-                            NavCategory new_term = GetNav().TryFindCategoryByID(TRID);      //NEW term NavCategory object
+                            NavCategory new_term = GetNav().TryFindCategoryByID(new_term_id);      //NEW term NavCategory object
 
                             NavCategory old_course = Nav_Tree.SelectedItem;
                             // A fresh NavCategory is built under the new term instead of
                             // re-parenting the old one, because the old node's ParentCategory
                             // still points at the old term.
-                            NavCategory new_course = new NavCategory(new_name, NCIdentification.ToString(), new_term, "C", NCIdentification, null);
+                            NavCategory new_course = new NavCategory(new_name, course_id.ToString(), new_term, "C", course_id, null);
 
                             //if any decks, move them
-                            d = Nav_Tree.SelectedItem.SubCategories;
-                            if (d.Count > 0)
+                            old_decks = Nav_Tree.SelectedItem.SubCategories;
+                            if (old_decks.Count > 0)
                             {
                                 int i = -1;
                                 i = 0;
-                                while (i < d.Count)
+                                while (i < old_decks.Count)
                                 {
                                     // Each deck is rebuilt as a new node whose parent is the new
                                     // course, keeping its ID and CodeAlpha, so the moved subtree
                                     // matches what the database now holds.
-                                    NavCategory newDeck = new NavCategory(d[i].DisplayName, d[i].ID.ToString(), new_course, "D", d[i].ID, d[i].CodeAlpha);
+                                    NavCategory newDeck = new NavCategory(old_decks[i].DisplayName, old_decks[i].ID.ToString(), new_course, "D", old_decks[i].ID, old_decks[i].CodeAlpha);
                                     new_course.SubCategories.Add(newDeck);
                                     i++;
                                 }//end while
-                            }//end d.Count if
+                            }//end old_decks.Count if
 
                             // Removal from the old term comes before adding to the new term, so
                             // the same course key is never present twice when the tree is searched
@@ -701,16 +701,16 @@ namespace AlneVia
                             new_term.SubCategories.Add(new_course);                                                     //add new course to NEW term
 
                             //Expand node
-                            TreeViewItem tgt_tvitem = Nav_Tree.TryFindNodeByKey(NCIdentification.ToString(), true);
-                            tgt_tvitem.IsExpanded = is_Expanded;
-                            tgt_tvitem.IsSelected = true;
+                            TreeViewItem course_node = Nav_Tree.TryFindNodeByKey(course_id.ToString(), true);
+                            course_node.IsExpanded = is_Expanded;
+                            course_node.IsSelected = true;
 
                             Nav_Tree.Refresh();
 
                             // The deck list is refreshed because every deck of the moved course
                             // now sits under a different term.
                             Fresh_Decks_List();                         //Refresh the Deck list
-                        }//end TRID <> existing if/else
+                        }//end new_term_id <> existing if/else
 
                         // The course list is refreshed for both a rename and a move.
                         Fresh_Courses_List();                           //Refresh the Course list
@@ -740,16 +740,16 @@ namespace AlneVia
         {
             //Get Edit deck information
 
-            int NCIdentification = Nav_Tree.SelectedItem.ID;
+            int deck_id = Nav_Tree.SelectedItem.ID;
 
             String old_name = Nav_Tree.SelectedItem.DisplayName;             //Get TreeView deck name (the original name) 
             String new_name = tbEditTCDName.Text.Trim();                     //Get the edited deck name from textbox and trim 
 
-            int TRID = (int)comboBoxEdit.SelectedValue;               //Get Course selected TermCourse id
+            int new_course_id = (int)comboBoxEdit.SelectedValue;               //Get Course selected TermCourse id
 
             // Either a new name or a new parent course is enough to continue; a move alone keeps
             // the same name.
-            if (new_name != old_name || existing_deck_course_id != TRID)                //if the values changed, continue
+            if (new_name != old_name || existing_deck_course_id != new_course_id)                //if the values changed, continue
             {
                 if (new_name.Length > 0)                             //New deck name length > 0
                 {
@@ -763,13 +763,13 @@ namespace AlneVia
                     }
                     else                                         //deck name not in use, so continue
                     {
-                        // TRID here is a course id, taken from a course row in the combo.
-                        DB_Util.Update_This_Deck(NCIdentification, new_name, TRID);                //Update this deck
-                        if (existing_deck_course_id == TRID)                                    //if deck course did not change, simply update the name
+                        // new_course_id is taken from a course row in the combo.
+                        DB_Util.Update_This_Deck(deck_id, new_name, new_course_id);                //Update this deck
+                        if (existing_deck_course_id == new_course_id)                                    //if deck course did not change, simply update the name
                         {
                             Nav_Tree.SelectedItem.DisplayName = new_name;                      //set the NavCategory.DisplayName to the new value
 
-                            NavCategory category = GetNav().TryFindCategoryByID(NCIdentification);
+                            NavCategory category = GetNav().TryFindCategoryByID(deck_id);
                             if (category != null)
                             {
                                 Nav_Tree.SelectedItem = null;
@@ -784,17 +784,17 @@ namespace AlneVia
                             
                             // The new parent course is found by ID in the navigation model and
                             // must exist there for the add below.
-                            NavCategory new_course = GetNav().TryFindCategoryByID(TRID);      //NEW course NavCategory object
+                            NavCategory new_course = GetNav().TryFindCategoryByID(new_course_id);      //NEW course NavCategory object
 
                             NavCategory selected_deck = Nav_Tree.SelectedItem;
                             // The deck's CodeAlpha is carried over to the new node so the moved
                             // deck keeps the same code it was inserted with.
-                            NavCategory new_deck = new NavCategory(new_name, NCIdentification.ToString(), new_course, "D", NCIdentification, selected_deck.CodeAlpha);
+                            NavCategory new_deck = new NavCategory(new_name, deck_id.ToString(), new_course, "D", deck_id, selected_deck.CodeAlpha);
 
                             selected_deck.ParentCategory.SubCategories.Remove(selected_deck);                                 //remove old deck from OLD course
                             new_course.SubCategories.Add(new_deck);                                                     //add new deck to NEW course
 
-                            selected_deck = GetNav().TryFindCategoryByID(NCIdentification);
+                            selected_deck = GetNav().TryFindCategoryByID(deck_id);
                             if (selected_deck != null)
                             {
                                 // The moved deck is found again by ID because selected_deck still
@@ -809,7 +809,7 @@ namespace AlneVia
                             // The course list is refreshed only on a move, since a course's set of
                             // decks changed.
                             Fresh_Courses_List();                                   //Refresh the Course list
-                        }//end TRID <> existing if/else
+                        }//end new_course_id <> existing if/else
 
                         Fresh_Decks_List();                     //Refresh the Deck list
                         Edit_Close_and_Cleanup();               //Close and clean up
@@ -1107,17 +1107,17 @@ namespace AlneVia
                 if (!DB_Util.Does_Term_Exist(new_name))                                             //if term name is not in use, continue
                 {
                     //Create term and update the tree
-                    int TRIdentification = DB_Util.Set_Next_Term_Number();                   //Set ID for new term
+                    int term_id = DB_Util.Set_Next_Term_Number();                   //Set ID for new term
                     // The database row is written before the tree node is made, using the same id
                     // for both, so the node matches the stored term.
-                    DB_Util.Insert_New_Term(TRIdentification, new_name);                       //Insert term
+                    DB_Util.Insert_New_Term(term_id, new_name);                       //Insert term
 
-                    NavCategory Level1 = Nav_Tree.SelectedItem;
-                    NavCategory Level2 = new NavCategory(new_name, TRIdentification.ToString(), Level1, "T", TRIdentification, null);
-                    Level1.SubCategories.Add(Level2);
+                    NavCategory parent = Nav_Tree.SelectedItem;
+                    NavCategory new_term = new NavCategory(new_name, term_id.ToString(), parent, "T", term_id, null);
+                    parent.SubCategories.Add(new_term);
                     // The new node must be in the parent's SubCategories before TryFindNode can
                     // find its TreeViewItem.
-                    Nav_Tree.TryFindNode(Level2).IsSelected = true;
+                    Nav_Tree.TryFindNode(new_term).IsSelected = true;
                     Nav_Tree.Refresh();
 
                     Fresh_Terms_List();                                 //Refresh the term list
@@ -1159,15 +1159,15 @@ namespace AlneVia
                 {
                     //Create course and update the tree
                     int termId = Nav_Tree.SelectedItem.ID;
-                    int NCIdentification = DB_Util.Set_Next_Course_Number();                   //Set ID for new course
+                    int course_id = DB_Util.Set_Next_Course_Number();                   //Set ID for new course
                     // The new course is stored under the selected term's id, which is also the
                     // parent node in the tree.
-                    DB_Util.Insert_New_Course(NCIdentification, new_name, termId);              //Insert course
+                    DB_Util.Insert_New_Course(course_id, new_name, termId);              //Insert course
 
-                    NavCategory Level1 = Nav_Tree.SelectedItem;
-                    NavCategory Level2 = new NavCategory(new_name, NCIdentification.ToString(), Level1, "C", NCIdentification, null);
-                    Level1.SubCategories.Add(Level2);
-                    Nav_Tree.TryFindNode(Level2).IsSelected = true;
+                    NavCategory parent = Nav_Tree.SelectedItem;
+                    NavCategory new_course = new NavCategory(new_name, course_id.ToString(), parent, "C", course_id, null);
+                    parent.SubCategories.Add(new_course);
+                    Nav_Tree.TryFindNode(new_course).IsSelected = true;
                     Nav_Tree.Refresh();
 
                     Fresh_Courses_List();                               //Refresh the course list
@@ -1205,39 +1205,39 @@ namespace AlneVia
                 {
                     //Create deck and update tree and card list
                     int courseId = Nav_Tree.SelectedItem.ID;
-                    int NCIdentification = DB_Util.Set_Next_Deck_Number();                   //Set ID for new deck
+                    int deck_id = DB_Util.Set_Next_Deck_Number();                   //Set ID for new deck
                     // A new deck code is generated and saved with the deck, and the same value
                     // goes onto the tree node.
                     String code_alpha = NumberBookCode.Generate_New_Deck_Code();
-                    DB_Util.Insert_New_Deck(NCIdentification, new_name, courseId, code_alpha);  //Insert deck
+                    DB_Util.Insert_New_Deck(deck_id, new_name, courseId, code_alpha);  //Insert deck
 
                     // A study options record is created for each of the four modes "M", "A", "S"
                     // and "R" only if it is missing, so running this twice for one id never makes
                     // duplicates.
-                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(NCIdentification, "M"))
+                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(deck_id, "M"))
                     {
-                        Util_SM_Options.Add_Study_Mode_Options_Record(NCIdentification, "M");
+                        Util_SM_Options.Add_Study_Mode_Options_Record(deck_id, "M");
                     }
-                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(NCIdentification, "A"))
+                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(deck_id, "A"))
                     {
-                        Util_SM_Options.Add_Study_Mode_Options_Record(NCIdentification, "A");
+                        Util_SM_Options.Add_Study_Mode_Options_Record(deck_id, "A");
                     }
-                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(NCIdentification, "S"))
+                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(deck_id, "S"))
                     {
-                        Util_SM_Options.Add_Study_Mode_Options_Record(NCIdentification, "S");
+                        Util_SM_Options.Add_Study_Mode_Options_Record(deck_id, "S");
                     }
-                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(NCIdentification, "R"))
+                    if (!DB_Util.Do_Cardlist_Study_Options_Records_Exist(deck_id, "R"))
                     {
-                        Util_SM_Options.Add_Study_Mode_Options_Record(NCIdentification, "R");
+                        Util_SM_Options.Add_Study_Mode_Options_Record(deck_id, "R");
                     }
 
-                    NavCategory Level1 = Nav_Tree.SelectedItem;
-                    NavCategory Level2 = new NavCategory(new_name, NCIdentification.ToString(), Level1, "D", NCIdentification, code_alpha);
-                    Level1.SubCategories.Add(Level2);
+                    NavCategory parent = Nav_Tree.SelectedItem;
+                    NavCategory new_deck = new NavCategory(new_name, deck_id.ToString(), parent, "D", deck_id, code_alpha);
+                    parent.SubCategories.Add(new_deck);
 
                     // The new deck is selected so the home header and menu that follow match the
                     // deck just added.
-                    Nav_Tree.TryFindNode(Level2).IsSelected = true;
+                    Nav_Tree.TryFindNode(new_deck).IsSelected = true;
                     Nav_Tree.Refresh();
 
                     Fresh_Decks_List();                                 //Refresh the Deck list
