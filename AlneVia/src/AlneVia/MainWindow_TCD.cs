@@ -22,10 +22,9 @@ namespace AlneVia
         {
             NavCategory selected_NavCategory = Nav_Tree.SelectedItem;           //get NavCategory object for the course selected
             int course_id = selected_NavCategory.ID;                            //get course id From the object
-            List<Deck> decklist = new List<Deck>();                             //create an empty deck list
             // The deck list is read before any deletion, because once the course is gone this
             // lookup by course_id can no longer find its decks.
-            decklist = DB_Util.Get_List_Of_Decks_For_This_Course(course_id);       //get the list of decks for this course
+            List<Deck> decklist = DB_Util.Get_List_Of_Decks_For_This_Course(course_id);       //get the list of decks for this course
 
             if (decklist.Count > 0)                                             //if count > 0 decks exist, so delete their cards
             {
@@ -73,7 +72,7 @@ namespace AlneVia
             // leaves no cards behind.
             DB_Util.Delete_This_Decks_Cards(deck_id);                          //delete any cards from the card list for this deck from the db
 
-            Fresh_Decks_List(); ;                                               //Refresh the deck list
+            Fresh_Decks_List();                                                 //Refresh the deck list
             Delete_Close_and_Cleanup();                                         //Close and clean up
         }//end method
         //======================================================================
@@ -113,9 +112,7 @@ namespace AlneVia
                 termlist = DB_Util.Get_List_Of_Terms("D");        //Descending selected
             }
 
-            int i = -1;
-            int j = -1;
-            for (i = 0; i < termlist.Count(); i++)              //cycle thru each term and then each course for that term
+            for (int i = 0; i < termlist.Count(); i++)              //cycle thru each term and then each course for that term
             {
                 TermCourse term_row = new TermCourse();
                 term_row.id = termlist[i].ID;
@@ -143,7 +140,7 @@ namespace AlneVia
 
                 // Course rows come right after their term row, which keeps each course placed
                 // under the term it belongs to.
-                for (j = 0; j < courselist.Count(); j++)
+                for (int j = 0; j < courselist.Count(); j++)
                 {
                     TermCourse course_row = new TermCourse();
                     course_row.id = courselist[j].ID;
@@ -238,8 +235,7 @@ namespace AlneVia
                 termlist = DB_Util.Get_List_Of_Terms("D");        //Descending selected
             }
 
-            int i = -1;
-            for (i = 0; i < termlist.Count(); i++)              //cycle thru each term and add to combo
+            for (int i = 0; i < termlist.Count(); i++)              //cycle thru each term and add to combo
             {
                 TermCourse term_row = new TermCourse();
                 term_row.id = termlist[i].ID;
@@ -664,9 +660,6 @@ namespace AlneVia
                             // chance to restore how the user left it.
                             bool is_Expanded = Nav_Tree.TryFindNodeByKey(course_id.ToString(), true).IsExpanded;
 
-                            //Create a new NavCategory list
-                            ObservableCollection<NavCategory> old_decks = new ObservableCollection<NavCategory>();
-
                             // The target term node is found by ID; this assumes the term chosen in
                             // the combo exists in the navigation tree.
                             NavCategory new_term = GetNav().TryFindCategoryByID(new_term_id);      //NEW term NavCategory object
@@ -678,11 +671,10 @@ namespace AlneVia
                             NavCategory new_course = new NavCategory(new_name, course_id.ToString(), new_term, "C", course_id, null);
 
                             //if any decks, move them
-                            old_decks = Nav_Tree.SelectedItem.SubCategories;
+                            ObservableCollection<NavCategory> old_decks = Nav_Tree.SelectedItem.SubCategories;
                             if (old_decks.Count > 0)
                             {
-                                int i = -1;
-                                i = 0;
+                                int i = 0;
                                 while (i < old_decks.Count)
                                 {
                                     // Each deck is rebuilt as a new node whose parent is the new
