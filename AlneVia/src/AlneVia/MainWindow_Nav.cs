@@ -100,8 +100,8 @@ namespace AlneVia
         /// </summary>
         private void SelectItem(object sender, RoutedEventArgs e)
         {
-            string xsearch = SearchBox.Text.Trim().ToLower();
-            if (xsearch.Length == 0)
+            string search_text = SearchBox.Text.Trim().ToLower();
+            if (search_text.Length == 0)
             {
                 return;
             }
@@ -109,7 +109,7 @@ namespace AlneVia
             List<NavCategory> decklist = new List<NavCategory>();
             Add_Decks_In_Tree_Order(decklist, GetNav().Categories);
 
-            int foundindex = Find_Deck_Match(decklist, xsearch, Next_Search_Index);
+            int foundindex = Find_Deck_Match(decklist, search_text, Next_Search_Index);
             if (foundindex < 0)
             {
                 Next_Search_Index = 0;
@@ -140,7 +140,7 @@ namespace AlneVia
             }
 
             Next_Search_Index = foundindex + 1;
-            if (Find_Deck_Match(decklist, xsearch, Next_Search_Index) < 0)
+            if (Find_Deck_Match(decklist, search_text, Next_Search_Index) < 0)
             {
                 Next_Search_Index = 0;
                 btnFindDeck.Content = MW_Const.Find;
@@ -166,13 +166,13 @@ namespace AlneVia
         }
 
         /// <summary>
-        /// Index of the first deck from start on whose lower-case name holds xsearch; -1 if none.
+        /// Index of the first deck from start on whose lower-case name holds search_text; -1 if none.
         /// </summary>
-        private static int Find_Deck_Match(List<NavCategory> decklist, string xsearch, int start)
+        private static int Find_Deck_Match(List<NavCategory> decklist, string search_text, int start)
         {
             for (int i = start; i < decklist.Count; i++)
             {
-                if (decklist[i].DisplayName.ToLower().Contains(xsearch))
+                if (decklist[i].DisplayName.ToLower().Contains(search_text))
                 {
                     return i;
                 }
@@ -295,39 +295,39 @@ namespace AlneVia
 
         #region grid_left_state
 
-        private void Enable_Grid_Left(bool true_or_false)
+        private void Enable_Grid_Left(bool enable)
         {
-            Grid_Left.IsEnabled = true_or_false;
+            Grid_Left.IsEnabled = enable;
         }
 
-        private void Enable_Grid_Left_IsHitTestVisible(bool true_or_false)
+        private void Enable_Grid_Left_IsHitTestVisible(bool enable)
         {
-            Grid_Left.IsHitTestVisible = true_or_false;
+            Grid_Left.IsHitTestVisible = enable;
         }
 
         /// <summary>
         /// Locks the tree, the sort radios and the search while another panel is open, so the
         /// selection that panel works on cannot change under it.
         /// </summary>
-        private void Grid_Left_State_Available(Boolean TorF)
+        private void Grid_Left_State_Available(Boolean available)
         {
-            Nav_Tree.IsHitTestVisible = TorF;
-            Nav_Tree.IsEnabled = TorF;
-            rbNoSort.IsHitTestVisible = TorF;
-            rbNoSort.IsEnabled = TorF;
-            rbNoSort.IsTabStop = TorF;
-            rbAscending.IsHitTestVisible = TorF;
-            rbAscending.IsEnabled = TorF;
-            rbAscending.IsTabStop = TorF;
-            rbDescending.IsHitTestVisible = TorF;
-            rbDescending.IsEnabled = TorF;
-            rbDescending.IsTabStop = TorF;
-            SearchBox.IsHitTestVisible = TorF;
-            SearchBox.IsEnabled = TorF;
-            SearchBox.IsTabStop = TorF;
-            btnFindDeck.IsHitTestVisible = TorF;
-            btnFindDeck.IsEnabled = TorF;
-            btnFindDeck.IsTabStop = TorF;
+            Nav_Tree.IsHitTestVisible = available;
+            Nav_Tree.IsEnabled = available;
+            rbNoSort.IsHitTestVisible = available;
+            rbNoSort.IsEnabled = available;
+            rbNoSort.IsTabStop = available;
+            rbAscending.IsHitTestVisible = available;
+            rbAscending.IsEnabled = available;
+            rbAscending.IsTabStop = available;
+            rbDescending.IsHitTestVisible = available;
+            rbDescending.IsEnabled = available;
+            rbDescending.IsTabStop = available;
+            SearchBox.IsHitTestVisible = available;
+            SearchBox.IsEnabled = available;
+            SearchBox.IsTabStop = available;
+            btnFindDeck.IsHitTestVisible = available;
+            btnFindDeck.IsEnabled = available;
+            btnFindDeck.IsTabStop = available;
         }
 
         #endregion

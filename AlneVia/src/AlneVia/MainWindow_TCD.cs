@@ -339,21 +339,21 @@ namespace AlneVia
         //==============================================================
         //  Cycle the main grid for Edit Deck/Course/Term
         //==============================================================
-        private void Edit_TCD_State_Available(Boolean TorF)
+        private void Edit_TCD_State_Available(Boolean available)
         {
-            Edit_TCD.IsHitTestVisible = TorF;
-            comboBoxEdit.IsHitTestVisible = TorF;
-            comboBoxEdit.IsEnabled = TorF;
-            comboBoxEdit.IsTabStop = TorF;
-            tbEditTCDName.IsHitTestVisible = TorF;
-            tbEditTCDName.IsEnabled = TorF;
-            tbEditTCDName.IsTabStop = TorF;
-            btnEditSave.IsHitTestVisible = TorF;
-            btnEditSave.IsEnabled = TorF;
-            btnEditSave.IsTabStop = TorF;
-            btnEditCancel.IsHitTestVisible = TorF;
-            btnEditCancel.IsEnabled = TorF;
-            btnEditCancel.IsTabStop = TorF;
+            Edit_TCD.IsHitTestVisible = available;
+            comboBoxEdit.IsHitTestVisible = available;
+            comboBoxEdit.IsEnabled = available;
+            comboBoxEdit.IsTabStop = available;
+            tbEditTCDName.IsHitTestVisible = available;
+            tbEditTCDName.IsEnabled = available;
+            tbEditTCDName.IsTabStop = available;
+            btnEditSave.IsHitTestVisible = available;
+            btnEditSave.IsEnabled = available;
+            btnEditSave.IsTabStop = available;
+            btnEditCancel.IsHitTestVisible = available;
+            btnEditCancel.IsEnabled = available;
+            btnEditCancel.IsTabStop = available;
         }//end method
         //==============================================================
         //  Edit_TCD_State_Available method END
@@ -839,18 +839,18 @@ namespace AlneVia
         //==============================================================
         //  Cycle the main grid for Add Deck/Course/Term
         //==============================================================
-        private void Add_TCD_State_Available(Boolean TorF)
+        private void Add_TCD_State_Available(Boolean available)
         {
-            Add_TCD.IsHitTestVisible = TorF;
-            tbAddTCDName.IsHitTestVisible = TorF;
-            tbAddTCDName.IsEnabled = TorF;
-            tbAddTCDName.IsTabStop = TorF;
-            btnAddSave.IsHitTestVisible = TorF;
-            btnAddSave.IsEnabled = TorF;
-            btnAddSave.IsTabStop = TorF;
-            btnAddCancel.IsHitTestVisible = TorF;
-            btnAddCancel.IsEnabled = TorF;
-            btnAddCancel.IsTabStop = TorF;
+            Add_TCD.IsHitTestVisible = available;
+            tbAddTCDName.IsHitTestVisible = available;
+            tbAddTCDName.IsEnabled = available;
+            tbAddTCDName.IsTabStop = available;
+            btnAddSave.IsHitTestVisible = available;
+            btnAddSave.IsEnabled = available;
+            btnAddSave.IsTabStop = available;
+            btnAddCancel.IsHitTestVisible = available;
+            btnAddCancel.IsEnabled = available;
+            btnAddCancel.IsTabStop = available;
         }//end method
         //==============================================================
         //  Add_TCD_State_Available method END
