@@ -559,10 +559,10 @@ namespace AlneVia
             // The rows are the TermCourse list the load methods set as the DataContext; a row
             // whose enableit is "no" cannot be picked, and one whose boldit is "yes" is bold.
             comboBoxEdit.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
-            var comboBoxEditItem = new Style(typeof(ComboBoxItem));
-            comboBoxEditItem.Triggers.Add(new DataTrigger { Binding = new Binding("enableit"), Value = "no", Setters = { new Setter(IsEnabledProperty, false) } });
-            comboBoxEditItem.Triggers.Add(new DataTrigger { Binding = new Binding("boldit"), Value = "yes", Setters = { new Setter(FontWeightProperty, FontWeights.Bold) } });
-            comboBoxEdit.ItemContainerStyle = comboBoxEditItem;
+            var comboBoxEditItemStyle = new Style(typeof(ComboBoxItem));
+            comboBoxEditItemStyle.Triggers.Add(new DataTrigger { Binding = new Binding("enableit"), Value = "no", Setters = { new Setter(IsEnabledProperty, false) } });
+            comboBoxEditItemStyle.Triggers.Add(new DataTrigger { Binding = new Binding("boldit"), Value = "yes", Setters = { new Setter(FontWeightProperty, FontWeights.Bold) } });
+            comboBoxEdit.ItemContainerStyle = comboBoxEditItemStyle;
             Edit_TCD_Line_1 = Named(new Line(), "Edit_TCD_Line_1");
             lblEditDirections_3 = Named(new Label(), "lblEditDirections_3");
             tbEditTCDName = Named(new TextBox(), "tbEditTCDName");
