@@ -128,8 +128,7 @@ namespace AlneVia
             {
                 Util_SM_Options.Add_Study_Mode_Options_Record(MainWindow.deckid, "I");
             }
-            StudyOptionClass sopt = new StudyOptionClass();
-            sopt = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "I");
+            StudyOptionClass sopt = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "I");
             int deckcardcount = AD_Populate_Number_of_Questions_Comboboxes();
             if (deckcardcount > 0)
             {
@@ -992,8 +991,7 @@ namespace AlneVia
         /// </summary>
         public void Save_Audio_Settings()
         {
-            StudyOptionClass sopt = new StudyOptionClass { };
-            sopt = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "I");
+            StudyOptionClass sopt = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "I");
             if (adrb_num.IsChecked == true)
             {
                 sopt.SelectCat = "A";
@@ -1137,8 +1135,7 @@ namespace AlneVia
             }
             else if (adrb_sac.IsChecked == true)
             {
-                int sac_count = ADSA_SAC_Count();
-                return sac_count;
+                return ADSA_SAC_Count();
             }
             return 0;
         }
@@ -1587,8 +1584,7 @@ namespace AlneVia
             // saved directory.
             saveFileDialog.InitialDirectory = Util.Settings_Get_MP3_Directory(mp3_directory);
             saveFileDialog.FileName = mp3_filename;
-            Nullable<bool> result = saveFileDialog.ShowDialog();
-            if (result == true)
+            if (saveFileDialog.ShowDialog() == true)
 {
                 // The chosen path is split into directory and file name, which Save_Audio_Settings
                 // stores for the next run.
@@ -2048,8 +2044,7 @@ namespace AlneVia
             // an error, the completion handler shows and logs this value as the error code.
             Current_Step = "AD1";
             begin_mp3_time = DateTime.Now;
-            Sound_File_Args SFA = new Sound_File_Args { };
-            SFA = (Sound_File_Args)e.Argument;
+            Sound_File_Args SFA = (Sound_File_Args)e.Argument;
 
             Current_Step = "AD2";
             if (SFA.AddToiTunes)
@@ -2140,11 +2135,9 @@ namespace AlneVia
                 Spt_builder_apb.ClearContent();
                 Spt_builder_apb.AppendBreak(at);
 
-                DateTime ddt = DateTime.Now;
-                string workingdate;
                 // The month is spelled out in the current culture's language, and that text is
                 // spoken as it stands.
-                workingdate = ddt.ToString("MMMM dd yyyy");
+                string workingdate = DateTime.Now.ToString("MMMM dd yyyy");
 
                 // Each Speak call returns only when that utterance is finished. Cancellation is
                 // checked before every utterance, so it takes effect between them.
@@ -2579,10 +2572,9 @@ namespace AlneVia
                             mp3_bgWorker.ReportProgress(i);
                             Thread.Sleep(sleep_time);
                         }
-                        IITUserPlaylist spt_playlist;
                         // A null result means the library has no playlist of that name, and one is
                         // created with it.
-                        spt_playlist = (IITUserPlaylist)playlists[SFA.Playlist];
+                        IITUserPlaylist spt_playlist = (IITUserPlaylist)playlists[SFA.Playlist];
                         if (spt_playlist == null)
                         {
                             spt_playlist = (IITUserPlaylist)mp3_iTunes.CreatePlaylist(SFA.Playlist);
