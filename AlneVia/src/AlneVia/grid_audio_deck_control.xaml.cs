@@ -1722,20 +1722,20 @@ namespace AlneVia
                     begfrom1 = (int)this.cb_ad_beg_range.SelectedValue - 1;
                     endfrom1 = (int)this.cb_ad_end_range.SelectedValue;
                 }
-                int bft = 0;
+                int remove_index = 0;
                 // The tail is trimmed before the head, so endfrom1 still counts from the original
                 // first card. For 10 cards and a range of 3 to 7, or 7 to 3, cards are removed
                 // from the end until 7 remain, then 2 are dropped from the front, leaving cards 3
                 // to 7.
                 while (endfrom1 < ad_cards.Count)
                 {
-                    bft = ad_cards.Count - 1;
-                    ad_cards.RemoveAt(bft);
+                    remove_index = ad_cards.Count - 1;
+                    ad_cards.RemoveAt(remove_index);
                 }
-                bft = 0;
+                remove_index = 0;
                 while (begfrom1 > 0)
                 {
-                    ad_cards.RemoveAt(bft);     // remove card at this location
+                    ad_cards.RemoveAt(remove_index);     // remove card at this location
                     begfrom1--;
                 }
             }
@@ -2057,9 +2057,9 @@ namespace AlneVia
             int i;
             // The half-second break separates the intro lines and follows the closing line. The
             // question and answer pauses get their own prompt builders below.
-            TimeSpan bs = new TimeSpan(0, 0, 0, 0, 500);
-            TimeSpan qt = new TimeSpan(0, 0, SFA.TAQ);
-            TimeSpan at = new TimeSpan(0, 0, SFA.TAA);
+            TimeSpan short_break = new TimeSpan(0, 0, 0, 0, 500);
+            TimeSpan question_break = new TimeSpan(0, 0, SFA.TAQ);
+            TimeSpan answer_break = new TimeSpan(0, 0, SFA.TAA);
             // The card count is passed in, so bigger decks get shorter pauses between progress
             // reports. 12 cards gives 40 ms per report; 50 cards gives 5 ms.
             int sleep_time = Calculate_sleep_time(ad_cards.Count);
@@ -2079,15 +2079,15 @@ namespace AlneVia
                 Sort_Random(sleep_time);
             }
 
-            String qpt = String.Empty;
-            String apt = String.Empty;
-            String spt = String.Empty;
+            String question_phrase = String.Empty;
+            String answer_phrase = String.Empty;
+            String intro_text = String.Empty;
             // Phrase index 3 is the "Do not speak a phrase" entry in both phrase lists. It turns
             // the spoken label off, but the card text is still spoken.
             Boolean speakQ = (SFA.Qphraseindex != 3);
             Boolean speakA = (SFA.Aphraseindex != 3);
             String fin = " Well done!";
-            int usefindex = 0;
+            int card_number = 0;
             int ocards_count = ad_number_of_cards;
             sub_numerator = 0;
             // Progress budget for the creation phase. Each card takes one step, a few steps go to
@@ -2127,13 +2127,13 @@ namespace AlneVia
                 }
 
                 Spt_builder.ClearContent();
-                Spt_builder.AppendBreak(bs);
+                Spt_builder.AppendBreak(short_break);
                 var Spt_builder_qpb = new System.Speech.Synthesis.PromptBuilder();
                 Spt_builder_qpb.ClearContent();
-                Spt_builder_qpb.AppendBreak(qt);
+                Spt_builder_qpb.AppendBreak(question_break);
                 var Spt_builder_apb = new System.Speech.Synthesis.PromptBuilder();
                 Spt_builder_apb.ClearContent();
-                Spt_builder_apb.AppendBreak(at);
+                Spt_builder_apb.AppendBreak(answer_break);
 
                 // The month is spelled out in the current culture's language, and that text is
                 // spoken as it stands.
@@ -2153,44 +2153,44 @@ namespace AlneVia
                 {
                     Spt_synth.Speak(Spt_builder);
                 }
-                spt = "Your file has " + ad_number_of_cards.ToString();
+                intro_text = "Your file has " + ad_number_of_cards.ToString();
                 if (ad_number_of_cards == 1)
                 {
-                    spt += " card ";
+                    intro_text += " card ";
                 }
                 else
                 {
-                    spt += " cards ";
+                    intro_text += " cards ";
                 }
                 // DeckName and CourseName come from the args. They are also written below into the
                 // ID3 artist and album frames.
-                spt += "from the deck, " + SFA.DeckName + ", ";
-                spt += "from the course, " + SFA.CourseName + ".";
+                intro_text += "from the deck, " + SFA.DeckName + ", ";
+                intro_text += "from the course, " + SFA.CourseName + ".";
                 if (mp3_bgWorker.CancellationPending == false)
                 {
-                    Spt_synth.Speak(spt);
+                    Spt_synth.Speak(intro_text);
                 }
                 if (ad_number_of_cards == 1)
                 {
                     // The same order text that picked the sort is read aloud here, so changing its
                     // wording also changes the spoken introduction.
-                    spt = "The card will be spoken " + SFA.CardOrder + " ,";
+                    intro_text = "The card will be spoken " + SFA.CardOrder + " ,";
                 }
                 else
                 {
-                    spt = "The cards will be spoken " + SFA.CardOrder + " ,";
+                    intro_text = "The cards will be spoken " + SFA.CardOrder + " ,";
                 }
                 if (SFA.QADO_indicator == "QtA")
                 {
-                    spt += " question first then answer.";
+                    intro_text += " question first then answer.";
                 }
                 else if (SFA.QADO_indicator == "AtQ")
                 {
-                    spt += " answer first then question.";
+                    intro_text += " answer first then question.";
                 }
                 if (mp3_bgWorker.CancellationPending == false)
                 {
-                    Spt_synth.Speak(spt);
+                    Spt_synth.Speak(intro_text);
                 }
                 if (mp3_bgWorker.CancellationPending == false)
                 {
@@ -2214,20 +2214,20 @@ namespace AlneVia
                         {
                             if (SFA.Qphraseindex == 0)
                             {
-                                qpt = "Question ";
+                                question_phrase = "Question ";
                             }
                             else if (SFA.Qphraseindex == 1)
                             {
                                 // Numbering is 1-based for the listener, so the first card is
                                 // "Question 1". With phrase index 2 and 8 cards it becomes
                                 // "Question 1 of 8".
-                                usefindex = (i + 1);
-                                qpt = "Question " + usefindex.ToString();
+                                card_number = (i + 1);
+                                question_phrase = "Question " + card_number.ToString();
                             }
                             else if (SFA.Qphraseindex == 2)
                             {
-                                usefindex = (i + 1);
-                                qpt = "Question " + usefindex.ToString() + " of " + ocards_count.ToString();
+                                card_number = (i + 1);
+                                question_phrase = "Question " + card_number.ToString() + " of " + ocards_count.ToString();
                             }
                         }
 
@@ -2235,17 +2235,17 @@ namespace AlneVia
                         {
                             if (SFA.Aphraseindex == 0)
                             {
-                                apt = "Answer ";
+                                answer_phrase = "Answer ";
                             }
                             else if (SFA.Aphraseindex == 1)
                             {
-                                usefindex = (i + 1);
-                                apt = "Answer " + usefindex.ToString();
+                                card_number = (i + 1);
+                                answer_phrase = "Answer " + card_number.ToString();
                             }
                             else if (SFA.Aphraseindex == 2)
                             {
-                                usefindex = (i + 1);
-                                apt = "Answer " + usefindex.ToString() + " of " + ocards_count.ToString();
+                                card_number = (i + 1);
+                                answer_phrase = "Answer " + card_number.ToString() + " of " + ocards_count.ToString();
                             }
                         }
 
@@ -2256,7 +2256,7 @@ namespace AlneVia
                         {
                             if (speakQ && mp3_bgWorker.CancellationPending == false)
                             {
-                                Spt_synth.Speak(qpt);
+                                Spt_synth.Speak(question_phrase);
                             }
                             if (mp3_bgWorker.CancellationPending == false)
                             {
@@ -2268,7 +2268,7 @@ namespace AlneVia
                             }
                             if (speakA && mp3_bgWorker.CancellationPending == false)
                             {
-                                Spt_synth.Speak(apt);
+                                Spt_synth.Speak(answer_phrase);
                             }
                             if (mp3_bgWorker.CancellationPending == false)
                             {
@@ -2283,7 +2283,7 @@ namespace AlneVia
                         {
                             if (speakA && mp3_bgWorker.CancellationPending == false)
                             {
-                                Spt_synth.Speak(apt);
+                                Spt_synth.Speak(answer_phrase);
                             }
                             if (mp3_bgWorker.CancellationPending == false)
                             {
@@ -2295,7 +2295,7 @@ namespace AlneVia
                             }
                             if (speakQ && mp3_bgWorker.CancellationPending == false)
                             {
-                                Spt_synth.Speak(qpt);
+                                Spt_synth.Speak(question_phrase);
                             }
                             if (mp3_bgWorker.CancellationPending == false)
                             {
@@ -2348,7 +2348,7 @@ namespace AlneVia
                 }
                 // The reader is built from the temp file name and the wave data held in memory.
                 // Disposing it at the end of the block frees it before tagging starts.
-                using (var RD = new MediaFoundationReader(SFA.TempFileName, Spt_stream))
+                using (var reader = new MediaFoundationReader(SFA.TempFileName, Spt_stream))
                 {
                     if (sub_numerator < sub_denominator)
                     {
@@ -2362,54 +2362,54 @@ namespace AlneVia
                     {
                         // 192000 is the desired bit rate in bits per second (192 kbps), passed to
                         // Media Foundation when choosing the MP3 output type.
-                        using (var WD = new MediaFoundationEncoder(MediaFoundationEncoder.SelectMediaType(AudioSubtypes.MFAudioFormat_MP3, RD.WaveFormat, 192000)))
+                        using (var encoder = new MediaFoundationEncoder(MediaFoundationEncoder.SelectMediaType(AudioSubtypes.MFAudioFormat_MP3, reader.WaveFormat, 192000)))
                         {
                             // Only PCM or IEEE float input is passed to the MP3 encoder. Any other
                             // wave format ends the job with an error at step AD4.
-                            if (RD.WaveFormat.Encoding != WaveFormatEncoding.Pcm && RD.WaveFormat.Encoding != WaveFormatEncoding.IeeeFloat)
+                            if (reader.WaveFormat.Encoding != WaveFormatEncoding.Pcm && reader.WaveFormat.Encoding != WaveFormatEncoding.IeeeFloat)
                                 throw new ArgumentException("Encode input format must be PCM or IEEE float");
-                            var RD_MT = new MediaType(RD.WaveFormat);
-                            var WDSW = MediaFoundationEncoder.CreateSinkWriter(SFA.TempFileName);
+                            var input_type = new MediaType(reader.WaveFormat);
+                            var sink_writer = MediaFoundationEncoder.CreateSinkWriter(SFA.TempFileName);
                             try
                             {
-                                WDSW.AddStream(WD.outputMediaType.MediaFoundationObject, out i);
-                                WDSW.SetInputMediaType(i, RD_MT.MediaFoundationObject, null);
+                                sink_writer.AddStream(encoder.outputMediaType.MediaFoundationObject, out i);
+                                sink_writer.SetInputMediaType(i, input_type.MediaFoundationObject, null);
                                 // Each conversion call covers four seconds of audio. If
                                 // AverageBytesPerSecond is 44100, the buffer is 176400 bytes.
-                                byte[] buffer = new byte[RD.WaveFormat.AverageBytesPerSecond * 4];
-                                WDSW.BeginWriting();
-                                int ctr = 0;
+                                byte[] buffer = new byte[reader.WaveFormat.AverageBytesPerSecond * 4];
+                                sink_writer.BeginWriting();
+                                int buffer_count = 0;
 
                                 long curpos = 0;
-                                long cb = 0;
+                                long duration = 0;
                                 do
                                 {
                                     // ConvertOneBuffer returns the time it wrote in 100-ns units,
                                     // and 0 ends the loop. curpos advances by that amount so the
                                     // next call continues where this one stopped.
-                                    cb = MediaFoundationEncoder.ConvertOneBuffer(WDSW, i, RD, curpos, buffer);
-                                    curpos += cb;
-                                    ctr++;
+                                    duration = MediaFoundationEncoder.ConvertOneBuffer(sink_writer, i, reader, curpos, buffer);
+                                    curpos += duration;
+                                    buffer_count++;
                                     // Adds one progress step every 15 encoded buffers. It never
                                     // goes past the budget minus 5, so the steps for the tagging
                                     // stage still have room. With a budget of 35, encoding can
                                     // move the bar to at most 30/35, or 85%.
-                                    if (((ctr % 15) == 0) && (sub_numerator < sub_denominator-5))
+                                    if (((buffer_count % 15) == 0) && (sub_numerator < sub_denominator-5))
                                     {
                                         sub_numerator++;
                                         mp3_bgWorker.ReportProgress((int)(((float)(sub_numerator) / (float)(sub_denominator)) * 100.00F));
                                     }
-                                } while ((cb > 0) && (mp3_bgWorker.CancellationPending == false));
+                                } while ((duration > 0) && (mp3_bgWorker.CancellationPending == false));
                                 // Also runs after a cancel, so the sink writer is finalized even
                                 // when encoding stopped early.
-                                WDSW.DoFinalize();
+                                sink_writer.DoFinalize();
                             }
                             finally
                             {
                                 // Released in finally, so the COM sink writer and the input media
                                 // type are freed even when encoding throws.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(WDSW);
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(RD_MT.MediaFoundationObject);
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(sink_writer);
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(input_type.MediaFoundationObject);
                             }
                         }
                     }
@@ -2481,7 +2481,7 @@ namespace AlneVia
                                 resourceobj.Read(buffer, 0, buffer.Length);
                                 picimgtostream.Write(buffer, 0, buffer.Length);
 
-                                AttachedPictureFrame ps = new AttachedPictureFrame(
+                                AttachedPictureFrame picture_frame = new AttachedPictureFrame(
                                                         FrameFlags.None,
                                                         String.Empty,
                                                         TextEncodings.Ascii,
@@ -2489,7 +2489,7 @@ namespace AlneVia
                                                         AttachedPictureFrame.PictureTypes.Other,
                                                         picimgtostream);
 
-                                WorkingID3Tag.ID3v2Info.AttachedPictureFrames.Add(ps);
+                                WorkingID3Tag.ID3v2Info.AttachedPictureFrames.Add(picture_frame);
                             }
                         }
                         // The picture's bytes are copied by now, so the resource stream is done.
@@ -2574,10 +2574,10 @@ namespace AlneVia
                         }
                         // A null result means the library has no playlist of that name, and one is
                         // created with it.
-                        IITUserPlaylist spt_playlist = (IITUserPlaylist)playlists[SFA.Playlist];
-                        if (spt_playlist == null)
+                        IITUserPlaylist user_playlist = (IITUserPlaylist)playlists[SFA.Playlist];
+                        if (user_playlist == null)
                         {
-                            spt_playlist = (IITUserPlaylist)mp3_iTunes.CreatePlaylist(SFA.Playlist);
+                            user_playlist = (IITUserPlaylist)mp3_iTunes.CreatePlaylist(SFA.Playlist);
                         }
                         while (i <= 55)
                         {
@@ -2585,14 +2585,14 @@ namespace AlneVia
                             mp3_bgWorker.ReportProgress(i);
                             Thread.Sleep(sleep_time);
                         }
-                        IITOperationStatus isting1 = null;
-                        if (spt_playlist != null)
+                        IITOperationStatus add_status = null;
+                        if (user_playlist != null)
                         {
-                            isting1 = spt_playlist.AddFile(SFA.FileName);
+                            add_status = user_playlist.AddFile(SFA.FileName);
                             // AddFile returns an operation status that is polled until it
                             // finishes. While waiting, the bar creeps up to at most 80, then runs
                             // on to 100.
-                            while (isting1.InProgress)
+                            while (add_status.InProgress)
                             {
                                 if (i < 80)
                                 {
@@ -2612,8 +2612,8 @@ namespace AlneVia
                             Thread.Sleep(sleep_time);
                         }
                         playlists = null;
-                        spt_playlist = null;
-                        isting1 = null;
+                        user_playlist = null;
+                        add_status = null;
                     }
                     catch
                     {
