@@ -2799,7 +2799,7 @@ namespace AlneVia
                     Show_Just_Create_Another_Button();
                 }
                 status_blue_line_1.Visibility = Visibility.Visible;
-                Set_Up_And_Display_Grid_Create_Error(error_body, e.Error.Message.ToString());
+                Set_Up_And_Display_Grid_Create_Error(error_body, e.Error.Message);
             }
             else
             {
