@@ -26,6 +26,7 @@ using NAudio.MediaFoundation;
 
 using AlneVia.common_code;
 using AlneVia.common_code.classes;
+using AlneVia.common_code.constants;
 using AlneVia.common_code.stringfiles;
 using icon_const;
 
@@ -1471,7 +1472,7 @@ namespace AlneVia
                 ArrayList autoqacardList = new ArrayList { };
                 // Pauses run from 1 to 25 seconds. ListValue holds the seconds as an int, which
                 // the labels and Set_Sound_File_Args cast back out.
-                for (int i = 1; i <= 25; i++)
+                for (int i = 1; i <= AD_Const.Max_QTime; i++)
                 {
                     autoqacardList.Add(new New_Q_A_Time(i.ToString(), i));
                 }
@@ -1495,7 +1496,7 @@ namespace AlneVia
             if (Loaded == false)
             {
                 ArrayList autoqacardList = new ArrayList { };
-                for (int i = 1; i <= 25; i++)
+                for (int i = 1; i <= AD_Const.Max_ATime; i++)
                 {
                     autoqacardList.Add(new New_Q_A_Time(i.ToString(), i));
                 }
