@@ -1469,21 +1469,21 @@ namespace AlneVia
         {
             if (Loaded == false)
             {
-                ArrayList autoqacardList = new ArrayList { };
+                ArrayList seconds_list = new ArrayList { };
                 // Pauses run from 1 to 25 seconds. ListValue holds the seconds as an int, which
                 // the labels and Set_Sound_File_Args cast back out.
                 for (int i = 1; i <= AD_Const.Max_QTime; i++)
                 {
-                    autoqacardList.Add(new New_Q_A_Time(i.ToString(), i));
+                    seconds_list.Add(new New_Q_A_Time(i.ToString(), i));
                 }
-                this.cb_AD_QTime_First.DataContext = autoqacardList;
+                this.cb_AD_QTime_First.DataContext = seconds_list;
                 this.cb_AD_QTime_First.DisplayMemberPath = "TextValue";
                 this.cb_AD_QTime_First.SelectedValuePath = "ListValue";
                 // QTime is a 1-based second count, so a QTime of 5 selects index 4.
                 this.cb_AD_QTime_First.SelectedIndex = QTime - 1;
                 cur_qtime = (int)this.cb_AD_QTime_First.SelectedValue;
 
-                this.cb_AD_QTime_Second.DataContext = autoqacardList;
+                this.cb_AD_QTime_Second.DataContext = seconds_list;
                 this.cb_AD_QTime_Second.DisplayMemberPath = "TextValue";
                 this.cb_AD_QTime_Second.SelectedValuePath = "ListValue";
                 this.cb_AD_QTime_Second.SelectedIndex = QTimeAQ - 1;
@@ -1495,18 +1495,18 @@ namespace AlneVia
         {
             if (Loaded == false)
             {
-                ArrayList autoqacardList = new ArrayList { };
+                ArrayList seconds_list = new ArrayList { };
                 for (int i = 1; i <= AD_Const.Max_ATime; i++)
                 {
-                    autoqacardList.Add(new New_Q_A_Time(i.ToString(), i));
+                    seconds_list.Add(new New_Q_A_Time(i.ToString(), i));
                 }
-                this.cb_AD_ATime_Second.DataContext = autoqacardList;
+                this.cb_AD_ATime_Second.DataContext = seconds_list;
                 this.cb_AD_ATime_Second.DisplayMemberPath = "TextValue";
                 this.cb_AD_ATime_Second.SelectedValuePath = "ListValue";
                 this.cb_AD_ATime_Second.SelectedIndex = ATime - 1;
                 cur_atime = (int)this.cb_AD_ATime_Second.SelectedValue;
 
-                this.cb_AD_ATime_First.DataContext = autoqacardList;
+                this.cb_AD_ATime_First.DataContext = seconds_list;
                 this.cb_AD_ATime_First.DisplayMemberPath = "TextValue";
                 this.cb_AD_ATime_First.SelectedValuePath = "ListValue";
                 this.cb_AD_ATime_First.SelectedIndex = ATimeAQ - 1;
