@@ -1550,7 +1550,7 @@ namespace AlneVia
             }
 
             M_Q_Timer.Start();
-            lbl_Q1.Content = "Just Started M_Q_Timer -> Manual_Set_Question_Countdown_Panel";
+            lbl_Q_Timer_Trace.Content = "Just Started M_Q_Timer -> Manual_Set_Question_Countdown_Panel";
         }
 
         private void Manual_Set_Answer_Countdown_Panel()
@@ -1582,7 +1582,7 @@ namespace AlneVia
             }      
 
             M_A_Timer.Start();
-            lbl_S1.Content = "Just Started M_A_Timer -> Manual_Set_Answer_Countdown_Panel";
+            lbl_A_Timer_Trace.Content = "Just Started M_A_Timer -> Manual_Set_Answer_Countdown_Panel";
         }
 
         private void Manual_Set_Question_Answer_Countdown_Panel()
@@ -1658,7 +1658,7 @@ namespace AlneVia
         {
             this.M_Question_Timer.Stop();
             this.M_Q_Timer.Stop();
-            lbl_Q1.Content = "Just Stopped M_Q_Timer  ->  M_Question_Timer_Tick";
+            lbl_Q_Timer_Trace.Content = "Just Stopped M_Q_Timer  ->  M_Question_Timer_Tick";
 
             if (current_display_order == "Q")
             {
@@ -1726,7 +1726,7 @@ namespace AlneVia
         {
             this.M_Answer_Timer.Stop();
             this.M_A_Timer.Stop();
-            lbl_S1.Content = "Just Stopped M_A_Timer  ->  M_Answer_Timer_Tick";
+            lbl_A_Timer_Trace.Content = "Just Stopped M_A_Timer  ->  M_Answer_Timer_Tick";
 
             if (current_display_order == "A")
             {
@@ -1814,7 +1814,7 @@ namespace AlneVia
             {
                 M_Q_Timer.Stop();
                 M_Question_Timer.Stop();
-                lbl_Q1.Content = "Just Stopped M_Q_Timer .. btn_Manual_Force_Click";
+                lbl_Q_Timer_Trace.Content = "Just Stopped M_Q_Timer .. btn_Manual_Force_Click";
 
                 Set_lblManual_Time_Left_Content(string.Empty);
                 btn_Manual_Force.IsEnabled = false;
@@ -1826,7 +1826,7 @@ namespace AlneVia
             {
                 M_A_Timer.Stop();
                 M_Answer_Timer.Stop();
-                lbl_S1.Content = "Just Stopped M_A_Timer -> btn_Manual_Force_Click";
+                lbl_A_Timer_Trace.Content = "Just Stopped M_A_Timer -> btn_Manual_Force_Click";
 
                 Set_lblManual_Time_Left_Content(string.Empty);
                 btn_Manual_Force.IsEnabled = false;
