@@ -379,7 +379,7 @@ namespace AlneVia
 
                 if (current_speech_setting == "Y")
                 {
-                    int _int = -1;
+                    int voice_index = -1;
                     listOf_GAD_Voices = Util_Voices.Util_GetInstalledVoices();
                     if (listOf_GAD_Voices.Count > 0)
                     {
@@ -389,13 +389,13 @@ namespace AlneVia
                             if ((listOf_GAD_Voices[i].Name == current_speech_voice.ToString()) ||
                                 (listOf_GAD_Voices[i].Id == current_speech_voice_id.ToString()))
                             {
-                                _int = i;
+                                voice_index = i;
                             }
                         }
 
                         // The stored voice is not installed, so the first installed voice is used
                         // instead.
-                        if (_int == -1)
+                        if (voice_index == -1)
                         {
                             current_speech_voice = listOf_GAD_Voices[0].Name;
                             current_speech_voice_id = listOf_GAD_Voices[0].Id;
@@ -403,8 +403,8 @@ namespace AlneVia
                         else
                         {
                             // The matched voice's installed name is what SelectVoice takes.
-                            current_speech_voice = listOf_GAD_Voices[_int].Name;
-                            current_speech_voice_id = listOf_GAD_Voices[_int].Id;
+                            current_speech_voice = listOf_GAD_Voices[voice_index].Name;
+                            current_speech_voice_id = listOf_GAD_Voices[voice_index].Id;
                         }
                     }
 
@@ -1522,17 +1522,17 @@ namespace AlneVia
         private void Manual_Set_Question_Countdown_Panel()
         {
             int time_int_sec = 0;
-            string right_phrase = string.Empty;
+            string left_phrase = string.Empty;
             this.btn_Pause_SlideShow.IsEnabled = true;
 
             if (current_display_order == "Q")
             {
-                right_phrase = "Answer in";
+                left_phrase = "Answer in";
                 MQuestion_countdownTime = new TimeSpan(0, 0, current_qa_qtime);
             }
             else if (current_display_order == "A")
             {
-                right_phrase = "Next card in";
+                left_phrase = "Next card in";
                 MQuestion_countdownTime = new TimeSpan(0, 0, current_aq_qtime);
             }
 
@@ -1542,11 +1542,11 @@ namespace AlneVia
             // Singular only for exactly 1.
             if (time_int_sec == 1)
             {
-                New_Time_Left_Routine(right_phrase, time_int_sec, " second");
+                New_Time_Left_Routine(left_phrase, time_int_sec, " second");
             }
             else
             {
-                New_Time_Left_Routine(right_phrase, time_int_sec, " seconds");
+                New_Time_Left_Routine(left_phrase, time_int_sec, " seconds");
             }
 
             M_Q_Timer.Start();
@@ -1556,17 +1556,17 @@ namespace AlneVia
         private void Manual_Set_Answer_Countdown_Panel()
         {
             int time_int_sec = 0;
-            string right_phrase = string.Empty;
+            string left_phrase = string.Empty;
             this.btn_Pause_SlideShow.IsEnabled = true;
 
             if (current_display_order == "Q")
             {
-                right_phrase = "Next card in";
+                left_phrase = "Next card in";
                 MAnswer_countdownTime = new TimeSpan(0, 0, current_qa_atime);
             }
             else if (current_display_order == "A")
             {
-                right_phrase = "Question in";
+                left_phrase = "Question in";
                 MAnswer_countdownTime = new TimeSpan(0, 0, current_aq_atime);
             }
 
@@ -1574,11 +1574,11 @@ namespace AlneVia
 
             if (time_int_sec == 1)
             {
-                New_Time_Left_Routine(right_phrase, time_int_sec, " second");
+                New_Time_Left_Routine(left_phrase, time_int_sec, " second");
             }
             else
             {
-                New_Time_Left_Routine(right_phrase, time_int_sec, " seconds");
+                New_Time_Left_Routine(left_phrase, time_int_sec, " seconds");
             }      
 
             M_A_Timer.Start();
@@ -1588,7 +1588,7 @@ namespace AlneVia
         private void Manual_Set_Question_Answer_Countdown_Panel()
         {
             int time_int_sec = 0;
-            string right_phrase = "Next card in";
+            string left_phrase = "Next card in";
             this.btn_Pause_SlideShow.IsEnabled = true;
 
             MQuestion_Answer_countdownTime = new TimeSpan(0, 0, current_qna_time);
@@ -1598,11 +1598,11 @@ namespace AlneVia
 
             if (time_int_sec == 1)
             {
-                New_Time_Left_Routine(right_phrase, time_int_sec, " second");
+                New_Time_Left_Routine(left_phrase, time_int_sec, " second");
             }
             else
             {
-                New_Time_Left_Routine(right_phrase, time_int_sec, " seconds");
+                New_Time_Left_Routine(left_phrase, time_int_sec, " seconds");
             }
 
             M_Q_A_Timer.Start();
@@ -1613,16 +1613,16 @@ namespace AlneVia
         /// </summary>
         private void M_Q_Timer_Tick(object sender, EventArgs e)
         {
-            string right_phrase = string.Empty;
+            string left_phrase = string.Empty;
             this.btn_Pause_SlideShow.IsEnabled = true;
 
             if (current_display_order == "Q")
             {
-                right_phrase = "Answer in";
+                left_phrase = "Answer in";
             }
             else if (current_display_order == "A")
             {
-                right_phrase = "Next card in";
+                left_phrase = "Next card in";
             }
 
             this.MQuestion_countdownTime = this.MQuestion_countdownTime.Subtract(new TimeSpan(0, 0, 1));
@@ -1631,7 +1631,7 @@ namespace AlneVia
             // until the phase timer fires.
             if (this.MQuestion_countdownTime.Seconds < 0)
             {
-                New_Time_Left_Routine(right_phrase, 0, " seconds");
+                New_Time_Left_Routine(left_phrase, 0, " seconds");
             }
             else
             {
@@ -1640,11 +1640,11 @@ namespace AlneVia
 
                 if (time_int_sec == 1)
                 {
-                    New_Time_Left_Routine(right_phrase, time_int_sec, " second");
+                    New_Time_Left_Routine(left_phrase, time_int_sec, " second");
                 }
                 else
                 {
-                    New_Time_Left_Routine(right_phrase, time_int_sec, " seconds");
+                    New_Time_Left_Routine(left_phrase, time_int_sec, " seconds");
                 }
                 
             }
@@ -1685,23 +1685,23 @@ namespace AlneVia
 
         private void M_A_Timer_Tick(object sender, EventArgs e)
         {
-            string right_phrase = string.Empty;
+            string left_phrase = string.Empty;
             this.btn_Pause_SlideShow.IsEnabled = true;
 
             if (current_display_order == "Q")
             {
-                right_phrase = "Next card in";
+                left_phrase = "Next card in";
             }
             else if (current_display_order == "A")
             {
-                right_phrase = "Question in";
+                left_phrase = "Question in";
             }
 
             this.MAnswer_countdownTime = this.MAnswer_countdownTime.Subtract(new TimeSpan(0, 0, 1));
 
             if (this.MAnswer_countdownTime.Seconds < 0)
             {
-                New_Time_Left_Routine(right_phrase, 0, " seconds");
+                New_Time_Left_Routine(left_phrase, 0, " seconds");
             }
             else
             {
@@ -1710,11 +1710,11 @@ namespace AlneVia
 
                 if (time_int_sec == 1)
                 {
-                    New_Time_Left_Routine(right_phrase, time_int_sec, " second");
+                    New_Time_Left_Routine(left_phrase, time_int_sec, " second");
                 }
                 else
                 {
-                    New_Time_Left_Routine(right_phrase, time_int_sec, " seconds");
+                    New_Time_Left_Routine(left_phrase, time_int_sec, " seconds");
                 }
             }
         }
@@ -1753,14 +1753,14 @@ namespace AlneVia
 
         private void M_Q_A_Timer_Tick(object sender, EventArgs e)
         {
-            string right_phrase = "Next card in";
+            string left_phrase = "Next card in";
             this.btn_Pause_SlideShow.IsEnabled = true;
 
             this.MQuestion_Answer_countdownTime = this.MQuestion_Answer_countdownTime.Subtract(new TimeSpan(0, 0, 1));
 
             if (this.MQuestion_Answer_countdownTime.Seconds < 0)
             {
-                New_Time_Left_Routine(right_phrase, 0, " seconds");
+                New_Time_Left_Routine(left_phrase, 0, " seconds");
             }
             else
             {
@@ -1769,11 +1769,11 @@ namespace AlneVia
 
                 if (time_int_sec == 1)
                 {
-                    New_Time_Left_Routine(right_phrase, time_int_sec, " second");
+                    New_Time_Left_Routine(left_phrase, time_int_sec, " second");
                 }
                 else
                 {
-                    New_Time_Left_Routine(right_phrase, time_int_sec, " seconds");
+                    New_Time_Left_Routine(left_phrase, time_int_sec, " seconds");
                 }
             }
         }
@@ -2248,9 +2248,9 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int x = 1; x <= 30; x++)
+                for (int seconds = 1; seconds <= 30; seconds++)
                 {
-                    arrayList.Add(new New_Q_A_Time(x.ToString(), x));
+                    arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
 
                 cb_Manual_QA_QTime.DataContext = arrayList;
@@ -2271,9 +2271,9 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int x = 1; x <= 30; x++)
+                for (int seconds = 1; seconds <= 30; seconds++)
                 {
-                    arrayList.Add(new New_Q_A_Time(x.ToString(), x));
+                    arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
 
                 cb_Manual_QA_ATime.DataContext = arrayList;
@@ -2294,9 +2294,9 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int x = 1; x <= 30; x++)
+                for (int seconds = 1; seconds <= 30; seconds++)
                 {
-                    arrayList.Add(new New_Q_A_Time(x.ToString(), x));
+                    arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
 
                 cb_Manual_AQ_ATime.DataContext = arrayList;
@@ -2317,9 +2317,9 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int x = 1; x <= 30; x++)
+                for (int seconds = 1; seconds <= 30; seconds++)
                 {
-                    arrayList.Add(new New_Q_A_Time(x.ToString(), x));
+                    arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
 
                 cb_Manual_AQ_QTime.DataContext = arrayList;
@@ -2341,9 +2341,9 @@ namespace AlneVia
                 ArrayList arrayList = new ArrayList();
 
                 // This list runs from 1 to 60.
-                for (int x = 1; x <= 60; x++)
+                for (int seconds = 1; seconds <= 60; seconds++)
                 {
-                    arrayList.Add(new New_Q_A_Time(x.ToString(), x));
+                    arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
 
                 cb_Manual_QNA_Time.DataContext = arrayList;
@@ -2505,7 +2505,7 @@ namespace AlneVia
             listOf_GAD_Voices.Clear();
             cb_Manual_Voice.Items.Clear();
 
-            int _int = -1;
+            int voice_index = -1;
             listOf_GAD_Voices = Util_Voices.Util_GetInstalledVoices();
 
             if (listOf_GAD_Voices.Count() > 0)
@@ -2517,13 +2517,13 @@ namespace AlneVia
                     if ((listOf_GAD_Voices[i].Name == Selected_Voice) ||
                         (listOf_GAD_Voices[i].Id == Selected_VoiceID))
                     {
-                        _int = i;
+                        voice_index = i;
                     }
                 }
 
-                if (_int > -1)
+                if (voice_index > -1)
                 {
-                    cb_Manual_Voice.SelectedIndex = _int;
+                    cb_Manual_Voice.SelectedIndex = voice_index;
                 }
                 else
                 {
