@@ -75,7 +75,7 @@ namespace AlneVia
         /// <summary>
         /// Silent break before speaking again after an options panel closes.
         /// </summary>
-        private TimeSpan Pause_Time = new TimeSpan(0, 0, 1);
+        private TimeSpan Pause_Time = new TimeSpan(0, 0, MA_Const.pause_before_speaking);
         /// <summary>
         /// Seconds still shown on the countdown, reduced by one per display tick and reused as the
         /// phase length on resume.
@@ -414,13 +414,13 @@ namespace AlneVia
                     
                     if (current_m_or_a_mode == "M")
                     {
-                        MA_Bottom_Controls_Grid.Height = 84;
+                        MA_Bottom_Controls_Grid.Height = MA_Const.MA_Bottom_Controls_Height_Manual_With_Speech;
                         Manual_interaction_grid.Margin = new Thickness(265, 6, 265, 0);
                         Manual_Speech_Controls.Margin = new Thickness(0, 39, 0, 0);
                     }
                     else if (current_m_or_a_mode == "A")
                     {
-                        MA_Bottom_Controls_Grid.Height = 152;
+                        MA_Bottom_Controls_Grid.Height = MA_Const.MA_Bottom_Controls_Height_Automatic_With_Speech;
                         Manual_interaction_grid.Margin = new Thickness(265, 74, 265, 0);
                         Manual_Speech_Controls.Margin = new Thickness(0, 107, 0, 0);
                     }
@@ -433,12 +433,12 @@ namespace AlneVia
 
                     if (current_m_or_a_mode == "M")
                     {
-                        MA_Bottom_Controls_Grid.Height = 42;
+                        MA_Bottom_Controls_Grid.Height = MA_Const.MA_Bottom_Controls_Height_Manual_No_Speech;
                         Manual_interaction_grid.Margin = new Thickness(265, 6, 265, 0);
                     }
                     else if (current_m_or_a_mode == "A")
                     {
-                        MA_Bottom_Controls_Grid.Height = 110;
+                        MA_Bottom_Controls_Grid.Height = MA_Const.MA_Bottom_Controls_Height_Automatic_No_Speech;
                         Manual_interaction_grid.Margin = new Thickness(265, 74, 265, 0);
                     }
 
@@ -457,12 +457,12 @@ namespace AlneVia
 
                 if (current_m_or_a_mode == "M")
                 {
-                    MA_Bottom_Controls_Grid.Height = 42;
+                    MA_Bottom_Controls_Grid.Height = MA_Const.MA_Bottom_Controls_Height_Manual_No_Speech;
                     Manual_interaction_grid.Margin = new Thickness(265, 6, 265, 0);
                 }
                 else if (current_m_or_a_mode == "A")
                 {
-                    MA_Bottom_Controls_Grid.Height = 110;
+                    MA_Bottom_Controls_Grid.Height = MA_Const.MA_Bottom_Controls_Height_Automatic_No_Speech;
                     Manual_interaction_grid.Margin = new Thickness(265, 74, 265, 0);
                 }
 
@@ -2248,7 +2248,7 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int seconds = 1; seconds <= 30; seconds++)
+                for (int seconds = 1; seconds <= MA_Const.Max_QTime; seconds++)
                 {
                     arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
@@ -2271,7 +2271,7 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int seconds = 1; seconds <= 30; seconds++)
+                for (int seconds = 1; seconds <= MA_Const.Max_ATime; seconds++)
                 {
                     arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
@@ -2294,7 +2294,7 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int seconds = 1; seconds <= 30; seconds++)
+                for (int seconds = 1; seconds <= MA_Const.Max_ATime; seconds++)
                 {
                     arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
@@ -2317,7 +2317,7 @@ namespace AlneVia
             {
                 ArrayList arrayList = new ArrayList();
 
-                for (int seconds = 1; seconds <= 30; seconds++)
+                for (int seconds = 1; seconds <= MA_Const.Max_QTime; seconds++)
                 {
                     arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
@@ -2341,7 +2341,7 @@ namespace AlneVia
                 ArrayList arrayList = new ArrayList();
 
                 // This list runs from 1 to 60.
-                for (int seconds = 1; seconds <= 60; seconds++)
+                for (int seconds = 1; seconds <= MA_Const.Max_QATime; seconds++)
                 {
                     arrayList.Add(new New_Q_A_Time(seconds.ToString(), seconds));
                 }
