@@ -1521,7 +1521,6 @@ namespace AlneVia
         /// </summary>
         private void Manual_Set_Question_Countdown_Panel()
         {
-            int time_int_sec = 0;
             string left_phrase = string.Empty;
             this.btn_Pause_SlideShow.IsEnabled = true;
 
@@ -1537,7 +1536,7 @@ namespace AlneVia
             }
 
             // Whole seconds are built from the TimeSpan parts.
-            time_int_sec = (MQuestion_countdownTime.Minutes * 60) + MQuestion_countdownTime.Seconds;
+            int time_int_sec = (MQuestion_countdownTime.Minutes * 60) + MQuestion_countdownTime.Seconds;
 
             // Singular only for exactly 1.
             if (time_int_sec == 1)
@@ -1555,7 +1554,6 @@ namespace AlneVia
 
         private void Manual_Set_Answer_Countdown_Panel()
         {
-            int time_int_sec = 0;
             string left_phrase = string.Empty;
             this.btn_Pause_SlideShow.IsEnabled = true;
 
@@ -1570,7 +1568,7 @@ namespace AlneVia
                 MAnswer_countdownTime = new TimeSpan(0, 0, current_aq_atime);
             }
 
-            time_int_sec = (MAnswer_countdownTime.Minutes * 60) + MAnswer_countdownTime.Seconds;
+            int time_int_sec = (MAnswer_countdownTime.Minutes * 60) + MAnswer_countdownTime.Seconds;
 
             if (time_int_sec == 1)
             {
@@ -1587,14 +1585,13 @@ namespace AlneVia
 
         private void Manual_Set_Question_Answer_Countdown_Panel()
         {
-            int time_int_sec = 0;
             string left_phrase = "Next card in";
             this.btn_Pause_SlideShow.IsEnabled = true;
 
             MQuestion_Answer_countdownTime = new TimeSpan(0, 0, current_qna_time);
 
             // Minutes count too: a 60-second setting is 1 minute and 0 seconds, and shows 60.
-            time_int_sec = (MQuestion_Answer_countdownTime.Minutes * 60) + MQuestion_Answer_countdownTime.Seconds;
+            int time_int_sec = (MQuestion_Answer_countdownTime.Minutes * 60) + MQuestion_Answer_countdownTime.Seconds;
 
             if (time_int_sec == 1)
             {
@@ -1635,8 +1632,7 @@ namespace AlneVia
             }
             else
             {
-                int time_int_sec = 0;
-                time_int_sec = (this.MQuestion_countdownTime.Minutes * 60) + this.MQuestion_countdownTime.Seconds;
+                int time_int_sec = (this.MQuestion_countdownTime.Minutes * 60) + this.MQuestion_countdownTime.Seconds;
 
                 if (time_int_sec == 1)
                 {
@@ -1705,8 +1701,7 @@ namespace AlneVia
             }
             else
             {
-                int time_int_sec = 0;
-                time_int_sec = (this.MAnswer_countdownTime.Minutes * 60) + this.MAnswer_countdownTime.Seconds;
+                int time_int_sec = (this.MAnswer_countdownTime.Minutes * 60) + this.MAnswer_countdownTime.Seconds;
 
                 if (time_int_sec == 1)
                 {
@@ -1764,8 +1759,7 @@ namespace AlneVia
             }
             else
             {
-                int time_int_sec = 0;
-                time_int_sec = (this.MQuestion_Answer_countdownTime.Minutes * 60) + this.MQuestion_Answer_countdownTime.Seconds;
+                int time_int_sec = (this.MQuestion_Answer_countdownTime.Minutes * 60) + this.MQuestion_Answer_countdownTime.Seconds;
 
                 if (time_int_sec == 1)
                 {
@@ -2617,11 +2611,9 @@ namespace AlneVia
 
                 if (cb_shuffle_cardlist.IsChecked == true)
                 {
-                    List<Card> ShuffleList = new List<Card>();
-
                     int shufflecntr = 0;
 
-                    ShuffleList = DB_Util.Get_List_Of_Cards_For_This_Deck(MainWindow.deckid);
+                    List<Card> ShuffleList = DB_Util.Get_List_Of_Cards_For_This_Deck(MainWindow.deckid);
 
                     if (ShuffleList.Count() > 0)
                     {
