@@ -12,11 +12,8 @@ namespace AlneVia
         public static List<VoiceInfo> Util_GetInstalledVoices()
         {
             List<VoiceInfo> voices = new List<VoiceInfo>();
-            List<VoiceInfo> us = new List<VoiceInfo>();
-            List<VoiceInfo> gb = new List<VoiceInfo>();
-
-            us = Util_Get_US_Voices();
-            gb = Util_Get_GB_Voices();
+            List<VoiceInfo> us = Util_Get_US_Voices();
+            List<VoiceInfo> gb = Util_Get_GB_Voices();
 
             /* Add US voices to Voices List. */
             foreach (VoiceInfo usv in us)
@@ -41,8 +38,6 @@ namespace AlneVia
         public static Boolean Util_Are_Voices_Available(Boolean CB_Test_No_Voices)
         {
             List<VoiceInfo> voices = new List<VoiceInfo>();
-            List<VoiceInfo> us = new List<VoiceInfo>();
-            List<VoiceInfo> gb = new List<VoiceInfo>();
 
             /* CB_Test_No_Voices - Pass in from the Sa_Mode or Rt_Mode parameter area. */
             if (CB_Test_No_Voices)
@@ -52,8 +47,8 @@ namespace AlneVia
                 return false;
             }
 
-            us = Util_Get_US_Voices();
-            gb = Util_Get_GB_Voices();
+            List<VoiceInfo> us = Util_Get_US_Voices();
+            List<VoiceInfo> gb = Util_Get_GB_Voices();
 
             /* Add US voices to Voices List. */
             foreach (VoiceInfo usv in us)
