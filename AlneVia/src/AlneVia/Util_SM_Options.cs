@@ -17,12 +17,11 @@ namespace AlneVia
         public static void Add_Study_Mode_Options_Record(Int32 p_deckid, String p_studymode)
         {
             AlneVia.common_code.classes.StudyOptionClass soc = new StudyOptionClass { DeckID = p_deckid, StudyMode = p_studymode };
-            AlneVia.common_code.classes.StudyOptionClass clist_options = new StudyOptionClass();
 
             /* 
                 Be sure to save clist /runtime options to the table first. We want to pull them from Study_Mode_Options.
             */
-            clist_options = DB_Util.Get_User_Modified_Options(p_studymode);
+            AlneVia.common_code.classes.StudyOptionClass clist_options = DB_Util.Get_User_Modified_Options(p_studymode);
 
             soc.SelectCat = clist_options.SelectCat;
             soc.BegRange = clist_options.BegRange;
@@ -59,9 +58,8 @@ namespace AlneVia
             soc.DisplayWord = clist_options.DisplayWord;
 
             /* Get the supplemental audio path directory to use */
-            String SuppDir = String.Empty;
             // Trim is called directly, so a null AudioDir throws here before anything is inserted.
-            SuppDir = clist_options.AudioDir.Trim();
+            String SuppDir = clist_options.AudioDir.Trim();
             // The stored directory is the one Settings_Get_MP3_Directory picks from the trimmed
             // setting, not necessarily the raw saved text.
             soc.AudioDir = Util.Settings_Get_MP3_Directory(SuppDir);
