@@ -37,7 +37,7 @@ namespace AlneVia
         /// </summary>
         private bool Current_Deck_evershuffled;
 
-        List<VoiceInfo> listOf_GAD_Voices = new List<VoiceInfo>();
+        List<VoiceInfo> listOfVoices = new List<VoiceInfo>();
 
         /// <summary>
         /// Phase lengths in whole seconds for each display order: qa is question then answer, aq is
@@ -380,14 +380,14 @@ namespace AlneVia
                 if (current_speech_setting == "Y")
                 {
                     int voice_index = -1;
-                    listOf_GAD_Voices = Util_Voices.Util_GetInstalledVoices();
-                    if (listOf_GAD_Voices.Count > 0)
+                    listOfVoices = Util_Voices.Util_GetInstalledVoices();
+                    if (listOfVoices.Count > 0)
                     {
-                        for (int i = 0; i < listOf_GAD_Voices.Count; i++)
+                        for (int i = 0; i < listOfVoices.Count; i++)
                         {
                             // The last voice matching by name or by id wins.
-                            if ((listOf_GAD_Voices[i].Name == current_speech_voice.ToString()) ||
-                                (listOf_GAD_Voices[i].Id == current_speech_voice_id.ToString()))
+                            if ((listOfVoices[i].Name == current_speech_voice.ToString()) ||
+                                (listOfVoices[i].Id == current_speech_voice_id.ToString()))
                             {
                                 voice_index = i;
                             }
@@ -397,14 +397,14 @@ namespace AlneVia
                         // instead.
                         if (voice_index == -1)
                         {
-                            current_speech_voice = listOf_GAD_Voices[0].Name;
-                            current_speech_voice_id = listOf_GAD_Voices[0].Id;
+                            current_speech_voice = listOfVoices[0].Name;
+                            current_speech_voice_id = listOfVoices[0].Id;
                         }
                         else
                         {
                             // The matched voice's installed name is what SelectVoice takes.
-                            current_speech_voice = listOf_GAD_Voices[voice_index].Name;
-                            current_speech_voice_id = listOf_GAD_Voices[voice_index].Id;
+                            current_speech_voice = listOfVoices[voice_index].Name;
+                            current_speech_voice_id = listOfVoices[voice_index].Id;
                         }
                     }
 
@@ -2490,26 +2490,26 @@ namespace AlneVia
         }
 
         /// <summary>
-        /// Combo items follow listOf_GAD_Voices index for index, because saving reads the voice id
+        /// Combo items follow listOfVoices index for index, because saving reads the voice id
         /// by the combo's SelectedIndex. The last match by name or id wins, with the first voice as
         /// fallback.
         /// </summary>
         private void Manual_Load_up_The_Voices(string Selected_Voice, string Selected_VoiceID)
         {
-            listOf_GAD_Voices.Clear();
+            listOfVoices.Clear();
             cb_Manual_Voice.Items.Clear();
 
             int voice_index = -1;
-            listOf_GAD_Voices = Util_Voices.Util_GetInstalledVoices();
+            listOfVoices = Util_Voices.Util_GetInstalledVoices();
 
-            if (listOf_GAD_Voices.Count() > 0)
+            if (listOfVoices.Count() > 0)
             {
-                for (int i = 0; i < listOf_GAD_Voices.Count(); i++)
+                for (int i = 0; i < listOfVoices.Count(); i++)
                 {
-                    cb_Manual_Voice.Items.Add(listOf_GAD_Voices[i].Name);
+                    cb_Manual_Voice.Items.Add(listOfVoices[i].Name);
 
-                    if ((listOf_GAD_Voices[i].Name == Selected_Voice) ||
-                        (listOf_GAD_Voices[i].Id == Selected_VoiceID))
+                    if ((listOfVoices[i].Name == Selected_Voice) ||
+                        (listOfVoices[i].Id == Selected_VoiceID))
                     {
                         voice_index = i;
                     }
@@ -2952,7 +2952,7 @@ namespace AlneVia
             {
                 current_speech_setting = "Y";
                 current_speech_voice = this.cb_Manual_Voice.SelectedValue.ToString();
-                current_speech_voice_id = listOf_GAD_Voices[cb_Manual_Voice.SelectedIndex].Id;
+                current_speech_voice_id = listOfVoices[cb_Manual_Voice.SelectedIndex].Id;
 
                 Set_Speech_Options_Chosen();
             }
@@ -2969,7 +2969,7 @@ namespace AlneVia
 
             soc.IsSpeechOn = current_speech_setting;
             soc.Voice = cb_Manual_Voice.SelectedItem.ToString();
-            soc.VoiceID = listOf_GAD_Voices[cb_Manual_Voice.SelectedIndex].Id;
+            soc.VoiceID = listOfVoices[cb_Manual_Voice.SelectedIndex].Id;
 
             if (cb_Highlight_Word.IsChecked == true)
             {
