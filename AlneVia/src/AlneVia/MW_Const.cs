@@ -211,7 +211,6 @@ namespace AlneVia
         public const string Max_Decks_Msg2 = " decks has";
         public const string Max_TCD_Line2 = "been reached.  Please refer to Help for additional information.";
 
-        // add WBDV-53
         public const string Find = "Find";
         public const string Find_Next = "Find Next";
         public const string Complete_No_Matches = "Search complete. No matches found.";
