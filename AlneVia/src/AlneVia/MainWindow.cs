@@ -36,7 +36,7 @@ namespace AlneVia
         private NumberBookCode NumberBookCode = new NumberBookCode();
         internal BackgroundWorker shutdown_bgWorker = new BackgroundWorker();
         private Shutdown_Args shutdownargs = new Shutdown_Args();
-        private List<Expanded> el = new List<Expanded>();
+        private List<Expanded> expanded_nodes = new List<Expanded>();
         private bool Reset_Search = true;
 
         public MainWindow()

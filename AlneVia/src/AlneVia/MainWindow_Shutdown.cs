@@ -117,8 +117,8 @@ namespace AlneVia {
             // The tree layout and the shutdownargs values are captured here on the UI thread. The
             // worker lambda reads these fields when it runs, so this must be called before the
             // worker starts.
-            el.Clear();
-            el = Nav_Tree.MyGetTreeLayout();
+            expanded_nodes.Clear();
+            expanded_nodes = Nav_Tree.MyGetTreeLayout();
         }//set_up_shutdown_args()-->>>>>
         private int Calculate_Sleep_Interval() {
             // Fixed at 150 ms. DoWork sleeps 11 times, so a full shutdown takes at least about
@@ -137,7 +137,7 @@ namespace AlneVia {
         // Gets values for shutdown procedures and then calls the 
         // shutdown_bgworker to set them along with performing extensive
         // error control procedures during the process.
-        private void shutdown_bgWorker_DoWork(AlneVia.common_code.classes.Shutdown_Args SA, System.Collections.Generic.List<AlneVia.common_code.classes.Expanded> EL) {
+        private void shutdown_bgWorker_DoWork(AlneVia.common_code.classes.Shutdown_Args SA, System.Collections.Generic.List<AlneVia.common_code.classes.Expanded> expanded_nodes) {
             DateTime show_S0D_shutdown_start_time = DateTime.Now;
         #region "Credential Shutdown Steps Check"
             // Each early return ends the worker with no error, so the completed handler sets
@@ -173,7 +173,7 @@ namespace AlneVia {
                 this.shutdown_bgWorker.ReportProgress(20);
                 System.Threading.Thread.Sleep(milliseconds_interval);
                 Current_Step = "SD3";
-                Update_IsExpanded_Settings(EL);
+                Update_IsExpanded_Settings(expanded_nodes);
                 this.shutdown_bgWorker.ReportProgress(30);
                 System.Threading.Thread.Sleep(milliseconds_interval);
                 Current_Step = "SD4";
@@ -408,10 +408,10 @@ namespace AlneVia {
             {
                 this.shutdown_bgWorker.WorkerReportsProgress = true;
                 this.shutdown_bgWorker.WorkerSupportsCancellation = true;
-                // The lambda reads this.shutdownargs and this.el at run time, not at subscription
-                // time.
+                // The lambda reads this.shutdownargs and this.expanded_nodes at run time, not at
+                // subscription time.
                 this.shutdown_bgWorker.DoWork += (object obj, DoWorkEventArgs args) => {
-                    this.shutdown_bgWorker_DoWork(this.shutdownargs, this.el);
+                    this.shutdown_bgWorker_DoWork(this.shutdownargs, this.expanded_nodes);
                 };
                 this.shutdown_bgWorker.ProgressChanged += this.shutdown_bgWorker_ProgressChanged;
                 this.shutdown_bgWorker.RunWorkerCompleted += this.shutdown_bgWorker_RunWorkerCompleted;
@@ -625,10 +625,10 @@ namespace AlneVia {
             // If no saved item was selected, the library root is selected so the tree always ends
             // up with a selection.
             if(ItemIsSelected == false) {
-                NavCategory tvise = GetNav().TryFindCategoryByID(0);
-                if(Nav_Tree.TryFindNode(tvise) != null) {
-                    Nav_Tree.TryFindNode(tvise).IsSelected = true;
-                }//f(Nav_Tree.TryFindNode(tvise) != null)--->>>>
+                NavCategory library_category = GetNav().TryFindCategoryByID(0);
+                if(Nav_Tree.TryFindNode(library_category) != null) {
+                    Nav_Tree.TryFindNode(library_category).IsSelected = true;
+                }//f(Nav_Tree.TryFindNode(library_category) != null)--->>>>
             }//if------------------------------------>>>>>
         }//ApplySavedExpandCollapseSelectedSettings()------>>>>>>>>>>
         private void Update_All_TCD_Tree_Settings_To_False() {
@@ -651,18 +651,18 @@ namespace AlneVia {
                 DB_Util.Update_Library_Tree_IsSelected_Settings(0);
             }
         }//Update_IsSelected_Settings()--------->>>>>>>>>
-        private void Update_IsExpanded_Settings(List<AlneVia.common_code.classes.Expanded> el) {
-            if(el.Count() > 0) {
-                for(int i = 0; i < el.Count; i++) {
+        private void Update_IsExpanded_Settings(List<AlneVia.common_code.classes.Expanded> expanded_nodes) {
+            if(expanded_nodes.Count() > 0) {
+                for(int i = 0; i < expanded_nodes.Count; i++) {
                     // Only course, term and library entries are written back. Deck ("D") entries
                     // in the list are ignored.
-                    if(el[i].TVI == "C") {
-                        DB_Util.Update_Course_Tree_IsExpanded_Settings(el[i].ID);
+                    if(expanded_nodes[i].TVI == "C") {
+                        DB_Util.Update_Course_Tree_IsExpanded_Settings(expanded_nodes[i].ID);
                     }
-                    else if(el[i].TVI == "T") {
-                        DB_Util.Update_Terms_Tree_IsExpanded_Settings(el[i].ID);
+                    else if(expanded_nodes[i].TVI == "T") {
+                        DB_Util.Update_Terms_Tree_IsExpanded_Settings(expanded_nodes[i].ID);
                     }
-                    else if(el[i].TVI == "N") {
+                    else if(expanded_nodes[i].TVI == "N") {
                         DB_Util.Update_Library_Tree_IsExpanded_Settings(0);
                     }
                 }//for------------------------------->>>>>
