@@ -138,7 +138,6 @@ namespace AlneVia {
         // shutdown_bgworker to set them along with performing extensive
         // error control procedures during the process.
         private void shutdown_bgWorker_DoWork(AlneVia.common_code.classes.Shutdown_Args SA, System.Collections.Generic.List<AlneVia.common_code.classes.Expanded> expanded_nodes) {
-            DateTime show_S0D_shutdown_start_time = DateTime.Now;
         #region "Credential Shutdown Steps Check"
             // Each early return ends the worker with no error, so the completed handler sets
             // CLOSE_THE_PROGRAM and calls Close() without any settings being saved or the database
@@ -245,8 +244,7 @@ namespace AlneVia {
             if(true == SHOW_TREE_SETTINGS_SAVE_TIME_ON_SHUTDOWN) {
                 dtime = DateTime.Now;
             }//if(true == SHOW_TREE_SETTINGS_SAVE_TIME_ON_SHUTDOWN)
-            bool t = true;
-            return t;
+            return true;
         }//test_set_shutdown_save_tree_settings_start_time()----->>>
 
         private static bool test_step(bool TEST_STEP) {
