@@ -90,7 +90,7 @@ namespace AlneVia {
             }//if------------------------------------>>>>>
             else {
                 this.shutdownargs.SelectedItem = false;
-                this.shutdownargs.ID = 0;
+                this.shutdownargs.ID = MW_Const.LibraryID;
                 // With no selection, type "N" with ID 0 stands for the library root.
                 // Update_IsSelected_Settings maps "N" to library 0.
                 this.shutdownargs.TVI_Type = "N";
@@ -504,8 +504,8 @@ namespace AlneVia {
 
             // The root library node uses key "0" and type "N". The saved-state and shutdown code
             // look it up by that key and ID 0.
-            NavCategory myLib = new NavCategory("Library", 0.ToString(), null,
-                "N", 0, null);
+            NavCategory myLib = new NavCategory("Library", MW_Const.LibraryID.ToString(), null,
+                "N", MW_Const.LibraryID, null);
             GetNav().Categories.Add(myLib);
 
             Fresh_Terms_List();
@@ -543,7 +543,7 @@ namespace AlneVia {
             TreeViewItem tvi;
             // The root's saved state is read from TheNav[0], so at least one library row is
             // expected.
-            tvi = this.Nav_Tree.TryFindNodeByKey(0.ToString(), true);
+            tvi = this.Nav_Tree.TryFindNodeByKey(MW_Const.LibraryID.ToString(), true);
             if(tvi != null) {
                 if(TheNav[0].IsSelected.ToString() == "true") {
                     tvi.IsSelected = true;
@@ -623,7 +623,7 @@ namespace AlneVia {
             // If no saved item was selected, the library root is selected so the tree always ends
             // up with a selection.
             if(ItemIsSelected == false) {
-                NavCategory library_category = GetNav().TryFindCategoryByID(0);
+                NavCategory library_category = GetNav().TryFindCategoryByID(MW_Const.LibraryID);
                 if(Nav_Tree.TryFindNode(library_category) != null) {
                     Nav_Tree.TryFindNode(library_category).IsSelected = true;
                 }//f(Nav_Tree.TryFindNode(library_category) != null)--->>>>
@@ -646,7 +646,7 @@ namespace AlneVia {
             }
             else if(tvi_type == "N") {
                 // The library always uses ID 0, whatever item_id was passed.
-                DB_Util.Update_Library_Tree_IsSelected_Settings(0);
+                DB_Util.Update_Library_Tree_IsSelected_Settings(MW_Const.LibraryID);
             }
         }//Update_IsSelected_Settings()--------->>>>>>>>>
         private void Update_IsExpanded_Settings(List<AlneVia.common_code.classes.Expanded> expanded_nodes) {
@@ -661,7 +661,7 @@ namespace AlneVia {
                         DB_Util.Update_Terms_Tree_IsExpanded_Settings(expanded_nodes[i].ID);
                     }
                     else if(expanded_nodes[i].TVI == "N") {
-                        DB_Util.Update_Library_Tree_IsExpanded_Settings(0);
+                        DB_Util.Update_Library_Tree_IsExpanded_Settings(MW_Const.LibraryID);
                     }
                 }//for------------------------------->>>>>
             }//if------------------------------------>>>>>
