@@ -738,7 +738,7 @@ namespace AlneVia {
         private void mnuNewCheckForUpdates_Click(object sender, RoutedEventArgs e) {
             Show_Update_Screen();
         }//mnuNewCheckForUpdates_Click()-------->>>>>>>>>
-    #region "From Nav Tree Right-Click Context Menu %TG205"
+    #region "From Nav Tree Right-Click Context Menu"
         private void rb_change_Nav_Tree_bringintoview_Click(object sender, RoutedEventArgs e) {
             // This assumes the context menu is only reachable while a tree item is selected.
             TreeViewItem tvi = this.Nav_Tree.TryFindNodeByKey(this.Nav_Tree.SelectedItem.ID.ToString());
