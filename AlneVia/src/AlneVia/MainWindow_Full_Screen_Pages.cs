@@ -47,13 +47,13 @@ namespace AlneVia
             // The background colour follows the term, course or deck type. For any other value the
             // previous background is kept.
             if (TCorD == "T")
-                Grid_STCD_Message.Background = (Brush)MW_Const.TermColorBrush;
+                Grid_STCD_Message.Background = MW_Const.TermColorBrush;
 
             else if (TCorD == "C")
-                Grid_STCD_Message.Background = (Brush)MW_Const.CourseColorBrush;
+                Grid_STCD_Message.Background = MW_Const.CourseColorBrush;
 
             else if (TCorD == "D")
-                Grid_STCD_Message.Background = (Brush)MW_Const.DeckColorBrush;
+                Grid_STCD_Message.Background = MW_Const.DeckColorBrush;
 
             //---
 
@@ -132,7 +132,7 @@ namespace AlneVia
         private void Setup_FS_Header(string Header_Content)
         {
             Label_FS_Header.Content = Header_Content;
-            Border_FS_Header.Background = (Brush)MW_Const.DeckColorBrush;
+            Border_FS_Header.Background = MW_Const.DeckColorBrush;
             // The header is pushed down 35 units, presumably clearing the term, course and deck
             // strip. The settings header below uses a zero margin because it hides that strip.
             Grid_Full_Screen_Header.Margin = new Thickness(0, 35, 0, 0);   
@@ -155,9 +155,9 @@ namespace AlneVia
             lblTheCourse.Content = Course_Name;
             lblTheDeck.Content = Deck_Name;
 
-            Left_TCD_Border.Background = (Brush)MW_Const.TermColorBrush;
-            Middle_TCD_Border.Background = (Brush)MW_Const.CourseColorBrush;
-            Right_TCD_Border.Background = (Brush)MW_Const.DeckColorBrush;
+            Left_TCD_Border.Background = MW_Const.TermColorBrush;
+            Middle_TCD_Border.Background = MW_Const.CourseColorBrush;
+            Right_TCD_Border.Background = MW_Const.DeckColorBrush;
         }
 
         private void Setup_FS_Settings_Header_and_Border(string Header_Content, SolidColorBrush SCB_Color)
@@ -166,7 +166,7 @@ namespace AlneVia
             Middle_TCD_Border.Visibility = Visibility.Collapsed;
             Right_TCD_Border.Visibility = Visibility.Collapsed;
             Label_FS_Header.Content = Header_Content;
-            Border_FS_Header.Background = (Brush)SCB_Color;
+            Border_FS_Header.Background = SCB_Color;
             Grid_Full_Screen_Header.Margin = new Thickness(0);
         }
 
@@ -200,7 +200,7 @@ namespace AlneVia
 
         private void Metro_Close_FS_Button_MouseEnter(object sender, MouseEventArgs e)
         {
-            Metro_Close_FS_Button.Foreground = (Brush)MW_Const.CloseButtonMouseOverColorBrush;
+            Metro_Close_FS_Button.Foreground = MW_Const.CloseButtonMouseOverColorBrush;
         }
 
         private void Metro_Close_FS_Button_MouseLeave(object sender, MouseEventArgs e)
@@ -215,7 +215,7 @@ namespace AlneVia
         private void Metro_Close_FS_Button_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (Metro_Close_FS_Button.IsEnabled == false)
-                Metro_Close_FS_Button.Foreground = (Brush)MW_Const.CloseButtonDisabledColorBrush;
+                Metro_Close_FS_Button.Foreground = MW_Const.CloseButtonDisabledColorBrush;
             else
                 Metro_Close_FS_Button.Foreground = Brushes.White;
         }
