@@ -416,11 +416,11 @@ namespace AlneVia
 
             // The inner grid is looked up inside Grid_Video_Control, while the full-screen header
             // lives in the window, so each call gets its own scope owner.
-            Run_Control_Learning_Mode_Animation("Show", Grid_Video_Control.Grid_Test.Name, Grid_Video_Control);
+            Run_Control_Learning_Mode_Animation("Show", Grid_Video_Control.Grid_Video.Name, Grid_Video_Control);
             Run_Control_Learning_Mode_Animation("Show", Grid_Full_Screen_Header.Name, this);
             // Enable the controls so they can be selected and changed
 
-            Util_Animation.Enable_Grid(Grid_Video_Control.Grid_Test, true);
+            Util_Animation.Enable_Grid(Grid_Video_Control.Grid_Video, true);
             Util_Animation.Enable_Grid(Grid_Full_Screen_Header, true);
 
             // The close button is wired to Video_close_cover_screen. The same handler is passed
@@ -438,10 +438,10 @@ namespace AlneVia
 
             // The closing steps undo the opening steps: fade out, disable the grids, restore the
             // close button and menus, then show the tree.
-            Run_Control_Learning_Mode_Animation("Hide", Grid_Video_Control.Grid_Test.Name, Grid_Video_Control);
+            Run_Control_Learning_Mode_Animation("Hide", Grid_Video_Control.Grid_Video.Name, Grid_Video_Control);
             Run_Control_Learning_Mode_Animation("Hide", Grid_Full_Screen_Header.Name, this);
 
-            Util_Animation.Enable_Grid(Grid_Video_Control.Grid_Test, false);
+            Util_Animation.Enable_Grid(Grid_Video_Control.Grid_Video, false);
             Util_Animation.Enable_Grid(Grid_Full_Screen_Header, false);
 
             // Return button back to close this form - don't Enable the control
@@ -539,7 +539,7 @@ namespace AlneVia
             HPWindow_Width.Content = HPWindow.Width.ToString();
         }
 
-        private void button_Click(object sender, RoutedEventArgs e)
+        private void btn_Window_Size_Click(object sender, RoutedEventArgs e)
         {
             // The visibility is compared as text. Hidden keeps the layout space, so surrounding
             // controls do not shift when the labels toggle. The button itself stays visible, so
@@ -547,12 +547,12 @@ namespace AlneVia
             if (Window_Size.Visibility.ToString() == "Visible")
             {
                 Window_Size.Visibility = Visibility.Hidden;
-                button.Visibility = Visibility.Visible;
+                btn_Window_Size.Visibility = Visibility.Visible;
             }
             else
             {
                 Window_Size.Visibility = Visibility.Visible;
-                button.Visibility = Visibility.Visible;
+                btn_Window_Size.Visibility = Visibility.Visible;
             }
         }
 

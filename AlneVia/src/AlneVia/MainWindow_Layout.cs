@@ -69,7 +69,7 @@ namespace AlneVia
         internal RadioButton rbNoSort;
         internal RadioButton rbAscending;
         internal RadioButton rbDescending;
-        internal Button button;
+        internal Button btn_Window_Size;
         internal Label lblSearchfor;
         internal TextBox SearchBox;
         internal Button btnFindDeck;
@@ -399,8 +399,8 @@ namespace AlneVia
             rbDescending = Named(new RadioButton(), "rbDescending");
             rbDescending.Click += rb_change_Nav_Tree_bringintoview_Click;
             Fill(CSO, rbNoSort, rbAscending, rbDescending);
-            button = Named(new Button(), "button");
-            button.Click += button_Click;
+            btn_Window_Size = Named(new Button(), "btn_Window_Size");
+            btn_Window_Size.Click += btn_Window_Size_Click;
             lblSearchfor = Named(new Label(), "lblSearchfor");
             SearchBox = Named(new TextBox(), "SearchBox");
             SearchBox.TextChanged += SearchBox_TextChanged;
@@ -408,7 +408,7 @@ namespace AlneVia
             btnFindDeck = Named(new Button(), "btnFindDeck");
             btnFindDeck.Click += SelectItem;
             Label_Search_Feedback = Named(new Label(), "Label_Search_Feedback");
-            Fill(Grid_Left, Border_Left, Grid_Left_rectangle, lbl_Sort_Navigator, CSO, button,
+            Fill(Grid_Left, Border_Left, Grid_Left_rectangle, lbl_Sort_Navigator, CSO, btn_Window_Size,
                 lblSearchfor, SearchBox, btnFindDeck, Label_Search_Feedback);
             // The tree and its header slide from the left edge. The tree fills Grid_Left above a
             // strip 140 high that holds the sort radios and the search.
@@ -419,13 +419,13 @@ namespace AlneVia
             }
             Grid_Left.RowDefinitions.Add(new RowDefinition());
             Grid_Left.RowDefinitions.Add(new RowDefinition { Height = new GridLength(140) });
-            foreach (UIElement below in new UIElement[] { Grid_Left_rectangle, lbl_Sort_Navigator, CSO, button, lblSearchfor, SearchBox, btnFindDeck, Label_Search_Feedback })
+            foreach (UIElement below in new UIElement[] { Grid_Left_rectangle, lbl_Sort_Navigator, CSO, btn_Window_Size, lblSearchfor, SearchBox, btnFindDeck, Label_Search_Feedback })
             {
                 Cell(below, 1, 0);
             }
             Place(lbl_Sort_Navigator, 10, 8);
             Place(CSO, 60, 12);
-            Place(button, 400, 8, 60, 25);
+            Place(btn_Window_Size, 400, 8, 60, 25);
             Place(lblSearchfor, 10, 70);
             Place(Label_Search_Feedback, 150, 70);
             Place(SearchBox, 10, 100, 300, 25);

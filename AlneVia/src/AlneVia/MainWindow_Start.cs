@@ -96,7 +96,7 @@ namespace AlneVia
                 Grid_Random_Method, GAED_Control.Grid_Master_Cardlist, GMA_Control.Grid_Manual_Mode,
                 SAL_Control.Grid_SA_Level_Area, SAW_Control.Grid_SA_Work_Area, RTO_Control.Grid_RT_Options,
                 RTT_Control.Grid_RT_Test, GAD_Control.Grid_Audio_Deck, GSET_Control.Grid_Settings, GAB_Control.Grid_About,
-                GUP_Control.Grid_Update, Grid_Test_Control.Grid_Test, Grid_Video_Control.Grid_Test
+                GUP_Control.Grid_Update, Grid_Test_Control.Grid_Test, Grid_Video_Control.Grid_Video
             })
             {
                 panel.Opacity = 0;
@@ -151,7 +151,7 @@ namespace AlneVia
             Metro_Close_FS_Button.Content = "Close";
             HPWindow_Width_Label.Content = "Width";
             HPWindow_Height_Label.Content = "Height";
-            button.Content = "Size";
+            btn_Window_Size.Content = "Size";
             Trial_test.Content = "\u24D8";
             TopUpArrow.Content = "\u2191";
 
