@@ -500,7 +500,7 @@ namespace AlneVia {
         }//Fresh_Decks_List()------------------------------>>>>>>
 
         private void Load_decks_from_db_into_decks_list() {
-            TheNav = DB_Util.Get_List_Of_Libraries();
+            Libraries = DB_Util.Get_List_Of_Libraries();
 
             // The root library node uses key "0" and type "N". The saved-state and shutdown code
             // look it up by that key and ID 0.
@@ -541,18 +541,18 @@ namespace AlneVia {
         private void ApplySavedExpandCollapseSelectedSettings() {
             bool ItemIsSelected = false;
             TreeViewItem tvi;
-            // The root's saved state is read from TheNav[0], so at least one library row is
+            // The root's saved state is read from Libraries[0], so at least one library row is
             // expected.
             tvi = this.Nav_Tree.TryFindNodeByKey(MW_Const.LibraryID.ToString(), true);
             if(tvi != null) {
-                if(TheNav[0].IsSelected.ToString() == "true") {
+                if(Libraries[0].IsSelected.ToString() == "true") {
                     tvi.IsSelected = true;
                     ItemIsSelected = true;
                 }//if------------------------------------>>>>>
                 else {
                     tvi.IsSelected = false;
                 }//else----------------------------------->>>>>
-                if(TheNav[0].IsExpanded.ToString() == "true") { tvi.IsExpanded = true; }
+                if(Libraries[0].IsExpanded.ToString() == "true") { tvi.IsExpanded = true; }
                 else { tvi.IsExpanded = false; }
             }//if------------------------------------->>>>>
             if(terms.Count > 0) {

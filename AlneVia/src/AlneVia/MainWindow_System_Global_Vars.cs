@@ -10,7 +10,7 @@ namespace AlneVia
         /// These lists are static, so every MainWindow instance shares them and they live for the
         /// whole process.
         /// </summary>
-        static List<Term> TheNav = new List<Term>();
+        static List<Term> Libraries = new List<Term>();
         static List<Term> terms = new List<Term>();
         static List<Course> courses = new List<Course>();
         static List<Deck> decks = new List<Deck>();
