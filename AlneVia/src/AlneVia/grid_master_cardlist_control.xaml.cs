@@ -834,9 +834,9 @@ namespace AlneVia
         {
 
 
-            if (DB_Util.Get_Number_Of_Cards_In_This_Deck(MainWindow.deckid) >= 50)
+            if (DB_Util.Get_Number_Of_Cards_In_This_Deck(MainWindow.deckid) >= MW_Const.Maximum_CPD)
             {
-                Display_Message_FS_OK("New card cannot be added.", "Maximum limit of " + 50 + " cards for this deck has been reached.");
+                Display_Message_FS_OK("New card cannot be added.", "Maximum limit of " + MW_Const.Maximum_CPD + " cards for this deck has been reached.");
                 return;
             }
 
@@ -894,9 +894,9 @@ namespace AlneVia
         public void AED_Insert_Card(string alphacode)
         {
 
-            if (DB_Util.Get_Number_Of_Cards_In_This_Deck(MainWindow.deckid) >= 50)
+            if (DB_Util.Get_Number_Of_Cards_In_This_Deck(MainWindow.deckid) >= MW_Const.Maximum_CPD)
             {
-                Display_Message_FS_OK("New card cannot be added.", "Maximum limit of " + 50 + " cards for this deck has been reached.");
+                Display_Message_FS_OK("New card cannot be added.", "Maximum limit of " + MW_Const.Maximum_CPD + " cards for this deck has been reached.");
                 return;
             }
 
