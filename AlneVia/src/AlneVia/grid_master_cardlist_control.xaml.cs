@@ -654,9 +654,7 @@ namespace AlneVia
         public void AED_Save_Card()
         {
            
-            int id = -1;
-
-            id = MainWindow.cards[Current_AED_Card].id;
+            int id = MainWindow.cards[Current_AED_Card].id;
 
             DB_Util.Update_This_Card(MainWindow.deckid, id, AEDquestionE.Text, AEDanswerE.Text);
             Util_Load_Cards.Load_Card_Content_To_List();
@@ -688,10 +686,8 @@ namespace AlneVia
             {
                 if (Card_Edited)
                 {
-                    string message2 = "Are you sure you want to cancel the changes to this card?";
-
                     FS_OpType = "AED_EDIT";
-                    Display_Message_FS_OK_Cancel(string.Empty, message2);
+                    Display_Message_FS_OK_Cancel(string.Empty, "Are you sure you want to cancel the changes to this card?");
 
                 }
                 else
@@ -716,10 +712,8 @@ namespace AlneVia
             {
                 if (Card_Edited)
                 {
-                    string message1 = "Are you sure you want to cancel adding this card?";
-
                     FS_OpType = AED_Mode;
-                    Display_Message_FS_OK_Cancel(string.Empty, message1);
+                    Display_Message_FS_OK_Cancel(string.Empty, "Are you sure you want to cancel adding this card?");
 
                 }
                 else
@@ -854,9 +848,7 @@ namespace AlneVia
                 alphacode, new_code_num, new_code_full);
 
 
-            Card newcard = new Card();
-
-            newcard = DB_Util.Get_This_Card(MainWindow.deckid, new_card_id);
+            Card newcard = DB_Util.Get_This_Card(MainWindow.deckid, new_card_id);
 
             MainWindow.cards.Add(newcard);
 
@@ -935,9 +927,7 @@ namespace AlneVia
                 MainWindow.cards[i].pos = MainWindow.cards[i].pos + 1;
             }
 
-            Card newcard = new Card();
-
-            newcard = DB_Util.Get_This_Card(MainWindow.deckid, new_card_id);
+            Card newcard = DB_Util.Get_This_Card(MainWindow.deckid, new_card_id);
 
             MainWindow.cards.Insert(insert_position, newcard);
 
