@@ -314,7 +314,7 @@ namespace AlneVia
             string q_or_a;
             string msg1;
             string msg2;
-            Thickness mkthick;
+            Thickness msg_margin;
             
             if (!e.SourceDataObject.GetDataPresent(DataFormats.Text, true))
             {
@@ -324,8 +324,8 @@ namespace AlneVia
                 q_or_a = "q";
                 msg1 = "Content cannot be pasted into question. Paste content is not in,";
                 msg2 = "or cannot be automatically converted to, a compatible format.";
-                mkthick = new Thickness(490, 270, 10, 0);
-                Display_TML_Msg_OK(msg1, msg2, q_or_a, mkthick, 110);
+                msg_margin = new Thickness(490, 270, 10, 0);
+                Display_TML_Msg_OK(msg1, msg2, q_or_a, msg_margin, 110);
             }
             else 
             {
@@ -351,7 +351,7 @@ namespace AlneVia
             string q_or_a;
             string msg1;
             string msg2;
-            Thickness mkthick;
+            Thickness msg_margin;
 
             if (!e.SourceDataObject.GetDataPresent(DataFormats.Text, true))
             {
@@ -361,8 +361,8 @@ namespace AlneVia
                 q_or_a = "a";
                 msg1 = "Content cannot be pasted into answer. Paste content is not in,";
                 msg2 = "or cannot be automatically converted to, a compatible format.";
-                mkthick = new Thickness(490, 154, 10, 0);
-                Display_TML_Msg_OK(msg1, msg2, q_or_a, mkthick, 110);
+                msg_margin = new Thickness(490, 154, 10, 0);
+                Display_TML_Msg_OK(msg1, msg2, q_or_a, msg_margin, 110);
             }
             else 
             {
@@ -1132,10 +1132,10 @@ namespace AlneVia
             }
             else
             {
-                double dummy = 0.0d;
+                double search_number = 0.0d;
                 // Accepts only text that parses as a number of zero or more. Anything else is put
                 // back to the last accepted text, and Find is not turned on for it.
-                if (double.TryParse(((TextBox)sender).Text, out dummy) == true && dummy >= 0.0d)
+                if (double.TryParse(((TextBox)sender).Text, out search_number) == true && search_number >= 0.0d)
                 {
                     previous_AEDSearchBox_Text = ((TextBox)sender).Text.Trim();
                     ((TextBox)sender).Text = previous_AEDSearchBox_Text;
@@ -1429,10 +1429,10 @@ namespace AlneVia
         
 
         /// <summary>
-        /// Returns the end-of-line mark for line CLN (zero based) of a text box that has NOL lines,
-        /// given that line's text LTS.
+        /// Returns the end-of-line mark for the zero-based line line_index of a text box that has
+        /// line_count lines, given that line's text line_text.
         /// </summary>
-        static string Msg_AED_End(string LTS, int CLN, int NOL)
+        static string Msg_AED_End(string line_text, int line_index, int line_count)
         {
             char cr = '\r';
             char lf = '\n';
@@ -1446,9 +1446,9 @@ namespace AlneVia
             // line but the last gets the wrap mark and the last gets the return mark. Example:
             // with 3 lines, lines 0 and 1 get '⊃' and line 2 gets '↲', unless a line holds only
             // "\r\n".
-            if (CharCount(LTS, empty_line_finding, true) == 1)
+            if (CharCount(line_text, empty_line_finding, true) == 1)
                 return str_bottom_right_corner;
-            else if (NOL > CLN + 1)
+            else if (line_count > line_index + 1)
                 return str_top_right_corner;
             else
                 return str_bottom_right_corner;
@@ -1511,7 +1511,7 @@ namespace AlneVia
             TextBox t = sender as TextBox;
             string msg1;
             string msg2;
-            Thickness mkthick;
+            Thickness msg_margin;
 
             // More than 7 lines puts the box back to the text and caret saved before the key press
             // or paste. The handler is unhooked while Text is reset so that putting the old text
@@ -1543,9 +1543,9 @@ namespace AlneVia
                     msg2 = "Please accept your content as displayed or change it to fit on 7 lines.";
                 }
 
-                mkthick = new Thickness(490, 270, 10, 0);
+                msg_margin = new Thickness(490, 270, 10, 0);
 
-                Display_TML_Msg_OK(msg1, msg2, container_control, mkthick, 110);
+                Display_TML_Msg_OK(msg1, msg2, container_control, msg_margin, 110);
             }
             else
             {
@@ -1567,7 +1567,7 @@ namespace AlneVia
             TextBox t = sender as TextBox;
             string msg1;
             string msg2;
-            Thickness mkthick;
+            Thickness msg_margin;
 
             // Same rule as for the question: more than 7 lines restores the saved text and caret,
             // and the handler is detached while that happens.
@@ -1600,8 +1600,8 @@ namespace AlneVia
 
                 // The answer message is placed higher than the question message, which uses a top
                 // margin of 270.
-                mkthick = new Thickness(490, 154, 10, 0);
-                Display_TML_Msg_OK(msg1, msg2, container_control, mkthick, 110);
+                msg_margin = new Thickness(490, 154, 10, 0);
+                Display_TML_Msg_OK(msg1, msg2, container_control, msg_margin, 110);
             }
             else
             {
