@@ -20,8 +20,7 @@ namespace AlneVia {
 
             SA_Check_For_Study_Options_Record();
 
-            StudyOptionClass SA_SOC = new StudyOptionClass();
-            SA_SOC = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "S");
+            StudyOptionClass SA_SOC = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "S");
 
             SA_Set_Checkboxes(SA_SOC);
 
@@ -118,9 +117,7 @@ namespace AlneVia {
 
         public void SA_Set_Deck_Assessment_Counts_Display() {
 
-            int Total;
-
-            Total = this.SA_Correct+ this.SA_Incorrect+ this.SA_Unanswered;
+            int Total = this.SA_Correct+ this.SA_Incorrect+ this.SA_Unanswered;
 
             double Correct_Percentage = Util.Calculate_Percentage(this.SA_Correct, Total);
             double Incorrect_Percentage = Util.Calculate_Percentage(this.SA_Incorrect, Total);
@@ -166,9 +163,7 @@ namespace AlneVia {
 
         public void SA_Set_Deck_Assessment_Percents_Display() {
 
-            int Total;
-
-            Total = this.SA_Correct+ this.SA_Incorrect+ this.SA_Unanswered;
+            int Total = this.SA_Correct+ this.SA_Incorrect+ this.SA_Unanswered;
 
             SA_L5C_Percent.Content = Util.Calculate_Percentage(this.SA_5C, Total).ToString("0.00") + strings_ui.space_percent;
             SA_L4C_Percent.Content = Util.Calculate_Percentage(this.SA_4C, Total).ToString("0.00") + strings_ui.space_percent;
@@ -534,8 +529,7 @@ namespace AlneVia {
         }
 
         public void Save_Self_Assessment_Settings() {
-            StudyOptionClass SA_SOC = new StudyOptionClass();
-            SA_SOC = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "S");
+            StudyOptionClass SA_SOC = DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "S");
 
             if (SA_cb_Select.IsChecked == true) {
                 SA_SOC.SA = "true";
