@@ -26,8 +26,6 @@ namespace AlneVia
             SAanswer.Clear();
             lblSACardNumbers.Content = "0 of 0";
 
-            AlneVia.common_code.classes.StudyOptionClass l_sa_studuy_options = new common_code.classes.StudyOptionClass();
-
             // Only the exact string "false" hides card codes. Any other stored value shows them.
             if (DB_Util.Get_Cardlist_Study_Options(MainWindow.deckid, "S").ShowCardID == "false")
             {
