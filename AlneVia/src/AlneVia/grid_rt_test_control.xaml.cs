@@ -38,7 +38,6 @@ namespace AlneVia
             lblRTCardNumbers.Content = "0" + AlneVia.common_code.stringfiles.strings_ui.space_of_space + "0";
 
             RT_Check_For_Study_Options_Record();
-            StudyOptionClass CheckStudyOptions = new StudyOptionClass();
 
             // The saved setting is compared as the text "false". Any other value shows the card
             // ID.
@@ -182,8 +181,7 @@ namespace AlneVia
             {
                 // Current_RT_Card counts from zero, so one is added for the display. Example:
                 // index 0 of 10 shows "1", then the separator, then "10".
-                Int32 _setvalue = Current_RT_Card + 1;
-                lblRTCardNumbers.Content = _setvalue.ToString() + AlneVia.common_code.stringfiles.strings_ui.space_of_space + MainWindow.Number_Of_Cards.ToString();
+                lblRTCardNumbers.Content = (Current_RT_Card + 1).ToString() + AlneVia.common_code.stringfiles.strings_ui.space_of_space + MainWindow.Number_Of_Cards.ToString();
             }
         }
 
@@ -485,8 +483,7 @@ namespace AlneVia
             // When nothing is graded it shows 0.00 instead of dividing by zero.
             if ((RT_Number_Correct + RT_Number_Incorrect) > 0)
             {
-                Double _temppercent = 0.00d;
-                _temppercent = RT_Number_Correct;
+                Double _temppercent = RT_Number_Correct;
                 _temppercent = _temppercent / (RT_Number_Correct + RT_Number_Incorrect);
                 _temppercent = _temppercent * 100.00d;
                 RT_Pcnt_Correct_Answered = _temppercent.ToString("0.00");
@@ -501,8 +498,7 @@ namespace AlneVia
             // Example: 3 correct out of 10 cards gives 30.00.
             if (MainWindow.Number_Of_Cards > 0)
             {
-                Double _temppercent2 = 0.00d;
-                _temppercent2 = RT_Number_Correct;
+                Double _temppercent2 = RT_Number_Correct;
                 _temppercent2 = _temppercent2 / MainWindow.Number_Of_Cards;
                 _temppercent2 = _temppercent2 * 100.00d;
                 RT_Pcnt_Correct_Total = _temppercent2.ToString("0.00");
