@@ -122,7 +122,7 @@ namespace AlneVia
                 if (number_chosen == int.MinValue) { throw new ArgumentOutOfRangeException("number_chosen"); }
                 Int32 end = number_chosen - 1;
                 Int32 index = 0;
-                Int32 MAXIMUM_NUMBER = MainWindow.cards.Count;
+                Int32 cards_left = MainWindow.cards.Count;
                 Random rnd = new Random();
 
                 // Each pass moves one card from MainWindow.cards into _rtcards and shrinks the
@@ -134,18 +134,18 @@ namespace AlneVia
                     // always hits a live index. If number_chosen is larger than the cards loaded,
                     // the range reaches zero and rnd.Next(0, 0) returns 0, so the indexer fails on
                     // the now empty list.
-                    Int32 randomAnswer = rnd.Next(0, MAXIMUM_NUMBER);
+                    Int32 random_index = rnd.Next(0, cards_left);
                     Ocard newcard = new Ocard();
-                    newcard.id = MainWindow.cards[randomAnswer].id;
-                    newcard.qfragment = MainWindow.cards[randomAnswer].question;
-                    newcard.afragment = MainWindow.cards[randomAnswer].answer;
-                    newcard.pos = MainWindow.cards[randomAnswer].pos;
-                    newcard.manualshuffledpos = MainWindow.cards[randomAnswer].manualshuffledpos;
+                    newcard.id = MainWindow.cards[random_index].id;
+                    newcard.qfragment = MainWindow.cards[random_index].question;
+                    newcard.afragment = MainWindow.cards[random_index].answer;
+                    newcard.pos = MainWindow.cards[random_index].pos;
+                    newcard.manualshuffledpos = MainWindow.cards[random_index].manualshuffledpos;
                     newcard.grade = AlneVia.common_code.stringfiles.strings_ui.letter_U;
-                    newcard.deckcode = MainWindow.cards[randomAnswer].deckcode;
+                    newcard.deckcode = MainWindow.cards[random_index].deckcode;
                     _rtcards.Add(newcard);
-                    MainWindow.cards.RemoveAt(randomAnswer);
-                    MAXIMUM_NUMBER = MAXIMUM_NUMBER - 1;
+                    MainWindow.cards.RemoveAt(random_index);
+                    cards_left = cards_left - 1;
                     index = index + 1;
                 }
 
@@ -483,10 +483,10 @@ namespace AlneVia
             // When nothing is graded it shows 0.00 instead of dividing by zero.
             if ((RT_Number_Correct + RT_Number_Incorrect) > 0)
             {
-                Double _temppercent = RT_Number_Correct;
-                _temppercent = _temppercent / (RT_Number_Correct + RT_Number_Incorrect);
-                _temppercent = _temppercent * 100.00d;
-                RT_Pcnt_Correct_Answered = _temppercent.ToString("0.00");
+                Double pcnt_answered = RT_Number_Correct;
+                pcnt_answered = pcnt_answered / (RT_Number_Correct + RT_Number_Incorrect);
+                pcnt_answered = pcnt_answered * 100.00d;
+                RT_Pcnt_Correct_Answered = pcnt_answered.ToString("0.00");
                 RT_Pcnt_Correct_Answered = RT_Pcnt_Correct_Answered + AlneVia.common_code.stringfiles.strings_ui.space_percent;
             }
             else
@@ -498,10 +498,10 @@ namespace AlneVia
             // Example: 3 correct out of 10 cards gives 30.00.
             if (MainWindow.Number_Of_Cards > 0)
             {
-                Double _temppercent2 = RT_Number_Correct;
-                _temppercent2 = _temppercent2 / MainWindow.Number_Of_Cards;
-                _temppercent2 = _temppercent2 * 100.00d;
-                RT_Pcnt_Correct_Total = _temppercent2.ToString("0.00");
+                Double pcnt_total = RT_Number_Correct;
+                pcnt_total = pcnt_total / MainWindow.Number_Of_Cards;
+                pcnt_total = pcnt_total * 100.00d;
+                RT_Pcnt_Correct_Total = pcnt_total.ToString("0.00");
                 RT_Pcnt_Correct_Total = RT_Pcnt_Correct_Total + AlneVia.common_code.stringfiles.strings_ui.space_percent;
             }
             else
