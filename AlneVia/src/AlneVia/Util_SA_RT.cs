@@ -12,7 +12,7 @@ namespace AlneVia
         /// Only the exact, case-sensitive "Show" fades in; any other value, including null, fades
         /// out, so callers need no separate hide keyword.
         /// </summary>
-        public static void Run_Caret_Animation(String What_To_Do, System.Windows.Controls.Label The_Caret, double TimeToTake, FrameworkElement FCE)
+        public static void Run_Caret_Animation(String What_To_Do, System.Windows.Controls.Label The_Caret, double TimeToTake, FrameworkElement Name_Scope_Element)
         {
             // From is set explicitly, so each run restarts at full or zero opacity instead of
             // continuing from the caret's current value.
@@ -35,22 +35,22 @@ namespace AlneVia
             myDoubleAnimation.Duration = new Duration(TimeSpan.FromSeconds(TimeToTake));
 
             // Make the animation..
-            Storyboard myPulsingBlueLineStoryboard = new Storyboard();
+            Storyboard caretStoryboard = new Storyboard();
 
             // Add the animation.
-            myPulsingBlueLineStoryboard.Children.Add(myDoubleAnimation);
+            caretStoryboard.Children.Add(myDoubleAnimation);
 
             // Set target of animation.
             Storyboard.SetTargetName(myDoubleAnimation, The_Caret.Name);
-            // The target is resolved by name within FCE's name scope, so The_Caret must have a
-            // non-empty Name registered there or Begin finds no element to animate.
+            // The target is resolved by name within Name_Scope_Element's name scope, so The_Caret
+            // must have a non-empty Name registered there or Begin finds no element to animate.
             Storyboard.SetTargetProperty(
                 myDoubleAnimation,
                 new PropertyPath(System.Windows.Controls.Label.OpacityProperty)
             );
 
             // Begin animation.
-            myPulsingBlueLineStoryboard.Begin(FCE);
+            caretStoryboard.Begin(Name_Scope_Element);
         }
     }
 }
