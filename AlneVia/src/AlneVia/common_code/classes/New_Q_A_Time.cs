@@ -5,13 +5,10 @@ namespace AlneVia.common_code.classes
         public string TextValue { get; set; }
         public int ListValue { get; set; }
 
-        /// <summary>
-        /// Despite its prefix, strListValue is an int.
-        /// </summary>
-        public New_Q_A_Time(string strTextValue, int strListValue)
+        public New_Q_A_Time(string strTextValue, int intListValue)
         {
             TextValue = strTextValue;
-            ListValue = strListValue;
+            ListValue = intListValue;
         }
     }
 }
