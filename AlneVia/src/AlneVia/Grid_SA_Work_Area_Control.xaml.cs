@@ -136,25 +136,25 @@ namespace AlneVia
             Util_SA_RT.Run_Caret_Animation("Show", SA_Caret_2, 0.35, SA_Caret_2);
 
         }
-        private void Set_all_certainty_rb_tab_etc(bool TorF)
+        private void Set_all_certainty_rb_tab_etc(bool enable)
         {
-            rb_SA_Extremely.IsHitTestVisible = TorF;
-            rb_SA_Extremely.IsTabStop = TorF;
-            rb_SA_Very.IsHitTestVisible = TorF;
-            rb_SA_Very.IsTabStop = TorF;
-            rb_SA_Moderately.IsHitTestVisible = TorF;
-            rb_SA_Moderately.IsTabStop = TorF;
-            rb_SA_Slightly.IsHitTestVisible = TorF;
-            rb_SA_Slightly.IsTabStop = TorF;
-            rb_SA_Notatall.IsHitTestVisible = TorF;
-            rb_SA_Notatall.IsTabStop = TorF;
+            rb_SA_Extremely.IsHitTestVisible = enable;
+            rb_SA_Extremely.IsTabStop = enable;
+            rb_SA_Very.IsHitTestVisible = enable;
+            rb_SA_Very.IsTabStop = enable;
+            rb_SA_Moderately.IsHitTestVisible = enable;
+            rb_SA_Moderately.IsTabStop = enable;
+            rb_SA_Slightly.IsHitTestVisible = enable;
+            rb_SA_Slightly.IsTabStop = enable;
+            rb_SA_Notatall.IsHitTestVisible = enable;
+            rb_SA_Notatall.IsTabStop = enable;
         }
-        private void Set_all_grading_rb_tab_etc(bool TorF)
+        private void Set_all_grading_rb_tab_etc(bool enable)
         {
-            rb_SA_Correct.IsHitTestVisible = TorF;
-            rb_SA_Correct.IsTabStop = TorF;
-            rb_SA_Incorrect.IsHitTestVisible = TorF;
-            rb_SA_Incorrect.IsTabStop = TorF;
+            rb_SA_Correct.IsHitTestVisible = enable;
+            rb_SA_Correct.IsTabStop = enable;
+            rb_SA_Incorrect.IsHitTestVisible = enable;
+            rb_SA_Incorrect.IsTabStop = enable;
         }
         private void Set_SA_all_certainty_radio_buttons_unchecked()
         {

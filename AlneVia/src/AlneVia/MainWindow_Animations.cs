@@ -288,13 +288,13 @@ namespace AlneVia
         /// This function enables or disables both Grid Left and 
         /// the Deck Options Visibility. Both need to be enabled or disabled together
         /// </summary>
-        public void Enable_Grid_Left_And_Show_Deck_Options(bool true_or_false)
+        public void Enable_Grid_Left_And_Show_Deck_Options(bool enable)
         {
             // Hit testing, enabled state and deck options always change together, as the summary
             // requires. False hides the deck options and true shows them.
-            Enable_Grid_Left_IsHitTestVisible(true_or_false);
-            Enable_Grid_Left(true_or_false);
-            if (!true_or_false)
+            Enable_Grid_Left_IsHitTestVisible(enable);
+            Enable_Grid_Left(enable);
+            if (!enable)
             {
                 Hide_Deck_Options();
             }

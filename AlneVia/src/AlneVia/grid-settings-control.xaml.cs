@@ -224,32 +224,32 @@ namespace AlneVia
         /// IsHitTestVisible is cleared together with IsEnabled so the panels ignore the mouse while
         /// the reset prompt is showing.
         /// </summary>
-        private void Settings_State_Available(bool TorF)
+        private void Settings_State_Available(bool available)
         {
             //////////////////////////////////////////////////////////////////
             // Audio Phrases
-            Grid_Audio_Phrase_Choices.IsEnabled = TorF;
-            Grid_Audio_Phrase_Choices.IsHitTestVisible = TorF;
+            Grid_Audio_Phrase_Choices.IsEnabled = available;
+            Grid_Audio_Phrase_Choices.IsHitTestVisible = available;
 
             //////////////////////////////////////////////////////////////////
             // Voices
-            Grid_Voices_Choices.IsEnabled = TorF;
-            Grid_Voices_Choices.IsHitTestVisible = TorF;
+            Grid_Voices_Choices.IsEnabled = available;
+            Grid_Voices_Choices.IsHitTestVisible = available;
 
             //////////////////////////////////////////////////////////////////
             // iTunes
-            Grid_iTunes_Choices.IsEnabled = TorF;
-            Grid_iTunes_Choices.IsHitTestVisible = TorF;
+            Grid_iTunes_Choices.IsEnabled = available;
+            Grid_iTunes_Choices.IsHitTestVisible = available;
             
             //////////////////////////////////////////////////////////////////
             // Directory
-            Grid_Audio_File_Choices.IsEnabled = TorF;
-            Grid_Audio_File_Choices.IsHitTestVisible = TorF;
+            Grid_Audio_File_Choices.IsEnabled = available;
+            Grid_Audio_File_Choices.IsHitTestVisible = available;
 
             //////////////////////////////////////////////////////////////////
             // Reset Button
-            btn_reset_manual.IsEnabled = TorF;
-            btn_reset_manual.IsHitTestVisible = TorF;
+            btn_reset_manual.IsEnabled = available;
+            btn_reset_manual.IsHitTestVisible = available;
         }
         public void Reset_Msg_Yes_Click()
         {

@@ -678,13 +678,13 @@ namespace AlneVia
             }
         }
 
-        public void Enable_Audio_click_buttons(bool TorF)
+        public void Enable_Audio_click_buttons(bool enable)
         {
-            btn_cards.IsEnabled = TorF;
-            btn_order.IsEnabled = TorF;
-            btn_voice.IsEnabled = TorF;
-            btn_speak.IsEnabled = TorF;
-            btn_itunes.IsEnabled = TorF;
+            btn_cards.IsEnabled = enable;
+            btn_order.IsEnabled = enable;
+            btn_voice.IsEnabled = enable;
+            btn_speak.IsEnabled = enable;
+            btn_itunes.IsEnabled = enable;
         }
 
         public void Shorten_button_lines()
