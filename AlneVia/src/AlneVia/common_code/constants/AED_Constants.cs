@@ -119,7 +119,7 @@ namespace AlneVia.common_code.constants {
         public const string XML_Course = "Course";
         public const string XML_Deck = "Deck";
         public const string XML_Card = "Card";
-        public const string P = "Preferences";
+        public const string XML_Preferences = "Preferences";
     }
 
     public static class SA_Const {
