@@ -24,7 +24,6 @@ namespace AlneVia
         private bool pasting_handlers_added;
         public static HwndSource hwndSource;
         private DateTime begin_start_time;
-        private DateTime begin_sd_time;
         private static Mutex stymutex;
         private bool FirstInstance;
         internal static SqliteResults sqlresult;
