@@ -1,6 +1,4 @@
 using System;
-using System.Linq;
-using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.IO;
 using System.Reflection;
