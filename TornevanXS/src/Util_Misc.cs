@@ -95,13 +95,10 @@ namespace Tornevan.XS
         public static string get_program_version()
         {
 
-            string theversion = (string.Empty + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Major)
+            return System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Major
                 + "." + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Minor
                 + "." + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Build
                 + "." + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Revision;
-
-
-            return (theversion);
         }
         #endregion
 

@@ -247,15 +247,11 @@ namespace Tornevan.XS
 
         public static void Get_Connected_Authorize(string Glbl_DB_Dir, string Glbl_DB_Data_Dir, string Glbl_Auth_DB_Name)
         {
-            string beginningstr = "data source=";
-            // open 'quote
-            string quote = "\"";
-
             // Must match the folder and file built in Set_up_authorize_db.
-            string theFieldExpression = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), Glbl_DB_Dir), Glbl_DB_Data_Dir), Glbl_Auth_DB_Name);
+            string authorize_db_path = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), Glbl_DB_Dir), Glbl_DB_Data_Dir), Glbl_Auth_DB_Name);
 
             // set the database password.
-            authconn = new SQLiteConnection(beginningstr + quote + theFieldExpression + quote);
+            authconn = new SQLiteConnection("data source=\"" + authorize_db_path + "\"");
             // The password is set before Open, so it applies when the file is opened.
             authconn.SetPassword("DB_PASSWORD_PLACEHOLDER");
 
